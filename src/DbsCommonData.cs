@@ -847,7 +847,7 @@ public class DbsCommonData : MonoBehaviour {
 		
 		// The string bytes start two bytes after the stored offset. Reading stops after the first
 		// UTF-16 zero code unit, but at most 256 bytes (128 characters) are copied. The zero bytes
-		// left in the buffer are passed on to GetString.
+		// left in the buffer are cut from the result.
 		StartAddres = System.BitConverter.ToInt32(data4.bytes,4 + No * 4);
 		
 		byte[] byteArray = new byte[256];
@@ -857,7 +857,7 @@ public class DbsCommonData : MonoBehaviour {
 			byteArray[i] = data4.bytes[StartAddres+i+2];
 			if(i%2 == 1)if(byteArray[i-1]==0 && byteArray[i]==0)break;
 		}
-		return System.Text.Encoding.Unicode.GetString(byteArray);
+		return System.Text.Encoding.Unicode.GetString(byteArray).TrimEnd((char)0);
 	}
 	
 

@@ -61,8 +61,8 @@ public class DbsFileLoadMng :MonoBehaviour
 	public int[] LoadingAssetsNo;
 	public Texture[] AssetTex;
 
-	private string ServerAddr = "http://";
-	private string url_Top;
+	public string ServerAddr = "http://";
+	public string url_Top;
 	public bool LoadTexNowFlg;
 
 	public static DbsFileLoadMng GetInstance() {

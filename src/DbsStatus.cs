@@ -59,10 +59,10 @@ public class DbsStatus : MonoBehaviour {
 		ast.time = 0 ;
 		animation.Play( "StatusScene_anm1") ;
 		
-		GameObject Child2 = Sm.ProgressPanel.transform.FindChild( "StatuViewScene").gameObject ;
-		AnimationState ast2 = Child2.animation[ "StatuViewScene_anm1"] ;
+		GameObject StatuView = Sm.ProgressPanel.transform.FindChild( "StatuViewScene").gameObject ;
+		AnimationState ast2 = StatuView.animation[ "StatuViewScene_anm1"] ;
 		ast2.time = 0 ;
-		Child2.animation.Play( "StatuViewScene_anm1") ;
+		StatuView.animation.Play( "StatuViewScene_anm1") ;
 
 		// ヘルプメッセージ
 		DbsMessageWindow MessageScript = Sm.MessageWindow.GetComponent<DbsMessageWindow>() ;

@@ -1,0 +1,26 @@
+using UnityEngine;
+
+/// <summary>
+/// The daily senzu screen (GetSenzScene): shows the senzu count after the gift; a tap goes on to
+/// stage select.
+/// </summary>
+public class DbsGetSenz : MonoBehaviour {
+
+	public void InitScene() {
+		GameObject Child = transform.FindChild("SenzLabel").gameObject;
+		UILabel lb = Child.GetComponent<UILabel>();
+		lb.text = ""+DbsCommonData.GetInstance().SenzCount;
+		DbsSceneMng.GetInstance().FadeInSet(5);
+	}
+
+	public void FreeScene() {
+	}
+
+	void OnClick() {
+		DbsSceneMng Sm = DbsSceneMng.GetInstance();
+		if(!Sm.ButtonFlg && !Sm.MessageWindowFlg) {
+			Sm.SetNextSceneNo(DbsSceneMng.SCENE_MODE.SCENE_STAGE);
+			Sm.ButtonFlg = true;
+		}
+	}
+}

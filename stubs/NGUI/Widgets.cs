@@ -1,0 +1,33 @@
+// Stand-in for the NGUI widgets the game uses: what a widget shows is kept for the callers and
+// the host's "show" to read back.
+using UnityEngine;
+
+public class UIWidget : MonoBehaviour
+{
+	public Color color = new Color(1f, 1f, 1f, 1f);
+}
+
+public class UISprite : UIWidget
+{
+	public string spriteName = "";
+	Material mat = new Material();
+	public virtual Material material { get { return mat; } set { mat = value; } }
+	public virtual void MakePixelPerfect() { }
+}
+
+public class UISlicedSprite : UISprite { }
+
+public class UILabel : UIWidget
+{
+	public string text = "";
+}
+
+public class UISlider : MonoBehaviour
+{
+	public float sliderValue = 1f;
+}
+
+public class UIScrollBar : MonoBehaviour
+{
+	public float scrollValue;
+}

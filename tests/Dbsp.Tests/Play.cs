@@ -1,0 +1,48 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+// Starts the game as the host does, on a fresh data folder, and keeps what it prints.
+public class Play : IDisposable
+{
+	public readonly string Folder = Path.Combine(Path.GetTempPath(), "dbsp-test-" + Guid.NewGuid().ToString("N"));
+	readonly StringWriter output = new StringWriter();
+	readonly TextWriter console = Console.Out;
+
+	public Play() { Console.SetOut(output); Billing.AnswerPaid(false); }
+
+	public string Output { get { return output.ToString(); } }
+	public static DbsCommonData Data { get { return DbsCommonData.GetInstance(); } }
+	public static DbsSceneMng Scenes { get { return DbsSceneMng.GetInstance(); } }
+	public static DbsMessageWindow Window { get { return Scenes.MessageWindow.GetComponent<DbsMessageWindow>(); } }
+	public string SaveFile { get { return Path.Combine(Folder, "dbsp.dat"); } }
+
+	public void Start(string server = null, float[] location = null)
+	{
+		Settings settings = new Settings { DataFolder = Folder, Location = location };
+		if (server != null) settings.Server = server;
+		Game.Start(settings);
+	}
+
+	public void ToTitle(string server = null, float[] location = null) { Start(server, location); Game.Wait(12); }
+
+	// Title -> download -> (daily senzu) -> stage select, with the first help closed.
+	public void ToStage(float[] location = null)
+	{
+		ToTitle(null, location);
+		Game.Tap("TitleScene/StartButton");
+		Game.Wait(5);
+		if (Scenes.NowScene == DbsSceneMng.SCENE_MODE.SCENE_GETSENZ) { Game.Tap("GetSenzScene"); Game.Wait(2); }
+		while (Scenes.MessageWindowFlg) Game.Tap("MessageWindow");
+	}
+
+	public void Dispose()
+	{
+		Console.SetOut(console);
+		Runtime.Reset();
+		Directory.Delete(Folder, true);
+	}
+}
