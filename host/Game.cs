@@ -167,15 +167,19 @@ public static class Game
 	// "name#k" is the k-th active object of that name there (from 0).
 	public static GameObject Find(string path)
 	{
-		string[] parts = path.Split('/');
-		IEnumerable<Transform> found = Runtime.Roots.SelectMany(r => Active(r.transform));
-		for (int i = 0; i < parts.Length; i++)
+		Transform found = Resolve(Runtime.Roots.SelectMany(r => Active(r.transform)), path.Split('/'), 0);
+		return found == null ? null : found.gameObject;
+	}
+
+	static Transform Resolve(IEnumerable<Transform> among, string[] parts, int i)
+	{
+		string[] name = parts[i].Split('#');
+		IEnumerable<Transform> named = among.Where(c => c.name == name[0]);
+		if (name.Length > 1) named = named.Skip(int.Parse(name[1])).Take(1);
+		foreach (Transform t in named)
 		{
-			string[] name = parts[i].Split('#');
-			Transform t = found.Where(c => c.name == name[0]).Skip(name.Length > 1 ? int.Parse(name[1]) : 0).FirstOrDefault();
-			if (t == null) return null;
-			found = t.Cast<Transform>().Where(c => c.gameObject.activeInHierarchy);
-			if (i == parts.Length - 1) return t.gameObject;
+			Transform found = i == parts.Length - 1 ? t : Resolve(t.Cast<Transform>().Where(c => c.gameObject.activeInHierarchy), parts, i + 1);
+			if (found != null) return found;
 		}
 		return null;
 	}

@@ -22,12 +22,15 @@ public class UILabel : UIWidget
 	public string text = "";
 }
 
+// Slider and scroll bar values stay within 0..1, as NGUI keeps them.
 public class UISlider : MonoBehaviour
 {
-	public float sliderValue = 1f;
+	float value = 1f;
+	public float sliderValue { get { return value; } set { this.value = Mathf.Clamp01(value); } }
 }
 
 public class UIScrollBar : MonoBehaviour
 {
-	public float scrollValue;
+	float value;
+	public float scrollValue { get { return value; } set { this.value = Mathf.Clamp01(value); } }
 }

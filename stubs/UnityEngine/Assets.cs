@@ -39,7 +39,7 @@ namespace UnityEngine
 	{
 		[NonSerialized] readonly Dictionary<string, Color> colors = new Dictionary<string, Color>();
 		public Texture mainTexture { get; set; }
-		public Color GetColor(string propertyName) { Color c; return colors.TryGetValue(propertyName, out c) ? c : Color.white; }
+		public Color GetColor(string propertyName) { Color c; return colors.TryGetValue(propertyName, out c) ? c : new Color(1, 1, 1, 1); }
 		public void SetColor(string propertyName, Color color) { colors[propertyName] = color; }
 	}
 
@@ -56,18 +56,10 @@ namespace UnityEngine
 		public void SetPropertyBlock(MaterialPropertyBlock properties) { }
 	}
 
-	public enum PlayMode { StopSameLayer = 0, StopAll = 4 }
-	public enum WrapMode { Default = 0, Once = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
-
-	public class TrackedReference { }
-
-	public class AnimationState : TrackedReference
+	public class AnimationState
 	{
-		public string name;
 		public bool enabled;
 		public float time;
-		public float length = 1f;
-		public WrapMode wrapMode;
 	}
 
 	// Clips are engine data: on a scene object or placeholder any clip asked for is a blank clip of
@@ -84,14 +76,11 @@ namespace UnityEngine
 			{
 				if (states == null) states = new Dictionary<string, AnimationState>();
 				AnimationState s;
-				if (!states.TryGetValue(name, out s) && gameObject.autoFill) states[name] = s = new AnimationState { name = name };
+				if (!states.TryGetValue(name, out s) && gameObject.autoFill) states[name] = s = new AnimationState();
 				return s;
 			}
 		}
-		public bool isPlaying { get { return current != null && this[current].enabled; } }
-		public bool Play() { return current != null && Play(current); }
-		public bool Play(string animation) { return Play(animation, PlayMode.StopSameLayer); }
-		public bool Play(string animation, PlayMode mode)
+		public bool Play(string animation)
 		{
 			AnimationState s = this[animation];
 			if (s == null) return false;
@@ -100,9 +89,7 @@ namespace UnityEngine
 			s.enabled = true;
 			return true;
 		}
-		public void CrossFade(string animation, float fadeLength, PlayMode mode) { Play(animation, mode); }
 		public void Stop() { if (current != null) this[current].enabled = false; }
-		public void Stop(string name) { AnimationState s = this[name]; if (s != null) s.enabled = false; }
 	}
 
 	public class Camera : Behaviour

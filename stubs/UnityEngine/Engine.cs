@@ -15,11 +15,10 @@ namespace UnityEngine
 		public static int frameCount { get; private set; }
 		public static float timeScale { get; set; }
 		public static float fixedDeltaTime { get; set; }
-		public static float realtimeSinceStartup { get; private set; }
 
 		internal static void Reset()
 		{
-			deltaTime = 0; time = 0; frameCount = 0; realtimeSinceStartup = 0;
+			deltaTime = 0; time = 0; frameCount = 0;
 			timeScale = 1f; fixedDeltaTime = 0.02f;
 		}
 		internal static void Advance()
@@ -27,7 +26,6 @@ namespace UnityEngine
 			frameCount++;
 			deltaTime = FrameStep * timeScale;
 			time += deltaTime;
-			realtimeSinceStartup += FrameStep;
 		}
 		static Time() { Reset(); }
 	}
@@ -41,8 +39,6 @@ namespace UnityEngine
 		public static string dataPath { get { return AppContext.BaseDirectory.TrimEnd('/', '\\'); } }
 		public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
 		public static int targetFrameRate { get; set; }
-		public static bool isPlaying { get { return true; } }
-		public static int loadedLevel { get; internal set; }
 		public static void LoadLevel(int index) { Runtime.LoadLevelNow(index); }
 		public static void LoadLevel(string name) { Runtime.LoadLevel(name); }
 		public static AsyncOperation LoadLevelAsync(int index) { return Runtime.LoadLevelAsync(index); }
@@ -53,10 +49,8 @@ namespace UnityEngine
 		static System.Random rng = new System.Random(0);
 		static int seedValue;
 		public static int seed { get { return seedValue; } set { seedValue = value; rng = new System.Random(value); } }
-		// The top is excluded for integers and included for floats, as in Unity.
+		// The top is excluded, as in Unity.
 		public static int Range(int min, int max) { return max <= min ? min : rng.Next(min, max); }
-		public static float Range(float min, float max) { return min + (float)rng.NextDouble() * (max - min); }
-		public static float value { get { return (float)rng.NextDouble(); } }
 	}
 
 	public static class Debug

@@ -2,7 +2,7 @@
 // host's setting gives; with none, location is off and Start fails.
 namespace UnityEngine
 {
-	public enum LocationServiceStatus { Stopped, Initializing, Running, Failed }
+	public enum LocationServiceStatus { Stopped, Running, Failed }
 
 	public struct LocationInfo
 	{
@@ -14,11 +14,9 @@ namespace UnityEngine
 	{
 		bool hasPosition;
 		LocationInfo position;
-		public bool isEnabledByUser { get { return hasPosition; } }
 		public LocationServiceStatus status { get; private set; }
 		public LocationInfo lastData { get { return status == LocationServiceStatus.Running ? position : new LocationInfo(); } }
 		public void Start() { status = hasPosition ? LocationServiceStatus.Running : LocationServiceStatus.Failed; }
-		public void Stop() { status = LocationServiceStatus.Stopped; }
 
 		// The host's setting: where the device is.
 		public void SetDevicePosition(float latitude, float longitude)

@@ -37,13 +37,6 @@ namespace UnityEngine
 			if (go != null) go.transform.root.gameObject.keep = true;
 		}
 		public static Object Instantiate(Object original) { return Runtime.Instantiate(original); }
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
-		{
-			Object copy = Runtime.Instantiate(original);
-			GameObject go = copy as GameObject ?? (copy as Component)?.gameObject;
-			if (go != null) { go.transform.position = position; go.transform.rotation = rotation; }
-			return copy;
-		}
 		public static Object[] FindObjectsOfType(Type type)
 		{
 			List<Object> found = new List<Object>();
@@ -67,7 +60,6 @@ namespace UnityEngine
 		internal bool isAsset;
 		internal bool keep;
 		readonly Transform trans;
-		public string tag = "Untagged";
 
 		public GameObject() : this("New Game Object") { }
 		public GameObject(string name) : this(name, false, false) { }
@@ -103,8 +95,6 @@ namespace UnityEngine
 
 		public Animation animation { get { return GetComponent<Animation>(); } }
 		public Renderer renderer { get { return GetComponent<Renderer>(); } }
-		public Camera camera { get { return GetComponent<Camera>(); } }
-		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
 
 		public T GetComponent<T>() where T : Component { return (T)GetComponent(typeof(T)); }
 		public Component GetComponent(Type type)
@@ -120,14 +110,6 @@ namespace UnityEngine
 			foreach (Component c in components) if (!c.destroyed && c is T) found.Add((T)c);
 			return found.ToArray();
 		}
-		public T GetComponentInChildren<T>() where T : Component
-		{
-			foreach (GameObject g in Runtime.Subtree(this))
-				if (g.activeInHierarchy)
-					foreach (Component c in g.components)
-						if (!c.destroyed && c is T) return (T)c;
-			return null;
-		}
 		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
 		public Component AddComponent(Type componentType)
 		{
@@ -140,15 +122,7 @@ namespace UnityEngine
 
 		public void SendMessage(string methodName) { Runtime.Send(new[] { this }, methodName, null, false, SendMessageOptions.RequireReceiver); }
 		public void SendMessage(string methodName, SendMessageOptions options) { Runtime.Send(new[] { this }, methodName, null, false, options); }
-		public void SendMessage(string methodName, object value) { Runtime.Send(new[] { this }, methodName, value, true, SendMessageOptions.RequireReceiver); }
 		public void SendMessage(string methodName, object value, SendMessageOptions options) { Runtime.Send(new[] { this }, methodName, value, true, options); }
-		public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options) { Runtime.Send(Runtime.Subtree(this), methodName, parameter, true, options); }
-		public void SendMessageUpwards(string methodName, object value, SendMessageOptions options)
-		{
-			List<GameObject> chain = new List<GameObject>();
-			for (Transform t = trans; t != null; t = t.parent) chain.Add(t.gameObject);
-			Runtime.Send(chain, methodName, value, true, options);
-		}
 
 		// A path ("A/B/C") starts at an active root; a plain name is searched among all active objects.
 		public static GameObject Find(string name)
@@ -177,20 +151,14 @@ namespace UnityEngine
 		public GameObject gameObject { get { return go; } }
 		public Transform transform { get { return go.transform; } }
 		public override string name { get { return go.name; } set { go.name = value; } }
-		public string tag { get { return go.tag; } set { go.tag = value; } }
-		public bool CompareTag(string tag) { return go.tag == tag; }
 
 		public Animation animation { get { return go.animation; } }
 		public Renderer renderer { get { return go.renderer; } }
-		public Camera camera { get { return go.camera; } }
-		public AudioSource audio { get { return go.audio; } }
+		public Camera camera { get { return go.GetComponent<Camera>(); } }
+		public AudioSource audio { get { return go.GetComponent<AudioSource>(); } }
 
 		public T GetComponent<T>() where T : Component { return go.GetComponent<T>(); }
 		public Component GetComponent(Type type) { return go.GetComponent(type); }
-		public T GetComponentInChildren<T>() where T : Component { return go.GetComponentInChildren<T>(); }
-		public void SendMessage(string methodName) { go.SendMessage(methodName); }
-		public void SendMessage(string methodName, SendMessageOptions options) { go.SendMessage(methodName, options); }
-		public void SendMessage(string methodName, object value, SendMessageOptions options) { go.SendMessage(methodName, value, options); }
 	}
 
 	public class Behaviour : Component

@@ -24,7 +24,7 @@ namespace UnityEngine
 		public static IList<GameObject> Roots { get { return roots.AsReadOnly(); } }
 
 		// A root made here stands in for a scene object: lookups below it make what is missing.
-		public static GameObject SceneObject(string name) { return new GameObject(name, true, false) { isAsset = false }; }
+		public static GameObject SceneObject(string name) { return new GameObject(name, true, false); }
 		// A prefab: an asset outside the scene that stands in for its contents like a scene object.
 		public static GameObject Prefab(string name) { return new GameObject(name, true, true); }
 
@@ -275,7 +275,6 @@ namespace UnityEngine
 		{
 			GameObject dst = new GameObject(src.name, src.autoFill, true);
 			dst.activeSelfFlag = src.activeSelfFlag;
-			dst.tag = src.tag;
 			map[src] = dst;
 			map[src.transform] = dst.transform;
 			dst.transform.localPosition = src.transform.localPosition;
@@ -418,7 +417,6 @@ namespace UnityEngine
 			if (!levels.TryGetValue(index, out build)) { Debug.LogError("Level " + index + " couldn't be loaded"); return; }
 			foreach (GameObject root in roots.ToArray())
 				if (!root.keep) DestroyNow(root);
-			Application.loadedLevel = index;
 			loading++;
 			try { build(); }
 			finally { loading--; }
