@@ -2,7 +2,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.Reflection;
 
 namespace UnityEngine
 {
@@ -61,7 +60,6 @@ namespace UnityEngine
 		internal bool keep;
 		readonly Transform trans;
 
-		public GameObject() : this("New Game Object") { }
 		public GameObject(string name) : this(name, false, false) { }
 		internal GameObject(string name, bool autoFill, bool isAsset)
 		{
@@ -76,7 +74,6 @@ namespace UnityEngine
 
 		public Transform transform { get { return trans; } }
 		public GameObject gameObject { get { return this; } }
-		public bool activeSelf { get { return activeSelfFlag; } }
 		public bool activeInHierarchy
 		{
 			get

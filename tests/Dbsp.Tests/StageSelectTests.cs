@@ -26,10 +26,10 @@ public class StageSelectTests
 			Game.Wait(2);
 
 			Assert.Equal(new[] { 0, 1, 2, 3 }, Object.FindObjectsOfType(typeof(DbsStageClick)).Cast<DbsStageClick>().Select(b => b.StageNo).OrderBy(n => n));
-			Assert.True(ButtonOf(1).transform.FindChild("Clear").gameObject.activeSelf);
-			Assert.False(ButtonOf(2).transform.FindChild("Clear").gameObject.activeSelf);
-			Assert.False(ButtonOf(2).transform.FindChild("Lock").gameObject.activeSelf);
-			Assert.True(ButtonOf(3).transform.FindChild("Lock").gameObject.activeSelf);
+			Assert.True(ButtonOf(1).transform.FindChild("Clear").gameObject.active);
+			Assert.False(ButtonOf(2).transform.FindChild("Clear").gameObject.active);
+			Assert.False(ButtonOf(2).transform.FindChild("Lock").gameObject.active);
+			Assert.True(ButtonOf(3).transform.FindChild("Lock").gameObject.active);
 			Assert.Equal("hanyou_main_button1", ButtonOf(3).transform.FindChild("Background").GetComponent<UISlicedSprite>().spriteName);
 			Assert.Equal(2, data.StageOpen[1]);
 		}
