@@ -82,11 +82,11 @@ public static class Game
 		foreach (string part in new[] { "Window", "Loading", "WindowBlack" }) Hidden(Child(sm.MessageWindow, part));
 
 		// Every scene under ProgressPanel starts hidden; DbsSceneMng shows the one it enters.
-		foreach (Transform t in new[] { "GarrirexScene", "TitleScene", "OptionScene", "StageSelectScene", "QuestScene", "StatusScene",
-			"StatuViewScene", "ShopScene", "CollectionScene", "DragonRaderScene", "DbDiscoveryScene", "XenlonScene", "ResultScene",
-			"MenuScene", "GetCollectionScene", "GetSenzScene", "SpecialSetScene", "GetCollectionSelectScene", "JalriviaScene",
-			"EvlaVanScene" }.Select(n => Child(panel, n).transform))
-			Hidden(t.gameObject);
+		foreach (string scene in new[] { "GarrirexScene", "TitleScene", "OptionScene", "StageSelectScene", "QuestScene",
+			"StatusScene", "StatuViewScene", "ShopScene", "CollectionScene", "DragonRaderScene", "DbDiscoveryScene", "XenlonScene",
+			"ResultScene", "MenuScene", "GetCollectionScene", "GetSenzScene", "SpecialSetScene", "GetCollectionSelectScene",
+			"JalriviaScene", "EvlaVanScene" })
+			Hidden(Child(panel, scene));
 
 		Child(panel, "GarrirexScene").AddComponent<DbsGarrirex>();
 		Child(panel, "JalriviaScene").AddComponent<DbsJalrivia>();
