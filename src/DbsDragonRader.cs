@@ -15,7 +15,7 @@ public class DbsDragonRader : MonoBehaviour {
 
 	public void InitScene() {
 		DbsCommonData Dc = DbsCommonData.GetInstance();
-		Dc.DbGetMode = DateTime.Now.Year*10000+DateTime.Now.Month*100+DateTime.Now.Day;
+		Dc.DbGetMode = Today();
 		Dc.Save();
 		GetDragonBall(true);
 		DbsSceneMng.GetInstance().FadeInSet(20);
@@ -41,8 +41,7 @@ public class DbsDragonRader : MonoBehaviour {
 		if(Input.location.status != LocationServiceStatus.Running) {
 			Input.location.Start();
 		}
-		if(Input.location.status == LocationServiceStatus.Running &&
-			Dc.DbGetMode == DateTime.Now.Year*10000+DateTime.Now.Month*100+DateTime.Now.Day) {
+		if(Input.location.status == LocationServiceStatus.Running && Dc.DbGetMode == Today()) {
 			double lat = Input.location.lastData.latitude;
 			double lon = Input.location.lastData.longitude;
 			Dc.DistanceChk = (int)Math.Min(Distance(lat, lon, Dc.Old_latitude, Dc.Old_longitude),
@@ -71,6 +70,11 @@ public class DbsDragonRader : MonoBehaviour {
 			GameObject Label = transform.FindChild("Distance").gameObject;
 			Label.GetComponent<UILabel>().text = Dc.DistanceChk+"m";
 		}
+	}
+
+	// 今日の日付 yyyymmdd
+	private int Today() {
+		return DateTime.Now.Year*10000+DateTime.Now.Month*100+DateTime.Now.Day;
 	}
 
 	// 2点間の距離 (m)

@@ -117,9 +117,9 @@ namespace UnityEngine
 			return c;
 		}
 
-		public void SendMessage(string methodName) { Runtime.Send(new[] { this }, methodName, null, false, SendMessageOptions.RequireReceiver); }
-		public void SendMessage(string methodName, SendMessageOptions options) { Runtime.Send(new[] { this }, methodName, null, false, options); }
-		public void SendMessage(string methodName, object value, SendMessageOptions options) { Runtime.Send(new[] { this }, methodName, value, true, options); }
+		public void SendMessage(string methodName) { Runtime.Send(this, methodName, null, false, SendMessageOptions.RequireReceiver); }
+		public void SendMessage(string methodName, SendMessageOptions options) { Runtime.Send(this, methodName, null, false, options); }
+		public void SendMessage(string methodName, object value, SendMessageOptions options) { Runtime.Send(this, methodName, value, true, options); }
 
 		// A path ("A/B/C") starts at an active root; a plain name is searched among all active objects.
 		public static GameObject Find(string name)

@@ -107,23 +107,20 @@ namespace UnityEngine
 		internal static void Call(Behaviour b, string method)
 		{
 			MethodInfo m = FindMethod(b.GetType(), method, null, false);
-			if (m == null || m.GetParameters().Length != 0) return;
-			Invoke(m, b, null);
+			if (m != null) Invoke(m, b, null);
 		}
 
-		static object Invoke(MethodInfo m, object target, object[] args)
+		static void Invoke(MethodInfo m, object target, object[] args)
 		{
-			try { return m.Invoke(target, args); }
+			try { m.Invoke(target, args); }
 			catch (TargetInvocationException e) { Debug.LogException(e.InnerException); }
-			return null;
 		}
 
-		internal static void Send(IList<GameObject> targets, string method, object value, bool withValue, SendMessageOptions options)
+		internal static void Send(GameObject go, string method, object value, bool withValue, SendMessageOptions options)
 		{
 			bool received = false;
-			foreach (GameObject go in targets)
+			if (go.activeInHierarchy)
 			{
-				if (!go.activeInHierarchy) continue;
 				foreach (Component c in go.components.ToArray())
 				{
 					if (c.destroyed || !(c is MonoBehaviour)) continue;
