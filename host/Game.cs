@@ -37,7 +37,7 @@ public static class Game
 		if (settings.Location != null) Input.location.SetDevicePosition(settings.Location[0], settings.Location[1]);
 		string server = settings.Server.EndsWith("/") ? settings.Server : settings.Server + "/";
 		Runtime.RegisterLevel(0, "ProgressScene", () => BuildProgressScene(server));
-		Runtime.RegisterLevel(1, "GameScene", () => { });
+		Runtime.RegisterLevel(1, "gamescene", Battle.Build);
 		Application.LoadLevel(0);
 	}
 
@@ -194,11 +194,21 @@ public static class Game
 	{
 		GameObject target = Find(path);
 		if (target == null) { Console.WriteLine("not shown: " + path); return false; }
-		Input.mousePosition = Centre;
+		Input.mousePosition = ScreenPoint(target);
 		Input.mouseHeld = true;
 		target.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
 		Step();
 		return true;
+	}
+
+	// An object with a collider is pressed at its point on the screen, through the camera that
+	// shows its layer; any other at the middle of the screen.
+	static Vector3 ScreenPoint(GameObject target)
+	{
+		if (target.GetComponents<Collider>().Length == 0) return Centre;
+		foreach (Camera c in UnityEngine.Object.FindObjectsOfType(typeof(Camera)))
+			if ((c.cullingMask & (1 << target.layer)) != 0) return c.WorldToScreenPoint(target.transform.position);
+		return Centre;
 	}
 
 	// NGUI sends OnPress(false), then OnClick to the object the pointer was released over.

@@ -34,3 +34,28 @@ public class UIScrollBar : MonoBehaviour
 	float value;
 	public float scrollValue { get { return value; } set { this.value = Mathf.Clamp01(value); } }
 }
+
+// A button that sends its function name to the target (itself by default) on its trigger.
+public class UIButtonMessage : MonoBehaviour
+{
+	public enum Trigger { OnClick, OnPress, OnRelease }
+
+	public GameObject target;
+	public string functionName;
+	public Trigger trigger = Trigger.OnClick;
+
+	void OnClick() { if (trigger == Trigger.OnClick) Send(); }
+	void OnPress(bool isPressed) { if (trigger == (isPressed ? Trigger.OnPress : Trigger.OnRelease)) Send(); }
+
+	void Send()
+	{
+		if (string.IsNullOrEmpty(functionName)) return;
+		(target ?? gameObject).SendMessage(functionName, gameObject, SendMessageOptions.DontRequireReceiver);
+	}
+}
+
+public static class UICamera
+{
+	// The host's pointer hovers nothing.
+	public static bool IsHighlighted(GameObject go) { return false; }
+}

@@ -15,10 +15,13 @@ namespace UnityEngine
 		public static int frameCount { get; private set; }
 		public static float timeScale { get; set; }
 		public static float fixedDeltaTime { get; set; }
+		// Unscaled: what a real clock shows.
+		public static float realtimeSinceStartup { get; private set; }
+		public static float unscaledDeltaTime { get { return frameCount == 0 ? 0 : FrameStep; } }
 
 		internal static void Reset()
 		{
-			deltaTime = 0; time = 0; frameCount = 0;
+			deltaTime = 0; time = 0; frameCount = 0; realtimeSinceStartup = 0;
 			timeScale = 1f; fixedDeltaTime = 0.02f;
 		}
 		internal static void Advance()
@@ -26,6 +29,7 @@ namespace UnityEngine
 			frameCount++;
 			deltaTime = FrameStep * timeScale;
 			time += deltaTime;
+			realtimeSinceStartup += FrameStep;
 		}
 		static Time() { Reset(); }
 	}
@@ -51,6 +55,7 @@ namespace UnityEngine
 		public static int seed { get { return seedValue; } set { seedValue = value; rng = new System.Random(value); } }
 		// The top is excluded, as in Unity.
 		public static int Range(int min, int max) { return max <= min ? min : rng.Next(min, max); }
+		public static float Range(float min, float max) { return min + (float)rng.NextDouble() * (max - min); }
 	}
 
 	public static class Debug

@@ -36,6 +36,14 @@ namespace UnityEngine
 			if (go != null) go.transform.root.gameObject.keep = true;
 		}
 		public static Object Instantiate(Object original) { return Runtime.Instantiate(original); }
+		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
+		{
+			Object copy = Runtime.Instantiate(original);
+			Transform t = copy is GameObject ? ((GameObject)copy).transform : ((Component)copy).transform;
+			t.position = position;
+			t.rotation = rotation;
+			return copy;
+		}
 		public static Object[] FindObjectsOfType(Type type)
 		{
 			List<Object> found = new List<Object>();
@@ -59,6 +67,8 @@ namespace UnityEngine
 		internal bool isAsset;
 		internal bool keep;
 		readonly Transform trans;
+		public int layer;
+		public string tag = "Untagged";
 
 		public GameObject(string name) : this(name, false, false) { }
 		internal GameObject(string name, bool autoFill, bool isAsset)
@@ -98,9 +108,27 @@ namespace UnityEngine
 		{
 			foreach (Component c in components)
 				if (!c.destroyed && type.IsInstanceOfType(c)) return c;
-			if (autoFill && !type.IsAbstract) return AddComponent(type);
+			// A tween is never part of a scene: it exists only while one runs.
+			if (autoFill && !type.IsAbstract && type != typeof(iTween)) return AddComponent(type);
 			return null;
 		}
+		// The component if the object has one; a scene object makes none here.
+		internal T GetComponentIfAny<T>() where T : Component
+		{
+			foreach (Component c in components) if (!c.destroyed && c is T) return (T)c;
+			return null;
+		}
+		public T GetComponentInChildren<T>() where T : Component
+		{
+			foreach (GameObject g in Runtime.Subtree(this))
+			{
+				if (!g.activeInHierarchy) continue;
+				T c = g.GetComponentIfAny<T>();
+				if (c != null) return c;
+			}
+			return autoFill ? GetComponent<T>() : null;
+		}
+		public bool CompareTag(string tag) { return this.tag == tag; }
 		public T[] GetComponents<T>() where T : Component
 		{
 			List<T> found = new List<T>();
@@ -120,6 +148,14 @@ namespace UnityEngine
 		public void SendMessage(string methodName) { Runtime.Send(this, methodName, null, false, SendMessageOptions.RequireReceiver); }
 		public void SendMessage(string methodName, SendMessageOptions options) { Runtime.Send(this, methodName, null, false, options); }
 		public void SendMessage(string methodName, object value, SendMessageOptions options) { Runtime.Send(this, methodName, value, true, options); }
+		public void SendMessageUpwards(string methodName, object value, SendMessageOptions options)
+		{
+			for (Transform t = trans; t != null; t = t.parent) Runtime.Send(t.gameObject, methodName, value, true, SendMessageOptions.DontRequireReceiver);
+		}
+		public void BroadcastMessage(string methodName, object value, SendMessageOptions options)
+		{
+			foreach (GameObject g in Runtime.Subtree(this)) Runtime.Send(g, methodName, value, true, SendMessageOptions.DontRequireReceiver);
+		}
 
 		// A path ("A/B/C") starts at an active root; a plain name is searched among all active objects.
 		public static GameObject Find(string name)
@@ -156,6 +192,11 @@ namespace UnityEngine
 
 		public T GetComponent<T>() where T : Component { return go.GetComponent<T>(); }
 		public Component GetComponent(Type type) { return go.GetComponent(type); }
+		public T GetComponentInChildren<T>() where T : Component { return go.GetComponentInChildren<T>(); }
+		public string tag { get { return go.tag; } set { go.tag = value; } }
+		public bool CompareTag(string tag) { return go.CompareTag(tag); }
+		public void SendMessage(string methodName, SendMessageOptions options) { go.SendMessage(methodName, options); }
+		public void SendMessage(string methodName, object value, SendMessageOptions options) { go.SendMessage(methodName, value, options); }
 	}
 
 	public class Behaviour : Component

@@ -43,6 +43,8 @@ namespace UnityEngine
 			Time.Reset();
 			Input.Reset();
 			PlayerPrefs.Reset();
+			Physics.Reset();
+			RenderSettings.fog = false;
 		}
 
 		// One frame, in Unity's order.
@@ -61,6 +63,7 @@ namespace UnityEngine
 			{
 				fixedTime -= Time.fixedDeltaTime;
 				CallAll("FixedUpdate");
+				Physics.Simulate();
 			}
 			foreach (MonoBehaviour b in behaviours.ToArray())
 				if (Runnable(b) && !b.started) { b.started = true; Call(b, "Start"); }

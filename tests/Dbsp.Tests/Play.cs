@@ -39,6 +39,17 @@ public class Play : IDisposable
 		while (Scenes.MessageWindowFlg) Game.Tap("MessageWindow");
 	}
 
+	// From stage select: the first stage's quest list, a tap on one of its quests, then the battle
+	// to the end of its prologue.
+	public void ToBattle(string questButton = "QuestButton(Clone)")
+	{
+		Game.Tap("StageButton(Clone)#0");
+		Game.Wait(1);
+		Game.Tap(questButton);
+		Game.Wait(12);
+	}
+	public static DbsBattleManager Manager { get { return GameObject.Find("BattleManager").GetComponent<DbsBattleManager>(); } }
+
 	public void Dispose()
 	{
 		Console.SetOut(console);

@@ -47,10 +47,11 @@ public class StageSelectTests
 			Game.Wait(1);
 			Assert.Contains("Label \"Quest 2-1\"", Game.Show("QuestScene"));
 			Game.Tap("QuestButton(Clone)");
+			Game.Wait(0.5f);
+			Assert.Contains("Get ready for quest 2-1!", Game.Show("WindowLoad"));
 			Game.Wait(3);
 			Assert.Equal(13, Play.Data.QuestDataNo);
 			Assert.Equal(1, Play.Data.QuestData.Stage);
-			Assert.Contains("Get ready for quest 2-1!", Game.Show("WindowLoad"));
 			Assert.Equal(DbsSceneMng.SCENE_MODE.SCENE_BATTLE, Play.Scenes.NowScene);
 		}
 	}
