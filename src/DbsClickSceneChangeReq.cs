@@ -63,6 +63,7 @@ public class DbsClickSceneChangeReq : MonoBehaviour {
 		//確認してから次に移動
 		if(SceneMng.ButtonFlg == false
 			&& SceneMng.MessageWindowFlg == false
+			&& StoreMng.BuyWaitFlg == false
 		  ) {
 			// Treats the click as a tap only when no input is tracked or the pointer moved at most
 			// 10 units, so drags don't change scenes.

@@ -509,7 +509,7 @@ public class DbsSceneMng : MonoBehaviour {
 			// ball number. It skips scene teardown and menu handling.
 			if(NowScene == SCENE_MODE.SCENE_STAGE && NextScene == SCENE_MODE.SCENE_TITLE)
 			{
-				m_Data.CollectionSelectNo = 255;
+				m_Data.CollectionSelectNo = (byte)DbsDataHeader.COLLECTION_MAX;
 				m_Data.DragonBallNo = 0;
 				ChangeScene = 41;
 			}
