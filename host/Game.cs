@@ -230,8 +230,8 @@ public static class Game
 		Step();
 	}
 
-	// The text form of the screen: the active objects with their label texts, sprite names and
-	// slider values.
+	// The text form of the screen: the active objects with their label texts, sprite names,
+	// slider values and sounds (clip, playing, volume).
 	public static string Show(string path)
 	{
 		StringBuilder text = new StringBuilder();
@@ -253,6 +253,7 @@ public static class Game
 			else if (c is UISprite) text.Append(" [").Append(((UISprite)c).spriteName).Append(']');
 			else if (c is UISlider) text.Append(" slider=").Append(((UISlider)c).sliderValue.ToString("0.00"));
 			else if (c is UIScrollBar) text.Append(" scroll=").Append(((UIScrollBar)c).scrollValue.ToString("0.00"));
+			else if (c is AudioSource) text.Append(" audio=").Append((object)((AudioSource)c).clip).Append(((AudioSource)c).isPlaying ? " playing" : "").Append(" vol=").Append(((AudioSource)c).volume.ToString("0.00"));
 		}
 		text.AppendLine();
 		foreach (Transform c in go.transform) Describe(c.gameObject, depth + 1, text);

@@ -19,7 +19,8 @@ namespace UnityEngine
 
 	public class AudioClip : Object
 	{
-		public float length { get { return 0f; } }
+		// A blank clip lasts one second.
+		public float length { get { return 1f; } }
 	}
 
 	public class AudioSource : Behaviour
