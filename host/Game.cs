@@ -140,11 +140,12 @@ public static class Game
 		back.Specialflg = 2;
 		back.NextProgressNo = DbsSceneMng.SCENE_MODE.SCENE_STAGE;
 		Hidden(Child(anchor, "MenuScene/Help"));
+		Menus.Build(panel, anchor, collection);
 	}
 
-	static GameObject Child(GameObject parent, string path) { return parent.transform.Find(path).gameObject; }
-	static void Children(GameObject parent, params string[] names) { foreach (string n in names) Child(parent, n); }
-	static GameObject Hidden(GameObject go) { go.SetActive(false); return go; }
+	internal static GameObject Child(GameObject parent, string path) { return parent.transform.Find(path).gameObject; }
+	internal static void Children(GameObject parent, params string[] names) { foreach (string n in names) Child(parent, n); }
+	internal static GameObject Hidden(GameObject go) { go.SetActive(false); return go; }
 
 	// One frame; a change of scene is printed as it happens.
 	public static void Step()
@@ -231,7 +232,7 @@ public static class Game
 	}
 
 	// The text form of the screen: the active objects with their label texts, sprite names,
-	// slider values and sounds (clip, playing, volume).
+	// slider values and sounds (clip, playing, volume), and a model's turn.
 	public static string Show(string path)
 	{
 		StringBuilder text = new StringBuilder();
@@ -246,6 +247,8 @@ public static class Game
 		text.Append(new string(' ', depth * 2)).Append(go.name);
 		Vector3 at = go.transform.localPosition;
 		if (at != Vector3.zero) text.Append(" @").Append(at.x.ToString("0")).Append(',').Append(at.y.ToString("0"));
+		Quaternion turn = go.transform.localRotation;
+		if (turn.y != 0) text.Append(" turn=").Append(((360 + 2 * Math.Atan2(turn.y, turn.w) * 180 / Math.PI) % 360).ToString("0"));
 		foreach (Component c in go.GetComponents<Component>())
 		{
 			if (c is UIWidget && ((UIWidget)c).color.a < 1) text.Append(" alpha=").Append(((UIWidget)c).color.a.ToString("0.00"));

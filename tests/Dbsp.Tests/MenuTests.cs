@@ -1,13 +1,85 @@
+using System;
+using System.Linq;
+using UnityEngine;
 using Xunit;
 
 public class MenuTests
 {
+	// Saves a change to the data, then starts again on stage select with it loaded.
+	static void StartWith(Play play, Action<DbsCommonData> change)
+	{
+		play.ToTitle();
+		change(Play.Data);
+		Play.Data.Save();
+		play.ToStage();
+	}
+
 	// A menu bar button, then that screen with its first help closed.
 	static void Open(string button)
 	{
 		Game.Tap("MenuScene/" + button);
 		Game.Wait(2);
 		while (Play.Scenes.MessageWindowFlg) Game.Tap("MessageWindow");
+	}
+
+	[Fact]
+	public void UpRaisesAStatRedoTakesItBackAndOkKeepsIt()
+	{
+		using (Play play = new Play())
+		{
+			StartWith(play, d => d.StatusExp = d.LevelupData[2].Exp);
+			Open("Status");
+			Assert.Contains("LevelNo \"3\"", Game.Show("StatuViewScene"));
+			Game.Tap("StatuViewScene/Status/Status2/UpButton");
+			Assert.Contains("No \"160\"", Game.Show("StatuViewScene/Status/Status2"));
+			Assert.Contains("ExpNo \"9\"", Game.Show("StatuViewScene"));
+			Game.Wait(0.5f);
+			Game.Tap("StatuViewScene/Status/ButtonNo");
+			Game.Wait(0.5f);
+			Assert.Contains("No \"110\"", Game.Show("StatuViewScene/Status/Status2"));
+			Assert.Contains("ExpNo \"10\"", Game.Show("StatuViewScene"));
+			Game.Tap("StatuViewScene/Status/Status2/UpButton");
+			Game.Wait(0.5f);
+			Game.Tap("StatuViewScene/Status/ButtonOk");
+			Game.Wait(2);
+			Assert.Equal(DbsSceneMng.SCENE_MODE.SCENE_STAGE, Play.Scenes.NowScene);
+			play.ToStage();
+			Assert.Equal(new[] { 0, 0, 1, 0 }, Play.Data.StatusLevel);
+		}
+	}
+
+	[Fact]
+	public void ACardDraggedToASlotIsSavedAndShownOnTheStatusScreen()
+	{
+		using (Play play = new Play())
+		{
+			StartWith(play, d => d.GetColection[2] = 2);	// collection 2 gives card 2
+			Open("Status");
+			Game.Tap("StatusScene/Kill/Button0");
+			Game.Wait(2);
+			Game.Press("SpecialSetScene/KillSet/Hissatu/Button2");
+			Game.Drag(-150, -250);							// released over slot 0
+			Game.Tap("MenuScene/Return");
+			Game.Wait(2);
+			Assert.Contains("[status_hissatu_on3]", Game.Show("StatusScene/Kill/Button0"));
+			play.ToStage();
+			Assert.Equal(63 + 2 * 10, Play.Data.KillCardSetNo[0]);
+		}
+	}
+
+	[Fact]
+	public void TheCollectionListsWhatIsOwnedAndATapShowsItsTextAndModel()
+	{
+		using (Play play = new Play())
+		{
+			StartWith(play, d => { d.GetColection[2] = 2; d.GetColection[5] = 1; d.GetColection[9] = 2; });
+			Open("Collection");
+			Assert.Equal(new[] { 2, 9, 60 }, UnityEngine.Object.FindObjectsOfType(typeof(DbsCollectionClick)).Cast<DbsCollectionClick>().Select(b => b.CollectionNo).OrderBy(n => n));
+			Game.Tap("CollectionButton(Clone)#1");
+			Game.Wait(1);
+			Assert.Contains("number 10.", Game.Show("PanelCollection"));
+			Assert.NotEqual("", Game.Show("Collection3D/zarbon_0(Clone)"));
+		}
 	}
 
 	[Fact]
