@@ -1,6 +1,6 @@
 // The menu screens' objects: the status screen and the status view it shares with the result
-// screen, the special-move set, the collection viewer and its 3D model, and the 2D cameras that
-// DbsScreenSizeSet fits to the screen.
+// screen, the special-move set, the collection viewer and its 3D model, the option screen, and the
+// 2D cameras that DbsScreenSizeSet fits to the screen.
 using UnityEngine;
 
 static class Menus
@@ -35,6 +35,16 @@ static class Menus
 		select.Prefab_Collection.AddComponent<DbsCollectionClick>();
 		Game.Children(select.Prefab_Collection, "Background", "Label");
 		Game.Child(collectionScene, "Scroll Bar").AddComponent<DbsCollectionScroll>().CollectionSelect = collectionScene;
+
+		// Option: each slider carries the script that reads it, after the slider itself.
+		GameObject option = Game.Child(panel, "OptionScene");
+		option.AddComponent<DbsOption>();
+		DbsBgmScroll bgm = Slider(option, "BgmScroll").AddComponent<DbsBgmScroll>();
+		bgm.BgmScroll = bgm.gameObject;
+		bgm.BgmOn = Game.Child(option, "BgmOn");
+		DbsSeScroll se = Slider(option, "SeScroll").AddComponent<DbsSeScroll>();
+		se.SeScroll = se.gameObject;
+		se.SeOn = Game.Child(option, "SeOn");
 	}
 
 	// The status view (DbsSceneMng.StatusViewSeting): the four stats' up buttons, OK and redo.
@@ -73,5 +83,12 @@ static class Menus
 		card.KillChkMode = mode;
 		card.KillNo = no;
 		return card.gameObject;
+	}
+
+	static GameObject Slider(GameObject scene, string path)
+	{
+		GameObject slider = Game.Child(scene, path);
+		slider.AddComponent<UISlider>();
+		return slider;
 	}
 }

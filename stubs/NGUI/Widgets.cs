@@ -22,11 +22,22 @@ public class UILabel : UIWidget
 	public string text = "";
 }
 
-// Slider and scroll bar values stay within 0..1, as NGUI keeps them.
+// Slider and scroll bar values stay within 0..1, as NGUI keeps them. A pressed slider follows the
+// pointer's sideways drag; its width, 200 pixels, spans the range.
 public class UISlider : MonoBehaviour
 {
 	float value = 1f;
+	float? dragX;
 	public float sliderValue { get { return value; } set { this.value = Mathf.Clamp01(value); } }
+
+	void OnPress(bool isPressed) { dragX = isPressed ? Input.mousePosition.x : (float?)null; }
+	void Update()
+	{
+		if (dragX == null) return;
+		if (!Input.GetMouseButton(0)) { dragX = null; return; }
+		sliderValue += (Input.mousePosition.x - dragX.Value) / 200f;
+		dragX = Input.mousePosition.x;
+	}
 }
 
 public class UIScrollBar : MonoBehaviour

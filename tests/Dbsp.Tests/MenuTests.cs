@@ -83,6 +83,25 @@ public class MenuTests
 	}
 
 	[Fact]
+	public void TheOptionSavesTheVolumesOnLeaving()
+	{
+		using (Play play = new Play())
+		{
+			play.ToStage();
+			Open("BGM_SE");
+			Assert.Contains("BgmScroll slider=0.50", Game.Show("OptionScene"));
+			Game.Press("OptionScene/BgmScroll");
+			Game.Drag(-150, 0);
+			Assert.DoesNotContain("playing", Game.Show("DbsSoundManager"));
+			Game.Tap("MenuScene/Return");
+			Game.Wait(2);
+			play.ToTitle();
+			Assert.Equal(0, Play.Data.BgmVolMax);
+			Assert.False(Play.Data.OptionBgm);
+		}
+	}
+
+	[Fact]
 	public void NoSceneChangeWhileAPurchaseRuns()
 	{
 		using (Play play = new Play())
