@@ -140,11 +140,12 @@ public static class Game
 		back.Specialflg = 2;
 		back.NextProgressNo = DbsSceneMng.SCENE_MODE.SCENE_STAGE;
 		Hidden(Child(anchor, "MenuScene/Help"));
+		Menus.Build(panel, anchor, collection);
 	}
 
-	static GameObject Child(GameObject parent, string path) { return parent.transform.Find(path).gameObject; }
-	static void Children(GameObject parent, params string[] names) { foreach (string n in names) Child(parent, n); }
-	static GameObject Hidden(GameObject go) { go.SetActive(false); return go; }
+	internal static GameObject Child(GameObject parent, string path) { return parent.transform.Find(path).gameObject; }
+	internal static void Children(GameObject parent, params string[] names) { foreach (string n in names) Child(parent, n); }
+	internal static GameObject Hidden(GameObject go) { go.SetActive(false); return go; }
 
 	// One frame; a change of scene is printed as it happens.
 	public static void Step()
@@ -240,8 +241,8 @@ public static class Game
 		Step();
 	}
 
-	// The text form of the screen: the active objects with their label texts, sprite names and
-	// slider values.
+	// The text form of the screen: the active objects with their label texts, sprite names,
+	// slider values and sounds (clip, playing, volume), and a model's turn.
 	public static string Show(string path)
 	{
 		StringBuilder text = new StringBuilder();
@@ -256,6 +257,8 @@ public static class Game
 		text.Append(new string(' ', depth * 2)).Append(go.name);
 		Vector3 at = go.transform.localPosition;
 		if (at != Vector3.zero) text.Append(" @").Append(at.x.ToString("0")).Append(',').Append(at.y.ToString("0"));
+		Quaternion turn = go.transform.localRotation;
+		if (turn.y != 0) text.Append(" turn=").Append(((360 + 2 * Math.Atan2(turn.y, turn.w) * 180 / Math.PI) % 360).ToString("0"));
 		foreach (Component c in go.GetComponents<Component>())
 		{
 			if (c is UIWidget && ((UIWidget)c).color.a < 1) text.Append(" alpha=").Append(((UIWidget)c).color.a.ToString("0.00"));
@@ -263,6 +266,7 @@ public static class Game
 			else if (c is UISprite) text.Append(" [").Append(((UISprite)c).spriteName).Append(']');
 			else if (c is UISlider) text.Append(" slider=").Append(((UISlider)c).sliderValue.ToString("0.00"));
 			else if (c is UIScrollBar) text.Append(" scroll=").Append(((UIScrollBar)c).scrollValue.ToString("0.00"));
+			else if (c is AudioSource) text.Append(" audio=").Append((object)((AudioSource)c).clip).Append(((AudioSource)c).isPlaying ? " playing" : "").Append(" vol=").Append(((AudioSource)c).volume.ToString("0.00"));
 		}
 		text.AppendLine();
 		foreach (Transform c in go.transform) Describe(c.gameObject, depth + 1, text);
