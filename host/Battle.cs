@@ -4,6 +4,7 @@ using System;
 using HutongGames.PlayMaker;
 using HutongGames.PlayMaker.Actions;
 using UnityEngine;
+using Zalledex.dbsp;
 
 public static class Battle
 {
@@ -25,10 +26,9 @@ public static class Battle
 		Camera camera2d = uiCamera.AddComponent<Camera>();
 		camera2d.orthographic = true;
 		camera2d.cullingMask = 1 << UiLayer;
-		DbsBattleUi ui = BuildUi(Child(uiCamera, "Anchor"));
-
 		GameObject managerObject = Runtime.SceneObject("BattleManager");
 		DbsBattleManager manager = managerObject.AddComponent<DbsBattleManager>();
+		DbsBattleUi ui = BuildUi(Child(uiCamera, "Anchor"), managerObject);
 		managerObject.AddComponent<FingerDownDetector>();
 		managerObject.AddComponent<FingerUpDetector>();
 		manager.gameendmanager = managerObject.AddComponent<DbsGameEnd>();
@@ -85,6 +85,10 @@ public static class Battle
 		ai.actorcontroller = enemy;
 		enemy.ai = ai;
 
+		// The ki blasts' prefabs: the shot flies by DdsEffFireBall, its trigger body below it.
+		foreach (string name in DbsDataHeader.EffectName)
+			if (name.EndsWith("_ball")) Resources.Add("Prefab/Effect/" + name, Shot(name));
+
 		manager.EventPfsm = EventGraph(Child(managerObject, "EventPfsm"));
 		manager.InputPfsm = Idle(Child(managerObject, "InputPfsm"));
 		manager.specialPlayerPfsm = Idle(Child(managerObject, "SpecialPlayerPfsm"));
@@ -120,13 +124,112 @@ public static class Battle
 		collider.repelhandright = Runtime.Prefab("RepelHandRight");
 		collider.repelhandleft = Runtime.Prefab("RepelHandLeft");
 		actor.ActPfsm = go.AddComponent<PlayMakerFSM>();
-		// Each actor waits in Game_Init until its start event, as startBattle needs.
-		actor.ActPfsm.AddState("Game_Init").AddState("Stand_Wait").AddState("SP_Wait")
-			.Global("INIT_ACTOR", "Stand_Wait").Global("SP_WAIT", "SP_Wait");
+		ActorGraph(actor.ActPfsm, actor, manager.gameObject, name == "p2");
 		return actor;
 	}
 
-	static DbsBattleUi BuildUi(GameObject anchor)
+	static readonly string[] Hits = { "ACT_DAMAGE_BODY", "ACT_DAMAGE_HEAD", "ACT_DAMAGE_HBODY", "ACT_DAMAGE_HHEAD", "ACT_DAMAGE_COMB2",
+		"ACT_DAMAGE_COMB3", "ACT_DAMAGE_COMB4", "ACT_DAMAGE_COMB5", "ACT_DAMAGE_KIDAN", "ACT_DAMAGE_SMASH", "ACT_SP_FISTFIGHT", "ACT_BLOW", "ACT_GBLOW" };
+	static readonly string[] Dodges = { "ACT_STEP_LEFT", "ACT_STEP_RIGHT", "ACT_JUSTAVOID", "ACT_JUSTAVOIDDASH", "ACT_AVOIDDASH_LEFT", "ACT_AVOIDDASH_RIGHT" };
+
+	// ActPfsm: each event the actor's code sends leads to the callbacks its name says. Each actor
+	// waits in Game_Init until its start event, as startBattle needs.
+	static void ActorGraph(PlayMakerFSM fsm, DbsActorController actor, GameObject managerObject, bool npc)
+	{
+		FsmOwnerDefault self = new FsmOwnerDefault();
+		FsmOwnerDefault manager = Target(managerObject);
+		FsmInt combo = fsm.FsmVariables.GetFsmInt("ComboCount");
+		combo.Value = 1;
+		fsm.AddState("Game_Init")
+			.AddState("Stand_Wait").On("ACT_GURAD", "Guard").On("ACT_ACCUMULATE", "Accumulate")
+			.AddState("SP_Wait")
+			.AddState("Damage", Call(self, 0.5f, "resetEffect")).On("FINISHED", "Stand_Wait")
+			.AddState("Guard", Call(self, 0.01f, "Proc_Guard")).On("FINISHED", "Guarding")
+			.AddState("Guarding").On("ACT_ENDGURAD", "GuardEnd").On("ACT_GUARD_DAMAGE", "GuardHit").On("ACT_DAMAGE_SMASH", "GuardCrash")
+			.AddState("GuardHit", Call(self, 0.2f, "Proc_Guard")).On("FINISHED", "Guarding").On("ACT_ENDGURAD", "GuardEnd")
+			.AddState("GuardEnd", Call(self, 0.01f, "endProc_Guard")).On("FINISHED", "Stand_Wait")
+			.AddState("GuardCrash", Call(self, 0.6f, "endProc_GuardCrash")).On("FINISHED", "Stand_Wait")
+			.AddState("Accumulate", Call(self, 0.01f, "startAccumulate")).On("FINISHED", "Accumulating")
+			// The enemy gathers ki for a while; the player, until the button is let go.
+			.AddState("Accumulating", npc ? new FsmStateAction[] { Call(self, 2, "finishAccumulate") } : new FsmStateAction[0])
+			.On("ACT_ENDACCUMULATE", "AccumulateEnd").On("FINISHED", "Stand_Wait")
+			.AddState("AccumulateEnd", Call(self, 0.01f, "finishAccumulate")).On("FINISHED", "Stand_Wait")
+			.AddState("Avoid", Call(self, 0.01f, "Avoid"), Call(self, 0.8f, "endAvoid")).On("FINISHED", "Stand_Wait")
+			.Global("INIT_ACTOR", "Stand_Wait").Global("SP_WAIT", "SP_Wait");
+		foreach (string hit in Hits) fsm.Global(hit, "Damage");
+		if (npc) EnemyGraph(fsm, actor, self, manager, combo);
+		else PlayerGraph(fsm, self, manager, combo);
+	}
+
+	// The player: a tap waits to attack and, held, charges; a hit opens the combo window, where
+	// the next tap goes on with the next blow (the fifth a hook); a far tap fires a ki blast.
+	static void PlayerGraph(PlayMakerFSM fsm, FsmOwnerDefault self, FsmOwnerDefault manager, FsmInt combo)
+	{
+		fsm.AddState("Stand_Wait").On("ACT_WAITATTACK", "WaitAttack").On("ACT_KIDAN", "Kidan");
+		Dodge(fsm.AddState("WaitAttack", Call(self, 0.01f, "waitloopAttack"), Call(self, 0.5f, "chargeStart", (FsmInt)0)).On("FINISHED", "ChargeS")
+			.On("ACT_ATTACK", "Attack").On("ACT_KIDAN", "Kidan").On("ACT_RELEASECHARGE", "Release"));
+		fsm.AddState("ChargeS", Call(self, 0.6f, "chargeStart", (FsmInt)1)).On("FINISHED", "ChargeM")
+			.On("ACT_ATTACK", "Attack").On("ACT_KIDAN", "Kidan").On("ACT_RELEASECHARGE", "Release")
+			.AddState("ChargeM", Call(self, 0.6f, "chargeStart", (FsmInt)2)).On("FINISHED", "ChargeL")
+			.On("ACT_ATTACK", "Smash").On("ACT_KIDAN", "Kidan").On("ACT_RELEASECHARGE", "Release")
+			.AddState("ChargeL").On("ACT_ATTACK", "Blow").On("ACT_KIDAN", "Kidan").On("ACT_RELEASECHARGE", "Release")
+			.AddState("Release", Set(combo, 1)).On("FINISHED", "Stand_Wait")
+			.AddState("Attack", Act<IntCompare>(a => { a.integer1 = combo; a.integer2 = 5; a.equal = a.greaterThan = new FsmEvent("HOOK"); a.lessThan = new FsmEvent("PUNCH"); }))
+			.On("PUNCH", "Punch").On("HOOK", "Hook")
+			.AddState("Punch", Call(self, 0.05f, "PunchAnim", combo), Call(self, 0.1f, "Attack", combo))
+			.On("ACT_COMBO", "Combo").On("ACT_MISSATTACK", "Miss").On("ACT_GUARDATTACK", "Miss")
+			.AddState("Hook", Call(self, 0.05f, "HookAnim", (FsmString)"right"), Call(self, 0.1f, "Hook_Attack", combo))
+			.On("ACT_COMBO", "ComboEnd").On("ACT_MISSATTACK", "Miss").On("ACT_GUARDATTACK", "Miss")
+			.AddState("Smash", Call(self, 0.1f, "Charge_Attack", (FsmString)"smash")).On("FINISHED", "AttackEnd")
+			.AddState("Blow", Call(self, 0.1f, "Charge_Attack", (FsmString)"blow")).On("FINISHED", "AttackEnd")
+			.AddState("AttackEnd", Set(combo, 1), Call(self, 0.4f, "resetEffect")).On("FINISHED", "Stand_Wait");
+		Dodge(fsm.AddState("Combo", Effect(manager, PanelEffect.EffectType.COMBOINDICAT), Add(combo, 1), Call(self, 0.8f, "endAttack"))
+			.On("FINISHED", "ComboEnd").On("ACT_WAITATTACK", "WaitAttack"));
+		fsm.AddState("ComboEnd", Effect(manager, PanelEffect.EffectType.OFFINDICAT), Set(combo, 1), Call(self, 0.3f, "endAttack")).On("FINISHED", "Stand_Wait")
+			.AddState("Miss", Set(combo, 1), Call(self, 0.3f, "resetEffect")).On("FINISHED", "Stand_Wait")
+			.AddState("Kidan", Call(self, 0.1f, "Action_RashKidan", (FsmString)"right"), Call(self, 0.4f, "resetEffect")).On("FINISHED", "Stand_Wait");
+		Dodge(fsm.AddState("Stand_Wait"));
+	}
+
+	// The enemy: what its AI asks for, with the escape marks that give the player a moment to dodge.
+	static void EnemyGraph(PlayMakerFSM fsm, DbsActorController actor, FsmOwnerDefault self, FsmOwnerDefault manager, FsmInt combo)
+	{
+		FsmVariables v = fsm.FsmVariables;
+		FsmOwnerDefault body = Target(actor.actorbase);
+		fsm.AddState("Stand_Wait").On("ACT_ATTACK", "EnemyAttack").On("ACT_CHARGE_ATTACK", "Charge1").On("ACT_CHARGE2_ATTACK", "Charge2")
+			.On("ACT_KIDAN", "Kidan").On("ACT_CHARGE_KIDAN", "ChargeKidan").On("ACT_MOVE_LINE", "MoveLine")
+			.On("ACT_MOVE_FAR", "MoveFar").On("ACT_MOVE_NEAR", "MoveNear");
+		Dodge(fsm.AddState("Stand_Wait"));
+		fsm.AddState("EnemyAttack", Effect(manager, PanelEffect.EffectType.ESCAPEINDICAT), Call(self, 0.01f, "setStateAttack"), Set(combo, 1)).On("FINISHED", "Hit")
+			// check_AttackRash answers ACT_COMBOATTACK or FINISHED; the last call is the state's limit.
+			.AddState("Hit", Call(self, 0.5f, "Attack", combo), Call(self, 0.6f, "check_AttackRash"), Call(self, 3, "endAttack"))
+			.On("ACT_COMBOATTACK", "Combo").On("FINISHED", "AttackEnd").On("ACT_GUARDATTACK", "AttackEnd")
+			.AddState("Combo", Add(combo, 1)).On("FINISHED", "Hit")
+			.AddState("AttackEnd", Effect(manager, PanelEffect.EffectType.OFFINDICAT), Call(self, 0.3f, "endAttack")).On("FINISHED", "Stand_Wait");
+		foreach (string n in new[] { "1", "2" })
+			fsm.AddState("Charge" + n, Effect(manager, PanelEffect.EffectType.ESCAPEINDICAT), Call(self, 0.01f, "chargeStart", (FsmInt)1),
+					Call(self, v.GetFsmFloat("ChargeAvoidTime"), "chargeStart", (FsmInt)2)).On("FINISHED", "Just" + n)
+				.AddState("Just" + n, Effect(manager, PanelEffect.EffectType.JUSTESCAPEINDICAT), Call(self, 0.01f, "chargeStart", (FsmInt)3),
+					Call(self, v.GetFsmFloat("ChargeAvoidJustTime"), "Charge_Attack", (FsmString)(n == "1" ? "smash" : "blow"))).On("FINISHED", "AttackEnd");
+		fsm.AddState("Kidan", Call(self, 0.3f, "Action_RashKidan", v.GetFsmString("RashKidanA")), Call(self, 0.4f, "check_KidanRash"), Call(self, 1, "resetEffect"))
+			.On("ACT_KIDAN", "Kidan").On("FINISHED", "Stand_Wait")
+			.AddState("ChargeKidan", Effect(manager, PanelEffect.EffectType.ESCAPEINDICAT), Call(self, v.GetFsmFloat("ChargeTime"), "Action_ChargeKidan", v.GetFsmString("ChargeHandName")))
+			.On("FINISHED", "AttackEnd")
+			.AddState("MoveLine", Call(self, 0.01f, "check_LineMove"), Call(self, 1, "resetEffect")).On("FINISHED", "Stand_Wait")
+			.AddState("Moving", Call(self, 0.8f, "resetEffect")).On("FINISHED", "Stand_Wait")
+			.AddState("MoveFar", Move(body, actor.farPos), Call(self, 0.01f, "setUpDistance", (FsmString)"far")).On("FINISHED", "Stand_Wait")
+			.AddState("MoveNear", Call(self, 0.01f, "StartMoveNear"), Call(self, 0.8f, "setUpDistance", (FsmString)"near")).On("FINISHED", "Arrive")
+			.AddState("Arrive", Move(body, actor.nearPos), Call(self, 0.01f, "endMoveNear")).On("FINISHED", "Stand_Wait");
+		for (int line = 0; line < 8; line++) fsm.AddState("MoveLine").On("ACT_MOVE_LINE_" + line, "Moving");
+	}
+
+	static PlayMakerFSM Dodge(PlayMakerFSM fsm)
+	{
+		foreach (string d in Dodges) fsm.On(d, "Avoid");
+		return fsm;
+	}
+
+	static DbsBattleUi BuildUi(GameObject anchor, GameObject manager)
 	{
 		DbsBattleUi ui = anchor.AddComponent<DbsBattleUi>();
 		ui.Anchor = anchor;
@@ -137,7 +240,11 @@ public static class Battle
 		ui.playerface = Child(ui.BattleUiPanel, "PlayerFace").AddComponent<UISprite>();
 		ui.enemyface = Child(ui.BattleUiPanel, "EnemyFace").AddComponent<UISprite>();
 		ui.NomalWindow = Child(anchor, "NomalWindow");
-		ui.SpecialButton = Child(ui.NomalWindow, "SpecialButton");
+		// The buttons, on the UI layer where the finger's raycast finds them.
+		Button(ui.NomalWindow, "Guard", new Vector3(-6, -3, 1), manager, "PushGuard", "ReleaseGuard");
+		Button(ui.NomalWindow, "Accumulate", new Vector3(-3, -3, 1), manager, "PushAccumulate", "ReleaseAccumulate");
+		ui.SpecialButton = Button(ui.NomalWindow, "SpecialButton", new Vector3(6, -3, 1), manager, null, null);
+		Message(ui.SpecialButton, manager, "ClickSpecial", UIButtonMessage.Trigger.OnClick);
 		ui.SpecialWindow = Child(anchor, "SpecialWindow");
 		ui.sp1gesture = Gesture(Child(ui.SpecialWindow, "Sp1Gesture"));
 		ui.sp2gesture = Gesture(Child(ui.SpecialWindow, "Sp2Gesture"));
@@ -149,12 +256,12 @@ public static class Battle
 		ui.emptywindow = Child(anchor, "EnergyEmpty");
 		ui.P1DamageDisplayWindow = Child(anchor, "P1Damage");
 		ui.P2DamageDisplayWindow = Child(anchor, "P2Damage");
-		ui.originaldamageobj = Runtime.Prefab("Damage");
+		ui.originaldamageobj = Effect("Damage");
 		ui.originaldamageobj.AddComponent<UILabel>();
 		ui.CombDisplay = Child(anchor, "Comb");
 		ui.CombDisplayP2 = Child(anchor, "CombP2");
-		ui.combObj = Runtime.Prefab("CombNo");
-		ui.combObjP2 = Runtime.Prefab("CombNoP2");
+		ui.combObj = Effect("CombNo");
+		ui.combObjP2 = Effect("CombNoP2");
 		Child(ui.combObj, "Label").AddComponent<UILabel>();
 		Child(ui.combObjP2, "Label").AddComponent<UILabel>();
 		ui.RepelObject = Child(anchor, "Repel");
@@ -234,9 +341,22 @@ public static class Battle
 		return action;
 	}
 
-	static WaitSendMessage Call(FsmOwnerDefault target, float seconds, string method)
+	static FsmOwnerDefault Target(GameObject go) { return new FsmOwnerDefault { OwnerOption = OwnerDefaultOption.SpecifyGameObject, GameObject = new FsmGameObject { Value = go } }; }
+
+	// A callback by name after a delay, with one int or string argument, given or an FSM variable's.
+	static WaitSendMessage Call(FsmOwnerDefault target, FsmFloat seconds, string method, NamedVariable parameter = null)
 	{
-		return Act<WaitSendMessage>(a => { a.gameObject = target; a.time = seconds; a.functionCall = new FunctionCall { FunctionName = method }; });
+		FunctionCall call = new FunctionCall { FunctionName = method, IntParameter = parameter as FsmInt, StringParameter = parameter as FsmString };
+		if (parameter != null) call.ParameterType = parameter is FsmInt ? "int" : "string";
+		return Act<WaitSendMessage>(a => { a.gameObject = target; a.time = seconds; a.functionCall = call; });
+	}
+
+	static SetIntValue Set(FsmInt variable, int value) { return Act<SetIntValue>(a => { a.intVariable = variable; a.intValue = value; }); }
+	static IntAdd Add(FsmInt variable, int n) { return Act<IntAdd>(a => { a.intVariable = variable; a.add = n; }); }
+
+	static MoveObject Move(FsmOwnerDefault what, Transform to)
+	{
+		return Act<MoveObject>(a => { a.gameObject = what; a.targetTransform = new FsmGameObject { Value = to.gameObject }; a.addpos = new FsmVector3 { IsNone = true }; a.addrotate = new FsmVector3 { IsNone = true }; });
 	}
 
 	static PanelEffect Effect(FsmOwnerDefault manager, PanelEffect.EffectType type)
@@ -244,12 +364,27 @@ public static class Battle
 		return Act<PanelEffect>(a => { a.gameObject = manager; a.type = type; });
 	}
 
-	// A panel effect's prefab: it removes itself after two seconds.
+	// A shown effect's prefab: it removes itself after two seconds.
 	static GameObject Effect(string name)
 	{
 		GameObject prefab = Runtime.Prefab(name);
 		prefab.AddComponent<DbsEffDestroySet>();
 		return prefab;
+	}
+
+	// A shot: a charged one ("S-") counts as a charged ki blast where it hits.
+	static GameObject Shot(string name)
+	{
+		GameObject shot = Runtime.Prefab(name);
+		DdsEffFireBall ball = shot.AddComponent<DdsEffFireBall>();
+		ball.translationSpeedZ = 40;
+		ball.destroyTime = 2;
+		if (name.StartsWith("S-")) ball.type = "kidanl";
+		GameObject hit = Box(shot, "Hit", 0, Vector3.zero, new Vector3(0.5f, 0.5f, 0.5f));
+		hit.AddComponent<Rigidbody>();
+		ball.hitcol = hit.GetComponent<BoxCollider>();
+		ball.hitcol.isTrigger = true;
+		return shot;
 	}
 
 	static DbsGestureObject Gesture(GameObject go)
@@ -259,6 +394,22 @@ public static class Battle
 		g.Arrow = Child(go, "Arrow").AddComponent<UISprite>();
 		g.Emblem = Child(go, "Emblem").AddComponent<UISprite>();
 		return g;
+	}
+
+	static GameObject Button(GameObject parent, string name, Vector3 at, GameObject target, string press, string release)
+	{
+		GameObject button = Box(parent, name, UiLayer, at, new Vector3(2, 2, 0.1f));
+		if (press != null) Message(button, target, press, UIButtonMessage.Trigger.OnPress);
+		if (release != null) Message(button, target, release, UIButtonMessage.Trigger.OnRelease);
+		return button;
+	}
+
+	static void Message(GameObject button, GameObject target, string function, UIButtonMessage.Trigger trigger)
+	{
+		UIButtonMessage m = button.AddComponent<UIButtonMessage>();
+		m.target = target;
+		m.functionName = function;
+		m.trigger = trigger;
 	}
 
 	static UISlider Slider(DbsBattleUi ui, string path) { return Child(ui.Anchor, path).AddComponent<UISlider>(); }

@@ -224,7 +224,13 @@ public static class Game
 		return true;
 	}
 
-	public static bool Tap(string path) { return Press(path) && Release(path); }
+	// A tap holds the pointer for a tenth of a second, as a finger does.
+	public static bool Tap(string path)
+	{
+		if (!Press(path)) return false;
+		Wait(0.1f);
+		return Release(path);
+	}
 
 	public static void Drag(float dx, float dy)
 	{
@@ -257,6 +263,7 @@ public static class Game
 		text.Append(new string(' ', depth * 2)).Append(go.name);
 		Vector3 at = go.transform.localPosition;
 		if (at != Vector3.zero) text.Append(" @").Append(at.x.ToString("0")).Append(',').Append(at.y.ToString("0"));
+		if (at.z != 0) text.Append(',').Append(at.z.ToString("0"));
 		Quaternion turn = go.transform.localRotation;
 		if (turn.y != 0) text.Append(" turn=").Append(((360 + 2 * Math.Atan2(turn.y, turn.w) * 180 / Math.PI) % 360).ToString("0"));
 		foreach (Component c in go.GetComponents<Component>())

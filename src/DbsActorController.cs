@@ -290,7 +290,7 @@ public class DbsActorController : MonoBehaviour
 				}
 			}
 			//　AI思考ルーチン開始
-			ai.UpdateThinking((float)tairyoku_now / (float)tairyoku_max);
+			ai.UpdateThinking((float)tairyoku_now / (float)tairyoku_max * 100);
 		}
 	}
 	
@@ -771,13 +771,13 @@ public class DbsActorController : MonoBehaviour
 						if (invincibletime <= 0)
 						{
 							// The first punch opens a one-second window. A second comb1 inside it
-							// clears the damage local.
+							// deals no damage.
 							invincibletime = 1f;
 						}
 						//　無敵時間なら
 						else
 						{
-							damage = 0;
+							damage_nodef = 0;
 						}
 					}
 				}
@@ -1932,7 +1932,7 @@ public class DbsActorController : MonoBehaviour
 		else if (parts.Equals("left"))
 		{
 			sp_lefthand = Instantiate(kidan_effect) as GameObject;
-			sp_lefthand.transform.Translate(Righthand.position);
+			sp_lefthand.transform.Translate(Lefthand.position);
 			sp_lefthand.transform.Rotate(this.gameObject.transform.rotation.eulerAngles);
 			Destroy(sp_lefthand, 1);
 		}
@@ -2013,7 +2013,7 @@ public class DbsActorController : MonoBehaviour
 		else if (parts.Equals("left"))
 		{
 			sp_lefthand = Instantiate(chargekidan_effect) as GameObject;
-			sp_lefthand.transform.Translate(Righthand.position);
+			sp_lefthand.transform.Translate(Lefthand.position);
 			sp_lefthand.transform.Rotate(this.gameObject.transform.rotation.eulerAngles);
 			Destroy(sp_lefthand, 1);
 		}

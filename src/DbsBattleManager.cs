@@ -435,7 +435,7 @@ public class DbsBattleManager : MonoBehaviour {
 	// ボタンが押される
 	void ClickSpecial()
 	{
-		if(Time.timeScale < 0)
+		if(Time.timeScale <= 0)
 			return;
 		
 		playerActor.SendMessage("ChangeModeSpecial");

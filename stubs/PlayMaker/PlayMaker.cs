@@ -165,12 +165,12 @@ public class PlayMakerFSM : MonoBehaviour
 	public HutongGames.PlayMaker.FsmVariables FsmVariables { get { return variables; } }
 	public string ActiveStateName { get { State s = active ?? start; return s == null ? "" : s.name; } }
 
-	// The graph, as the host's table gives it: the first state is the start state.
+	// The graph, as the host's table gives it: the first state is the start state; a state named
+	// again is taken up again, to add transitions.
 	public PlayMakerFSM AddState(string name, params HutongGames.PlayMaker.FsmStateAction[] actions)
 	{
-		building = new State { name = name, actions = actions };
+		if (!states.TryGetValue(name, out building)) states[name] = building = new State { name = name, actions = actions };
 		foreach (HutongGames.PlayMaker.FsmStateAction a in actions) a.Fsm = Fsm;
-		states[name] = building;
 		if (start == null) start = building;
 		return this;
 	}

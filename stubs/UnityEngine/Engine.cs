@@ -113,9 +113,17 @@ namespace UnityEngine
 	{
 		public static string Folder { get { return Path.Combine(AppContext.BaseDirectory, "Resources"); } }
 
+		static readonly Dictionary<string, Object> prefabs = new Dictionary<string, Object>();
+
+		// The host's prefabs whose contents the code relies on, by path.
+		public static void Add(string path, Object prefab) { prefabs[path] = prefab; }
+		internal static void Reset() { prefabs.Clear(); }
+
 		public static Object Load(string path) { return Load(path, null); }
 		public static Object Load(string path, Type systemTypeInstance)
 		{
+			Object added;
+			if (prefabs.TryGetValue(path, out added)) return added;
 			foreach (string ext in new[] { ".bytes", ".txt" })
 			{
 				string file = Path.Combine(Folder, path + ext);

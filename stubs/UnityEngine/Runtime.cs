@@ -44,6 +44,7 @@ namespace UnityEngine
 			Input.Reset();
 			PlayerPrefs.Reset();
 			Physics.Reset();
+			Resources.Reset();
 			RenderSettings.fog = false;
 		}
 

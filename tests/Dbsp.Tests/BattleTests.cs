@@ -24,6 +24,7 @@ public class BattleTests
 			Assert.Contains("Time \"180\"", screen);
 			Game.Wait(4);
 			Assert.Equal(DbsBattleManager.MANAGER_STATE.BATTLE, Play.Manager.state);
+			Enemy.thinking = false;
 			Assert.DoesNotContain("Time \"180\"", Game.Show("BattleUi"));
 
 			Game.Wait(185);
@@ -48,6 +49,7 @@ public class BattleTests
 			play.ToBattle("QuestButton(Clone)#1");
 			Assert.Equal(DbsSceneMng.SCENE_MODE.SCENE_BATTLE, Play.Scenes.NowScene);
 			Assert.Equal(2, Play.Data.QuestData.QuestContents);
+			Enemy.thinking = false;
 			Game.Wait(125);
 			Assert.Equal(DbsSceneMng.SCENE_MODE.SCENE_RESULT, Play.Scenes.NowScene);
 			Assert.Equal(1, Play.Data.battlestate);
@@ -62,6 +64,8 @@ public class BattleTests
 		{
 			play.ToStage();
 			play.ToBattle();
+			Enemy.thinking = false;
+			Game.Wait(1);
 			for (int wave = 0; wave < 2; wave++)
 			{
 				Assert.Equal(DbsBattleManager.MANAGER_STATE.BATTLE, Play.Manager.state);
