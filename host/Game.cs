@@ -53,7 +53,9 @@ public static class Game
 		Runtime.SceneObject("DbsStoreMng").AddComponent<DbsStoreMng>();
 		GameObject sound = Runtime.SceneObject("DbsSoundManager");
 		DbsSoundManager soundMng = sound.AddComponent<DbsSoundManager>();
-		soundMng.SeListObject = Child(sound, "SeList");
+		// Code makes the effects under SeList (StopSE looks them up), so it is a plain object.
+		soundMng.SeListObject = new GameObject("SeList");
+		soundMng.SeListObject.transform.parent = sound.transform;
 		soundMng.clipsSYSTEMSE = Enumerable.Range(0, 17).Select(i => new AudioClip { name = "System_" + i }).ToArray();
 
 		GameObject progress = Runtime.SceneObject("ProgressScene");
@@ -141,6 +143,7 @@ public static class Game
 		back.NextProgressNo = DbsSceneMng.SCENE_MODE.SCENE_STAGE;
 		Hidden(Child(anchor, "MenuScene/Help"));
 		Menus.Build(panel, anchor, collection);
+		Rewards.Build(panel, anchor);
 	}
 
 	internal static GameObject Child(GameObject parent, string path) { return parent.transform.Find(path).gameObject; }

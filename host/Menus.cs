@@ -70,10 +70,11 @@ static class Menus
 	}
 
 	// A collection's text panel and its model on the pedestal, shown by the scenes that use them.
+	// Collection3D starts shown: after a battle, state 41 finds it again by GameObject.Find.
 	public static void Model(GameObject anchor, GameObject collection)
 	{
 		Game.Hidden(Game.Child(anchor, "PanelCollection")).AddComponent<DbsCollection2d>();
-		Game.Hidden(Game.Child(collection, "Collection3D")).AddComponent<DbsCollectionRoll>();
+		Game.Child(collection, "Collection3D").AddComponent<DbsCollectionRoll>();
 	}
 
 	static GameObject Card(GameObject scene, string path, int mode, int no)

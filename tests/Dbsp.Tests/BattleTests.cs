@@ -72,7 +72,7 @@ public class BattleTests
 			Game.Wait(6);
 			Assert.Equal(DbsSceneMng.SCENE_MODE.SCENE_RESULT, Play.Scenes.NowScene);
 			Assert.Equal(1, Play.Data.battlestate);
-			Assert.Equal(100, Play.Data.AddStatusExp);
+			Assert.Equal(100, Play.Data.StatusExp + Play.Data.AddStatusExp);	// the result counts it up
 			Assert.Equal(2, Play.Data.QuestOpen[0]);
 			Assert.Equal(1, Play.Data.QuestOpen[1]);
 			Assert.DoesNotContain("Exception", play.Output);

@@ -39,11 +39,11 @@ public class Play : IDisposable
 		while (Scenes.MessageWindowFlg) Game.Tap("MessageWindow");
 	}
 
-	// From stage select: the first stage's quest list, a tap on one of its quests, then the battle
-	// to the end of its prologue.
-	public void ToBattle(string questButton = "QuestButton(Clone)")
+	// From stage select: the first stage's (or the given centred stage's) quest list, a tap on one
+	// of its quests, then the battle to the end of its prologue.
+	public void ToBattle(string questButton = "QuestButton(Clone)", string stageButton = "StageButton(Clone)#0")
 	{
-		Game.Tap("StageButton(Clone)#0");
+		Game.Tap(stageButton);
 		Game.Wait(1);
 		Game.Tap(questButton);
 		Game.Wait(12);

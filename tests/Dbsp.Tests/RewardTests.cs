@@ -1,0 +1,86 @@
+using System;
+using UnityEngine;
+using Xunit;
+
+public class RewardTests
+{
+	static readonly float[] Here = { 35.0f, 139.0f };
+	static DbsActorController Enemy { get { return Play.Manager.enemyActor.GetComponent<DbsActorController>(); } }
+
+	// Brings each wave down through the game's damage path until the battle is left.
+	static void WinBattle()
+	{
+		for (int frame = 0; frame < 3600 && Play.Scenes.NowScene == DbsSceneMng.SCENE_MODE.SCENE_BATTLE; frame++)
+		{
+			if (GameObject.Find("BattleManager") != null && Play.Manager.state == DbsBattleManager.MANAGER_STATE.BATTLE && !Enemy.isDown())
+				Enemy.Attacked("kidan:kidans");
+			Game.Step();
+		}
+	}
+
+	// Saves a change to the data, then starts again on stage select with it loaded.
+	static void StartWith(Play play, Action<DbsCommonData> change, float[] location = null)
+	{
+		play.ToTitle(null, location);
+		change(Play.Data);
+		Play.Data.Save();
+		play.ToStage(location);
+	}
+
+	// The radar used today finds the lowest ball not owned; a win on quest 2-1 takes it.
+	[Theory]
+	[InlineData(0, "DBDISCOVERY\n[scene] RESULT\n")]
+	[InlineData(6, "DBDISCOVERY\n[scene] XENLON\n[scene] GETCOLLECTIONSELECT\n")]
+	public void ABallFoundByTheRadarIsShownThenTheResultOrAtTheSeventhXenlon(int owned, string scenes)
+	{
+		using (Play play = new Play())
+		{
+			StartWith(play, d =>
+			{
+				d.DbGetMode = DateTime.Now.Year * 10000 + DateTime.Now.Month * 100 + DateTime.Now.Day;
+				for (int i = 0; i < owned; i++) d.DragonBall[i] = 1;
+				d.GetColection[1] = 1;
+			}, Here);
+			Game.Drag(-300, 0);
+			Game.Wait(1);
+			play.ToBattle("QuestButton(Clone)", "StageButton(Clone)#1");
+			WinBattle();
+			Assert.Equal(DbsSceneMng.SCENE_MODE.SCENE_DBDISCOVERY, Play.Scenes.NowScene);
+			Assert.Equal(120, Play.Data.AddStatusExp);
+			Assert.Equal(1, Play.Data.QuestOpen[14]);
+			Assert.Equal(1, Play.Data.DragonBall[owned]);
+			Assert.Contains("[result_dorBall" + (owned + 1) + "]", Game.Show("DbDiscoveryScene/DB1"));
+			Game.Wait(16);
+			Assert.Contains("[scene] BATTLE\n[scene] " + scenes, play.Output.Replace("\r", ""));
+		}
+	}
+
+	[Fact]
+	public void TheRewardPickMarksTheChosenCollectionOwnedAndResetsTheBalls()
+	{
+		using (Play play = new Play())
+		{
+			play.ToTitle();
+			for (int i = 0; i < 7; i++) Play.Data.DragonBall[i] = 1;
+			Play.Data.GetColection[1] = 1;
+			Play.Data.GetColection[6] = 1;
+			Game.Tap("TitleScene/StartButton");
+			Game.Wait(5);
+			Game.Tap("GetSenzScene");
+			Game.Wait(10);											// stage select with seven balls: Xenlon, then the pick
+			Assert.Equal(DbsSceneMng.SCENE_MODE.SCENE_GETCOLLECTIONSELECT, Play.Scenes.NowScene);
+			Game.Tap("MessageWindow");
+			Assert.Contains("Background [status_hissatu_kyara2]", Game.Show("PanelCollectionSelect"));
+			Game.Tap("CollectionSelectButton(Clone)#1");
+			Game.Wait(1);
+			Assert.Contains("Background [status_hissatu_kyara1]", Game.Show("PanelCollectionSelect"));
+			Assert.NotEqual("", Game.Show("Collection3D/dodoria(Clone)"));
+			Game.Tap("GetCollectionSelectScene/Button");
+			Game.Wait(3);
+			Assert.Equal(DbsSceneMng.SCENE_MODE.SCENE_STAGE, Play.Scenes.NowScene);
+			Assert.Equal(new byte[] { 1, 2 }, new[] { Play.Data.GetColection[1], Play.Data.GetColection[6] });
+			Assert.Equal(new byte[7], Play.Data.DragonBall);
+			Assert.Equal(1, Play.Data.DragonBallAllGetCount);
+		}
+	}
+}
