@@ -1,5 +1,5 @@
 // The screens after a won battle: the result (its count-up on the shared status view), the
-// ball discovery, Xenlon and the reward pick with its list and preview.
+// collection reward, the ball discovery, Xenlon and the reward pick with its list and preview.
 using UnityEngine;
 
 static class Rewards
@@ -9,6 +9,9 @@ static class Rewards
 		Game.Child(panel, "ResultScene").AddComponent<DbsResult>();
 		Game.Child(panel, "DbDiscoveryScene").AddComponent<DbsDiscovery>();
 		Game.Child(panel, "XenlonScene").AddComponent<DbsXenlon>();
+		GameObject get = Game.Child(panel, "GetCollectionScene");
+		get.AddComponent<DbsGetCollection>();
+		get.AddComponent<DbsClickSceneChangeReq>().NextProgressNo = DbsSceneMng.SCENE_MODE.SCENE_STAGE;
 
 		// The reward pick: a button per candidate, the preview panel, and OK, which goes on.
 		GameObject pick = Game.Child(panel, "GetCollectionSelectScene");

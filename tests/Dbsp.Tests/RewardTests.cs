@@ -27,6 +27,28 @@ public class RewardTests
 		play.ToStage(location);
 	}
 
+	[Fact]
+	public void AQuestsRewardCollectionIsShownBeforeTheResult()
+	{
+		using (Play play = new Play())
+		{
+			play.ToStage();
+			Play.Data.QuestOpen[5] = 1;
+			play.ToBattle("QuestButton(Clone)#1");					// quest 1-6, won when its time runs out
+			Game.Wait(125);
+			Assert.Equal(DbsSceneMng.SCENE_MODE.SCENE_GETCOLLECTION, Play.Scenes.NowScene);
+			Assert.Equal(100, Play.Data.AddStatusExp);
+			Assert.Equal(1, Play.Data.QuestOpen[6]);
+			Assert.Equal(0, Play.Data.SelectCollectionGet);
+			Assert.Equal(2, Play.Data.GetColection[0]);
+			Assert.NotEqual("", Game.Show("Collection3D/goku_0(Clone)"));
+			Game.Tap("GetCollectionScene");
+			Game.Wait(3);
+			Assert.Equal(DbsSceneMng.SCENE_MODE.SCENE_RESULT, Play.Scenes.NowScene);
+			Assert.Equal("", Game.Show("Collection3D"));
+		}
+	}
+
 	// The radar used today finds the lowest ball not owned; a win on quest 2-1 takes it.
 	[Theory]
 	[InlineData(0, "DBDISCOVERY\n[scene] RESULT\n")]
