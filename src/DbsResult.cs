@@ -135,16 +135,6 @@ public class DbsResult : MonoBehaviour {
           d.AddStatusExp = 0;
           s.ButtonFlg = false;
 
-          //REQの状態を更新しておく
-          d.StatusExpLevel = 0;
-          for (int i = 0; i < DbsDataHeader.LEVELUP_MAX - 1; i++) {
-            if (d.StatusExp >= d.LevelupData[i+1].Exp) {
-              d.StatusExpLevel = i+1;
-            } else {
-              break;
-            }
-          }
-
           //ポイント変化終了なら
           s.StatusViewSeting(1);
         }

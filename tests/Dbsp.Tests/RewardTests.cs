@@ -28,6 +28,26 @@ public class RewardTests
 	}
 
 	[Fact]
+	public void ASkipAddsTheRestAtOnceAndStillShowsTheLevelUp()
+	{
+		using (Play play = new Play())
+		{
+			play.ToStage();
+			play.ToBattle();
+			WinBattle();
+			while (Play.Data.AddStatusExp == 100) Game.Step();		// quest 1-1's first clear, counting up
+			Assert.Equal(DbsSceneMng.SCENE_MODE.SCENE_RESULT, Play.Scenes.NowScene);
+			Assert.InRange(Play.Data.StatusExp, 1, 49);
+			Game.Tap("ResultScene");
+			Assert.Contains("Congratulations!", Game.Show("MessageWindow"));
+			Assert.Contains("LevelNo \"2\"", Game.Show("StatuViewScene"));
+			Assert.Equal(50, Play.Data.StatusExp);					// level 2 at 50; the rest counts on
+			Game.Tap("MessageWindow");
+			Assert.Contains("You levelled up!", Game.Show("MessageWindow"));
+		}
+	}
+
+	[Fact]
 	public void AQuestsRewardCollectionIsShownBeforeTheResult()
 	{
 		using (Play play = new Play())
