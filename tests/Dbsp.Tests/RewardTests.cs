@@ -55,6 +55,7 @@ public class RewardTests
 			play.ToStage();
 			Play.Data.QuestOpen[5] = 1;
 			play.ToBattle("QuestButton(Clone)#1");					// quest 1-6, won when its time runs out
+			Enemy.thinking = false;
 			Game.Wait(125);
 			Assert.Equal(DbsSceneMng.SCENE_MODE.SCENE_GETCOLLECTION, Play.Scenes.NowScene);
 			Assert.Equal(100, Play.Data.AddStatusExp);
