@@ -250,6 +250,19 @@ public static class Game
 		Step();
 	}
 
+	// A stroke: the pointer held through the screen points (x, y pairs), a step a frame.
+	public static void Draw(IList<float> points)
+	{
+		for (int i = 0; i + 1 < points.Count; i += 2)
+		{
+			Input.mousePosition = new Vector3(points[i], points[i + 1], 0);
+			Input.mouseHeld = true;
+			Step();
+		}
+		Input.mouseHeld = false;
+		Step();
+	}
+
 	// The text form of the screen: the active objects with their label texts, sprite names,
 	// slider values and sounds (clip, playing, volume), and a model's turn.
 	public static string Show(string path)

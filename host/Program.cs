@@ -1,6 +1,6 @@
 // Options: --data <folder> --server <url> --seed <n> --location <lat>,<lon>
 // Commands, from the arguments or else standard input: wait <s>, tap <path>, press <path>,
-// release <path>, drag <dx> <dy>, show [path], quit.
+// release <path>, drag <dx> <dy>, draw <x> <y> <x> <y> ..., show [path], quit.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -8,7 +8,7 @@ using System.Linq;
 
 public static class Program
 {
-	static readonly string[] Commands = { "wait", "tap", "press", "release", "drag", "show", "quit" };
+	static readonly string[] Commands = { "wait", "tap", "press", "release", "drag", "draw", "show", "quit" };
 
 	public static int Main(string[] args)
 	{
@@ -48,6 +48,12 @@ public static class Program
 				case "press": Game.Press(words[++i]); break;
 				case "release": Game.Release(words[++i]); break;
 				case "drag": Game.Drag(float.Parse(words[++i], CultureInfo.InvariantCulture), float.Parse(words[++i], CultureInfo.InvariantCulture)); break;
+				case "draw":
+					List<float> points = new List<float>();
+					float value;
+					while (i + 1 < words.Count && float.TryParse(words[i + 1], NumberStyles.Float, CultureInfo.InvariantCulture, out value)) { points.Add(value); i++; }
+					Game.Draw(points);
+					break;
 				case "show":
 					string path = i + 1 < words.Count && !Commands.Contains(words[i + 1]) ? words[++i] : null;
 					Console.Write(Game.Show(path));

@@ -252,7 +252,7 @@ public class GestureSystem : MonoBehaviour {
 
         }
 
-        Output = Output.Replace("\n", " ");
+        Output = Output.Replace("\n", " ").TrimStart();
 
         System.Char delimiter = ' ';
 
