@@ -89,12 +89,12 @@ public static class Battle
 		foreach (string name in DbsDataHeader.EffectName)
 			if (name.EndsWith("_ball")) Resources.Add("Prefab/Effect/" + name, Shot(name));
 
-		manager.EventPfsm = EventGraph(Child(managerObject, "EventPfsm"));
-		manager.InputPfsm = Idle(Child(managerObject, "InputPfsm"));
-		manager.specialPlayerPfsm = Idle(Child(managerObject, "SpecialPlayerPfsm"));
-		manager.specialEnemyPfsm = Idle(Child(managerObject, "SpecialEnemyPfsm"));
-		manager.cameraPfsm = Idle(view);
+		manager.EventPfsm = EventGraph(Child(managerObject, "EventPfsm"), Child(field, "EntryOffset"));
 		manager.qtepanel = BuildQte(Child(uiCamera, "Anchor/Qte"), manager.gesturesystem, player);
+		manager.InputPfsm = InputGraph(Child(managerObject, "InputPfsm"), managerObject, ui.gameObject, manager.qtepanel.gameObject);
+		manager.specialPlayerPfsm = SpecialGraph(Child(managerObject, "SpecialPlayerPfsm"), true);
+		manager.specialEnemyPfsm = SpecialGraph(Child(managerObject, "SpecialEnemyPfsm"), false);
+		manager.cameraPfsm = CameraGraph(view, Child(rig, "Home"), enemy.actorbase);
 	}
 
 	static DbsActorController Actor(DbsBattleManager manager, GameObject field, string name, Vector3 near, Vector3 far)
@@ -165,20 +165,26 @@ public static class Battle
 	// the next tap goes on with the next blow (the fifth a hook); a far tap fires a ki blast.
 	static void PlayerGraph(PlayMakerFSM fsm, FsmOwnerDefault self, FsmOwnerDefault manager, FsmInt combo)
 	{
-		fsm.AddState("Stand_Wait").On("ACT_WAITATTACK", "WaitAttack").On("ACT_KIDAN", "Kidan");
+		fsm.AddState("Stand_Wait").On("ACT_WAITATTACK", "WaitAttack").On("ACT_KIDAN", "Kidan").On("CK_SPECIAL", "SpecialSelect")
+			.AddState("SpecialSelect", Act<DbsCallSystemSe>(a => { a.seno = 1; }), Call(self, 0.01f, "StartSelectSpecial")).On("CK_NG", "SpecialMiss")
+			.AddState("SpecialMiss", Call(self, 0.01f, "MissSelectSpecial")).On("FINISHED", "Stand_Wait");
 		Dodge(fsm.AddState("WaitAttack", Call(self, 0.01f, "waitloopAttack"), Call(self, 0.5f, "chargeStart", (FsmInt)0)).On("FINISHED", "ChargeS")
 			.On("ACT_ATTACK", "Attack").On("ACT_KIDAN", "Kidan").On("ACT_RELEASECHARGE", "Release"));
 		fsm.AddState("ChargeS", Call(self, 0.6f, "chargeStart", (FsmInt)1)).On("FINISHED", "ChargeM")
 			.On("ACT_ATTACK", "Attack").On("ACT_KIDAN", "Kidan").On("ACT_RELEASECHARGE", "Release")
 			.AddState("ChargeM", Call(self, 0.6f, "chargeStart", (FsmInt)2)).On("FINISHED", "ChargeL")
-			.On("ACT_ATTACK", "Smash").On("ACT_KIDAN", "Kidan").On("ACT_RELEASECHARGE", "Release")
-			.AddState("ChargeL").On("ACT_ATTACK", "Blow").On("ACT_KIDAN", "Kidan").On("ACT_RELEASECHARGE", "Release")
+			.On("ACT_ATTACK", "Smash").On("ACT_KIDAN", "ChargeKidan").On("ACT_RELEASECHARGE", "Release")
+			.AddState("ChargeL").On("ACT_ATTACK", "Blow").On("ACT_KIDAN", "ChargeKidan").On("ACT_RELEASECHARGE", "Release")
+			// A charge let go far away fires a charged ki blast, if ki allows.
+			.AddState("ChargeKidan", Act<CheckKiryoku>(a => { a.actorObject = self; a.checkkiryoku = 10; a.okEvent = new FsmEvent("CHARGED"); a.ngEvent = new FsmEvent("PLAIN"); }))
+			.On("CHARGED", "ChargeShot").On("PLAIN", "Kidan")
+			.AddState("ChargeShot", Call(self, 0.1f, "Action_ChargeKidan", (FsmString)"right"), Call(self, 0.4f, "resetEffect")).On("FINISHED", "Stand_Wait")
 			.AddState("Release", Set(combo, 1)).On("FINISHED", "Stand_Wait")
 			.AddState("Attack", Act<IntCompare>(a => { a.integer1 = combo; a.integer2 = 5; a.equal = a.greaterThan = new FsmEvent("HOOK"); a.lessThan = new FsmEvent("PUNCH"); }))
 			.On("PUNCH", "Punch").On("HOOK", "Hook")
-			.AddState("Punch", Call(self, 0.05f, "PunchAnim", combo), Call(self, 0.1f, "Attack", combo))
+			.AddState("Punch", Act<ActionComb>(a => { a.gameObject = self; }), Call(self, 0.05f, "PunchAnim", combo), Call(self, 0.1f, "Attack", combo))
 			.On("ACT_COMBO", "Combo").On("ACT_MISSATTACK", "Miss").On("ACT_GUARDATTACK", "Miss")
-			.AddState("Hook", Call(self, 0.05f, "HookAnim", (FsmString)"right"), Call(self, 0.1f, "Hook_Attack", combo))
+			.AddState("Hook", Act<ActionComb>(a => { a.gameObject = self; }), Call(self, 0.05f, "HookAnim", (FsmString)"right"), Call(self, 0.1f, "Hook_Attack", combo))
 			.On("ACT_COMBO", "ComboEnd").On("ACT_MISSATTACK", "Miss").On("ACT_GUARDATTACK", "Miss")
 			.AddState("Smash", Call(self, 0.1f, "Charge_Attack", (FsmString)"smash")).On("FINISHED", "AttackEnd")
 			.AddState("Blow", Call(self, 0.1f, "Charge_Attack", (FsmString)"blow")).On("FINISHED", "AttackEnd")
@@ -198,7 +204,9 @@ public static class Battle
 		FsmOwnerDefault body = Target(actor.actorbase);
 		fsm.AddState("Stand_Wait").On("ACT_ATTACK", "EnemyAttack").On("ACT_CHARGE_ATTACK", "Charge1").On("ACT_CHARGE2_ATTACK", "Charge2")
 			.On("ACT_KIDAN", "Kidan").On("ACT_CHARGE_KIDAN", "ChargeKidan").On("ACT_MOVE_LINE", "MoveLine")
-			.On("ACT_MOVE_FAR", "MoveFar").On("ACT_MOVE_NEAR", "MoveNear");
+			.On("ACT_MOVE_FAR", "MoveFar").On("ACT_MOVE_NEAR", "MoveNear").On("START_SPECIAL_A", "SpecialA").On("START_SPECIAL_B", "SpecialB")
+			.AddState("SpecialA", Call(self, 0.01f, "StartAISpecialNo", (FsmInt)0)).On("FINISHED", "Stand_Wait")
+			.AddState("SpecialB", Call(self, 0.01f, "StartAISpecialNo", (FsmInt)1)).On("FINISHED", "Stand_Wait");
 		Dodge(fsm.AddState("Stand_Wait"));
 		fsm.AddState("EnemyAttack", Effect(manager, PanelEffect.EffectType.ESCAPEINDICAT), Call(self, 0.01f, "setStateAttack"), Set(combo, 1)).On("FINISHED", "Hit")
 			// check_AttackRash answers ACT_COMBOATTACK or FINISHED; the last call is the state's limit.
@@ -213,7 +221,8 @@ public static class Battle
 					Call(self, v.GetFsmFloat("ChargeAvoidJustTime"), "Charge_Attack", (FsmString)(n == "1" ? "smash" : "blow"))).On("FINISHED", "AttackEnd");
 		fsm.AddState("Kidan", Call(self, 0.3f, "Action_RashKidan", v.GetFsmString("RashKidanA")), Call(self, 0.4f, "check_KidanRash"), Call(self, 1, "resetEffect"))
 			.On("ACT_KIDAN", "Kidan").On("FINISHED", "Stand_Wait")
-			.AddState("ChargeKidan", Effect(manager, PanelEffect.EffectType.ESCAPEINDICAT), Call(self, v.GetFsmFloat("ChargeTime"), "Action_ChargeKidan", v.GetFsmString("ChargeHandName")))
+			.AddState("ChargeKidan", Effect(manager, PanelEffect.EffectType.ESCAPEINDICAT), Call(self, v.GetFsmFloat("ChargeTime"), "Action_ChargeKidan", v.GetFsmString("ChargeHandName")),
+				Act<CreateActorEffectObject>(a => { a.actorObject = self; a.effecttype = DbsActorHeader.ActorEffectType.chargekidaneffect; a.spawnType = CreateActorEffectObject.SPAWNTYPE.RIGHTHAND; a.spawnPoint = v.GetFsmGameObject("SpawnPoint"); a.storeObject = v.GetFsmGameObject("tmpEffect"); }))
 			.On("FINISHED", "AttackEnd")
 			.AddState("MoveLine", Call(self, 0.01f, "check_LineMove"), Call(self, 1, "resetEffect")).On("FINISHED", "Stand_Wait")
 			.AddState("Moving", Call(self, 0.8f, "resetEffect")).On("FINISHED", "Stand_Wait")
@@ -311,15 +320,22 @@ public static class Battle
 	}
 
 	// EventPfsm: the prologue, the waves and the endings call the manager back by name.
-	static PlayMakerFSM EventGraph(GameObject go)
+	// EventPfsm: the enemy's entry (its animation played through), the waves and the endings call
+	// the manager back by name.
+	static PlayMakerFSM EventGraph(GameObject go, GameObject entryOffset)
 	{
 		PlayMakerFSM fsm = go.AddComponent<PlayMakerFSM>();
-		FsmOwnerDefault manager = new FsmOwnerDefault { OwnerOption = OwnerDefaultOption.SpecifyGameObject, GameObject = fsm.FsmVariables.GetFsmGameObject("BattleManager") };
+		FsmOwnerDefault manager = Var(fsm, "BattleManager");
+		FsmOwnerDefault enemy = Var(fsm, "EnemyActor");
 		fsm.AddState("Wait")
-			.AddState("Prologue", Effect(manager, PanelEffect.EffectType.READY), Call(manager, 2, "endPrologue")).On("FINISHED", "Fight")
+			.AddState("Prologue", Effect(manager, PanelEffect.EffectType.READY), Entry(enemy, entryOffset)).On("ENTRY", "Entering")
+			.AddState("Entering", Entered(enemy)).On("ENTERED", "Ready")
+			.AddState("Ready", Call(manager, 1, "endPrologue")).On("FINISHED", "Fight")
 			.AddState("Fight", Effect(manager, PanelEffect.EffectType.FIGHT)).On("FINISHED", "Wait")
 			.AddState("EnemyDown", Call(manager, 1, "endDownEnemy"))
-			.AddState("EnemyEntry", Call(manager, 1, "endEntryEnemy"))
+			.AddState("EnemyEntry", Entry(enemy, entryOffset)).On("ENTRY", "NextEntering")
+			.AddState("NextEntering", Entered(enemy)).On("ENTERED", "NextReady")
+			.AddState("NextReady", Call(manager, 0.2f, "endEntryEnemy"))
 			.AddState("GameClear", Effect(manager, PanelEffect.EffectType.CLEAR), Call(manager, 2, "endGameClear"))
 			.AddState("TimeUp", Effect(manager, PanelEffect.EffectType.TIMEUP), Call(manager, 2, "endGameOver"))
 			.AddState("GameOver", Effect(manager, PanelEffect.EffectType.LOSE), Call(manager, 2, "endGameOver"))
@@ -332,6 +348,129 @@ public static class Battle
 
 	static PlayMakerFSM Idle(GameObject go) { return go.AddComponent<PlayMakerFSM>().AddState("Wait"); }
 
+	// The enemy's entry animation: played, then waited for to its end.
+	static PlayCorrectingAnimation Entry(FsmOwnerDefault enemy, GameObject offset)
+	{
+		return Act<PlayCorrectingAnimation>(a => { a.baseObject = a.animationObject = enemy; a.animName = "entry"; a.positionBase = new FsmObject { Value = offset.transform }; a.blendTime = 0f; a.startEvent = new FsmEvent("ENTRY"); });
+	}
+	static AnimationFinished Entered(FsmOwnerDefault enemy)
+	{
+		return Act<AnimationFinished>(a => { a.gameObject = enemy; a.animName = "entry"; a.finishEvent = new FsmEvent("ENTERED"); });
+	}
+
+	// InputPfsm: what a finger does in each mode: strokes recorded for a special's gesture or a
+	// QTE's, taps and flicks counted in a rash or swipe QTE.
+	static PlayMakerFSM InputGraph(GameObject go, GameObject managerObject, GameObject ui, GameObject qte)
+	{
+		PlayMakerFSM fsm = go.AddComponent<PlayMakerFSM>();
+		FsmOwnerDefault manager = Target(managerObject), panel = Target(qte);
+		fsm.AddState("Nomal")
+			.AddState("SpSelect", Call(Target(ui), 0.01f, "StartGesture")).On("EVENT_DOWN", "SpDraw")
+			.AddState("SpDraw", Call(manager, 0.01f, "StartMouseRecord"), Call(manager, 0.01f, "setGestureLineFlg", (FsmBool)true)).On("EVENT_UP", "SpCheck")
+			.AddState("SpCheck", Call(manager, 0.01f, "StopMouseRecord"), Call(manager, 0.01f, "setGestureLineFlg", (FsmBool)false), Call(manager, 0.02f, "checkSpecialGesture"))
+			.AddState("Qte").On("EVENT_DOWN", "QteDraw")
+			.AddState("QteDraw", Call(manager, 0.01f, "StartMouseRecord"), Call(manager, 0.01f, "setGestureLineFlg", (FsmBool)true)).On("EVENT_UP", "QteCheck")
+			.AddState("QteCheck", Call(manager, 0.01f, "StopMouseRecord"), Call(manager, 0.01f, "setGestureLineFlg", (FsmBool)false), Call(panel, 0.02f, "checkQteGesture"))
+			.AddState("Rash").On("EVENT_DOWN", "RashTap").On("EVENT_UP", "RashFlick")
+			.AddState("RashTap", Call(panel, 0.01f, "selectQTE", (FsmString)"rash")).On("FINISHED", "Rash")
+			.AddState("RashFlick", Call(panel, 0.01f, "selectQTE", (FsmString)"swipe")).On("FINISHED", "Rash")
+			.AddState("Effect")
+			.Global("NOMAL_SELECT", "Nomal").Global("SP_SELECT", "SpSelect").Global("START_GES", "Qte").Global("START_QTE", "Qte")
+			.Global("START_RASHQTE", "Rash").Global("EVENT_EFFECT", "Effect");
+		return fsm;
+	}
+
+	// cameraPfsm: the view turns about the enemy while a special or an ending plays, and comes home
+	// when the battle goes on.
+	static PlayMakerFSM CameraGraph(GameObject view, GameObject home, GameObject enemyBase)
+	{
+		PlayMakerFSM fsm = view.AddComponent<PlayMakerFSM>();
+		fsm.AddState("Battle", Move(new FsmOwnerDefault(), home.transform))
+			.AddState("Special", Act<RotationAroundObject>(a => { a.gameObject = new FsmOwnerDefault(); a.targetObject = Target(enemyBase); a.rand = 20; }))
+			.Global("INIT_BATTLE", "Battle").Global("SP_WAIT", "Special");
+		return fsm;
+	}
+
+	const int QteTypes = 11;
+
+	// The special FSMs, a sequence for each QteType, "SP_<type>_p1" for the player's and
+	// "SP_<type>_p2" for the enemy's: its effects, its QTE, SpDamage on the target, SpecialEnd.
+	// The player's moves of type 1 have a rash QTE and of type 2 a swipe QTE that raise the blow;
+	// against the enemy's, the player draws the asked shape, or a special's, to lessen it or strike back.
+	static PlayMakerFSM SpecialGraph(GameObject go, bool player)
+	{
+		PlayMakerFSM fsm = go.AddComponent<PlayMakerFSM>();
+		FsmVariables v = fsm.FsmVariables;
+		FsmOwnerDefault manager = Var(fsm, "BattleManager"), self = new FsmOwnerDefault();
+		FsmOwnerDefault user = Var(fsm, player ? "PlayerObject" : "EnemyObject"), target = Var(fsm, player ? "EnemyObject" : "PlayerObject");
+		FsmGameObject actor = v.GetFsmGameObject(player ? "PlayerObject" : "EnemyObject"), effect = v.GetFsmGameObject("Effect");
+		string p = player ? "P" : "E";
+		fsm.AddState("Wait").Global("BATTLE_WAIT", "Wait");
+		for (int n = 0; n < QteTypes; n++)
+		{
+			int type = n;
+			FsmStateAction qte = player
+				? (FsmStateAction)Act<ActionQTE>(a => { a.gameObject = manager; a.targetfms = self; a.qtetype = type % 3 == 1 ? ActionQTE.QTETYPE.RASH : ActionQTE.QTETYPE.SWIPE; Qte(a, out a.successEventName, out a.failureEventName, out a.timelimit, out a.timescale); })
+				: Act<ActionSpecialQTE>(a => { a.gameObject = manager; a.actorObject = target; a.targetfms = self; Qte(a, out a.successEventName, out a.failureEventName, out a.timelimit, out a.timescale); for (int t = 0; t < QteTypes; t++) a.specialEventName[t] = "COUNTER_" + t; });
+			fsm.AddState("Wait").On("SP_" + n + "_p" + (player ? 1 : 2), p + "Charge" + n)
+				.AddState(p + "Charge" + n, Act<ChangeSpecialData>(a => { a.actorObject = actor; a.type = type; }), SpecialEffect(actor, type, CreateSpecialEffectObject.EffectType.Effect1, effect, v),
+					Act<DbsCallVoice>(a => { a.gameObject = user; a.voicetype = DbsActorHeader.VoiceType.SeSpecial1; }), Effect(manager, PanelEffect.EffectType.LINE), Call(user, 0.8f, "SpChage"))
+				.On("FINISHED", !player ? "ECheck" + n : type % 3 == 0 ? "PFire" + n : "PQte" + n)
+				.AddState(p + "Qte" + n, qte, Act<GetBonePosition>(a => { a.actorObject = user; a.storeObject = v.GetFsmGameObject("Bone"); }))
+				.On("QTE_OK", player ? "PStrong" + n : "EGuarded" + n).On("QTE_NG", player ? "PHit" + n : "EHit" + n)
+				.AddState(p + "Hit" + n, SpecialEffect(actor, type, CreateSpecialEffectObject.EffectType.Effect4, effect, v),
+					Act<DbsCallSe>(a => { a.seno = 32; }), Act<DbsSystemFade>(a => { a.gameObject = manager; a.fadetype = DbsSystemFade.FadeType.WHITE_IN; a.fadetime = 0.3f; a.endEvent = ""; }),
+					Call(user, 0.1f, "SpFire"), Call(target, 0.4f, "SpDamage", (FsmFloat)1f)).On("FINISHED", "End");
+			if (player)
+				// The beam: it starts and flies to the enemy.
+				fsm.AddState("PFire" + n, SpecialEffect(actor, type, CreateSpecialEffectObject.EffectType.Effect2, effect, v), Act<KamehameControl>(a => { a.gameObject = effect; a.action = KamehameControl.ACTION.START; }),
+						Act<KamehameControl>(a => { a.gameObject = effect; a.action = KamehameControl.ACTION.MOVETO; a.target = v.GetFsmGameObject("EnemyActor"); a.time = 0.3f; }),
+						Call(user, 0.3f, "showSPecialName")).On("FINISHED", "PAi" + n)
+					// The enemy's answer to the move, by its AI's QTE chances: a dodge, a guard, or the full blow.
+					.AddState("PAi" + n, Act<CheckAI>(a => { a.gameObject = target; a.avoid = new FsmEvent("AVOID"); a.guard = new FsmEvent("GUARD"); a.nomal = new FsmEvent("NOMAL"); }))
+					.On("AVOID", "Avoided").On("GUARD", "PGuarded" + n).On("NOMAL", "PHit" + n)
+					.AddState("PStrong" + n, Effect(manager, PanelEffect.EffectType.NICE), Call(target, 0.4f, "SpDamage", (FsmFloat)1.5f)).On("FINISHED", "End")
+					.AddState("PGuarded" + n, Call(target, 0.4f, "SpDamage", (FsmFloat)0.5f)).On("FINISHED", "End");
+			else
+				fsm.AddState("ECheck" + n, Act<CheckSpecial>(a => { a.gameObject = target; a.type = new FsmBool[QteTypes]; for (int t = 0; t < QteTypes; t++) a.type[t] = true; a.successEventName = new FsmEvent("CAN"); a.failureEventName = new FsmEvent("CANNOT"); }))
+					.On("CAN", "EQte" + n).On("CANNOT", "EGestureQte" + n)
+					.AddState("EGestureQte" + n, Act<ActionQTE>(a => { a.gameObject = manager; a.targetfms = self; a.qtetype = ActionQTE.QTETYPE.GESTURE; Qte(a, out a.successEventName, out a.failureEventName, out a.timelimit, out a.timescale); }))
+					.On("QTE_OK", "EGuarded" + n).On("QTE_NG", "EHit" + n)
+					.AddState("EGuarded" + n, Effect(manager, PanelEffect.EffectType.GOOD), Call(target, 0.4f, "SpDamage", (FsmFloat)0.2f)).On("FINISHED", "End");
+			for (int t = 0; t < QteTypes && !player; t++) fsm.AddState("EQte" + n).On("COUNTER_" + t, "Counter" + t);
+		}
+		for (int t = 0; t < QteTypes && !player; t++)
+		{
+			int type = t;
+			// A counter: the player's special of that type strikes the enemy instead.
+			fsm.AddState("Counter" + t, Act<ChangeSpecialData>(a => { a.actorObject = v.GetFsmGameObject("PlayerObject"); a.type = type; }), Act<UseKiSpecial>(a => { a.gameObject = target; a.usetype = type; }),
+				Effect(manager, PanelEffect.EffectType.NICE), Call(user, 0.4f, "SpDamage", (FsmFloat)1f)).On("FINISHED", "End");
+		}
+		fsm.AddState("Avoided", Effect(manager, PanelEffect.EffectType.MISS), Call(user, 0.4f, "showSPecialName")).On("FINISHED", "End")
+			.AddState("End", Effect(manager, PanelEffect.EffectType.OFFLINE), Act<DbsStopSe>(a => { a.allstop = true; }),
+				Act<CheckDistance>(a => { a.baseObject = Var(fsm, "EnemyActor"); a.targetObject = Var(fsm, "PlayerActor"); a.distance = 10; a.nearEvent = new FsmEvent("NEAR"); a.farEvent = new FsmEvent("FAR"); }))
+			.On("NEAR", "EndNear").On("FAR", "EndFar")
+			.AddState("EndNear", Call(manager, 0.5f, "SpecialEnd", (FsmString)"near"))
+			.AddState("EndFar", Call(manager, 0.5f, "SpecialEnd", (FsmString)"far"));
+		return fsm;
+	}
+
+	// A QTE's events and pace: a second and a half at half speed.
+	static void Qte(FsmStateAction a, out FsmString ok, out FsmString ng, out FsmFloat limit, out FsmFloat scale)
+	{
+		ok = "QTE_OK";
+		ng = "QTE_NG";
+		limit = 1.5f;
+		scale = 0.5f;
+	}
+
+	static CreateSpecialEffectObject SpecialEffect(FsmGameObject actor, int type, CreateSpecialEffectObject.EffectType no, FsmGameObject store, FsmVariables v)
+	{
+		return Act<CreateSpecialEffectObject>(a => { a.actorObject = actor; a.type = type; a.effectno = no; a.spawnType = CreateSpecialEffectObject.SPAWNTYPE.SP_POS; a.spawnPoint = v.GetFsmGameObject("SpawnPoint"); a.storeObject = store; });
+	}
+
+	static FsmOwnerDefault Var(PlayMakerFSM fsm, string name) { return new FsmOwnerDefault { OwnerOption = OwnerDefaultOption.SpecifyGameObject, GameObject = fsm.FsmVariables.GetFsmGameObject(name) }; }
+
 	// An action as the editor makes it: its defaults, then the table's values.
 	static T Act<T>(Action<T> set) where T : FsmStateAction, new()
 	{
@@ -343,11 +482,12 @@ public static class Battle
 
 	static FsmOwnerDefault Target(GameObject go) { return new FsmOwnerDefault { OwnerOption = OwnerDefaultOption.SpecifyGameObject, GameObject = new FsmGameObject { Value = go } }; }
 
-	// A callback by name after a delay, with one int or string argument, given or an FSM variable's.
+	// A callback by name after a delay, with one argument (int, string, float or bool), given or an
+	// FSM variable's.
 	static WaitSendMessage Call(FsmOwnerDefault target, FsmFloat seconds, string method, NamedVariable parameter = null)
 	{
-		FunctionCall call = new FunctionCall { FunctionName = method, IntParameter = parameter as FsmInt, StringParameter = parameter as FsmString };
-		if (parameter != null) call.ParameterType = parameter is FsmInt ? "int" : "string";
+		FunctionCall call = new FunctionCall { FunctionName = method, IntParameter = parameter as FsmInt, StringParameter = parameter as FsmString, FloatParameter = parameter as FsmFloat, BoolParameter = parameter as FsmBool };
+		if (parameter != null) call.ParameterType = parameter is FsmInt ? "int" : parameter is FsmString ? "string" : parameter is FsmFloat ? "float" : "bool";
 		return Act<WaitSendMessage>(a => { a.gameObject = target; a.time = seconds; a.functionCall = call; });
 	}
 

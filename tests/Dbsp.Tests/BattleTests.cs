@@ -3,8 +3,6 @@ using Xunit;
 
 public class BattleTests
 {
-	static DbsActorController Enemy { get { return Play.Manager.enemyActor.GetComponent<DbsActorController>(); } }
-
 	[Fact]
 	public void AQuestLeftAloneTimesOutBackToStageSelectWithNothingWon()
 	{
@@ -24,7 +22,7 @@ public class BattleTests
 			Assert.Contains("Time \"180\"", screen);
 			Game.Wait(4);
 			Assert.Equal(DbsBattleManager.MANAGER_STATE.BATTLE, Play.Manager.state);
-			Enemy.thinking = false;
+			Play.Enemy.thinking = false;
 			Assert.DoesNotContain("Time \"180\"", Game.Show("BattleUi"));
 
 			Game.Wait(185);
@@ -49,7 +47,7 @@ public class BattleTests
 			play.ToBattle("QuestButton(Clone)#1");
 			Assert.Equal(DbsSceneMng.SCENE_MODE.SCENE_BATTLE, Play.Scenes.NowScene);
 			Assert.Equal(2, Play.Data.QuestData.QuestContents);
-			Enemy.thinking = false;
+			Play.Enemy.thinking = false;
 			Game.Wait(125);
 			Assert.Equal(DbsSceneMng.SCENE_MODE.SCENE_RESULT, Play.Scenes.NowScene);
 			Assert.Equal(1, Play.Data.battlestate);
@@ -64,12 +62,12 @@ public class BattleTests
 		{
 			play.ToStage();
 			play.ToBattle();
-			Enemy.thinking = false;
+			Play.Enemy.thinking = false;
 			Game.Wait(1);
 			for (int wave = 0; wave < 2; wave++)
 			{
 				Assert.Equal(DbsBattleManager.MANAGER_STATE.BATTLE, Play.Manager.state);
-				while (!Enemy.isDown()) Enemy.Attacked("kidan:kidans");
+				while (!Play.Enemy.isDown()) Play.Enemy.Attacked("kidan:kidans");
 				Assert.Contains("EnemyHp slider=0.00", Game.Show("BattleUi"));
 				Game.Wait(3);
 			}

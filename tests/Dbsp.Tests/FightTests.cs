@@ -1,34 +1,20 @@
 using System;
 using UnityEngine;
 using Xunit;
+using static Play;
 using Zalledex.dbsp;
 
 // The fight: the player's taps and buttons, the enemy's AI, and the damage rules they rest on.
 public class FightTests
 {
-	static DbsActorController Player { get { return Play.Manager.playerActor.GetComponent<DbsActorController>(); } }
-	static DbsActorController Enemy { get { return Play.Manager.enemyActor.GetComponent<DbsActorController>(); } }
-	static float Hp(DbsActorController actor) { return (float)Math.Round(actor.tairyokuslider.sliderValue * actor.actordata.Hp); }
-
-	// Quest 1-1 after its prologue, with the enemy held still unless a test lets it think.
-	static void Fight(Play play)
-	{
-		play.ToStage();
-		Game.Tap("StageButton(Clone)#0");
-		Game.Wait(1);
-		Game.Tap("QuestButton(Clone)");
-		Game.Wait(2);
-		Enemy.thinking = false;
-		Game.Wait(3);
-		Assert.Equal(DbsBattleManager.MANAGER_STATE.BATTLE, Play.Manager.state);
-	}
-
 	[Fact]
 	public void ATapOnTheBodyDealsTheDamageRuleAndATapInTheComboWindowTheNextBlow()
 	{
 		using (Play play = new Play())
 		{
-			Fight(play);
+			play.ToStage();
+			play.Fight();
+			Assert.Equal(DbsBattleManager.MANAGER_STATE.BATTLE, Play.Manager.state);
 			DbsEnemyData p = Player.actordata, e = Enemy.actordata;
 			Assert.Equal(0, e.DamageWide);
 			// Attack1 of the player's Atk, less half the enemy's Def, raised on its weak point (the body).
@@ -50,7 +36,8 @@ public class FightTests
 	{
 		using (Play play = new Play())
 		{
-			Fight(play);
+			play.ToStage();
+			play.Fight();
 			Game.Press("Body");
 			Game.Wait(1.3f);
 			Assert.Contains("ChargeM(Clone)", Game.Show("p1"));
@@ -65,7 +52,8 @@ public class FightTests
 	{
 		using (Play play = new Play())
 		{
-			Fight(play);
+			play.ToStage();
+			play.Fight();
 			DbsEnemyData p = Player.actordata, e = Enemy.actordata;
 			Game.Press("Guard");
 			Game.Wait(0.3f);
@@ -86,7 +74,8 @@ public class FightTests
 	{
 		using (Play play = new Play())
 		{
-			Fight(play);
+			play.ToStage();
+			play.Fight();
 			Enemy.SendMessage("Action_Attack", SendMessageOptions.RequireReceiver);
 			Game.Wait(0.1f);
 			Assert.Contains("EscapeIndicator(Clone)", Game.Show("BattleUi"));
@@ -101,7 +90,8 @@ public class FightTests
 	{
 		using (Play play = new Play())
 		{
-			Fight(play);
+			play.ToStage();
+			play.Fight();
 			Enemy.Attacked("body:comb1");
 			float once = Hp(Enemy);
 			Assert.True(once < Enemy.actordata.Hp);
@@ -118,7 +108,8 @@ public class FightTests
 	{
 		using (Play play = new Play())
 		{
-			Fight(play);
+			play.ToStage();
+			play.Fight();
 			DbsActorAI ai = Enemy.ai;
 			DbsAIData data = ai.getAIData();
 			Enemy.thinking = true;
@@ -140,7 +131,8 @@ public class FightTests
 	{
 		using (Play play = new Play())
 		{
-			Fight(play);
+			play.ToStage();
+			play.Fight();
 			Enemy.SendMessage("Escape_Area", "far", SendMessageOptions.RequireReceiver);
 			Game.Wait(0.5f);
 			Player.kidame_now = 5;
@@ -164,7 +156,8 @@ public class FightTests
 	{
 		using (Play play = new Play())
 		{
-			Fight(play);
+			play.ToStage();
+			play.Fight();
 			Player.kidame_now = 50;
 			Game.Press("Accumulate");
 			Game.Wait(2);

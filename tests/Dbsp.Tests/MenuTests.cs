@@ -5,15 +5,6 @@ using Xunit;
 
 public class MenuTests
 {
-	// Saves a change to the data, then starts again on stage select with it loaded.
-	static void StartWith(Play play, Action<DbsCommonData> change)
-	{
-		play.ToTitle();
-		change(Play.Data);
-		Play.Data.Save();
-		play.ToStage();
-	}
-
 	// A menu bar button, then that screen with its first help closed.
 	static void Open(string button)
 	{
@@ -27,7 +18,7 @@ public class MenuTests
 	{
 		using (Play play = new Play())
 		{
-			StartWith(play, d => d.StatusExp = d.LevelupData[2].Exp);
+			play.StartWith(d => d.StatusExp = d.LevelupData[2].Exp);
 			Open("Status");
 			Assert.Contains("LevelNo \"3\"", Game.Show("StatuViewScene"));
 			Game.Tap("StatuViewScene/Status/Status2/UpButton");
@@ -53,7 +44,7 @@ public class MenuTests
 	{
 		using (Play play = new Play())
 		{
-			StartWith(play, d => d.GetColection[2] = 2);	// collection 2 gives card 2
+			play.StartWith(d => d.GetColection[2] = 2);	// collection 2 gives card 2
 			Open("Status");
 			Game.Tap("StatusScene/Kill/Button0");
 			Game.Wait(2);
@@ -72,7 +63,7 @@ public class MenuTests
 	{
 		using (Play play = new Play())
 		{
-			StartWith(play, d => { d.GetColection[2] = 2; d.GetColection[5] = 1; d.GetColection[9] = 2; });
+			play.StartWith(d => { d.GetColection[2] = 2; d.GetColection[5] = 1; d.GetColection[9] = 2; });
 			Open("Collection");
 			Assert.Equal(new[] { 2, 9, 60 }, UnityEngine.Object.FindObjectsOfType(typeof(DbsCollectionClick)).Cast<DbsCollectionClick>().Select(b => b.CollectionNo).OrderBy(n => n));
 			Game.Tap("CollectionButton(Clone)#1");

@@ -39,6 +39,15 @@ public class Play : IDisposable
 		while (Scenes.MessageWindowFlg) Game.Tap("MessageWindow");
 	}
 
+	// Saves a change to the data, then starts again on stage select with it loaded.
+	public void StartWith(Action<DbsCommonData> change, float[] location = null)
+	{
+		ToTitle(null, location);
+		change(Data);
+		Data.Save();
+		ToStage(location);
+	}
+
 	// From stage select: the first stage's (or the given centred stage's) quest list, a tap on one
 	// of its quests, then the battle to the end of its prologue.
 	public void ToBattle(string questButton = "QuestButton(Clone)", string stageButton = "StageButton(Clone)#0")
@@ -49,6 +58,21 @@ public class Play : IDisposable
 		Game.Wait(12);
 	}
 	public static DbsBattleManager Manager { get { return GameObject.Find("BattleManager").GetComponent<DbsBattleManager>(); } }
+	public static DbsActorController Player { get { return Manager.playerActor.GetComponent<DbsActorController>(); } }
+	public static DbsActorController Enemy { get { return Manager.enemyActor.GetComponent<DbsActorController>(); } }
+	public static float Hp(DbsActorController actor) { return (float)Math.Round(actor.tairyokuslider.sliderValue * actor.actordata.Hp); }
+
+	// From stage select: quest 1-1 after its prologue, with the enemy held still unless a test
+	// lets it think.
+	public void Fight()
+	{
+		Game.Tap("StageButton(Clone)#0");
+		Game.Wait(1);
+		Game.Tap("QuestButton(Clone)");
+		Game.Wait(2);
+		Enemy.thinking = false;
+		Game.Wait(3);
+	}
 
 	public void Dispose()
 	{

@@ -5,26 +5,16 @@ using Xunit;
 public class RewardTests
 {
 	static readonly float[] Here = { 35.0f, 139.0f };
-	static DbsActorController Enemy { get { return Play.Manager.enemyActor.GetComponent<DbsActorController>(); } }
 
 	// Brings each wave down through the game's damage path until the battle is left.
 	static void WinBattle()
 	{
 		for (int frame = 0; frame < 3600 && Play.Scenes.NowScene == DbsSceneMng.SCENE_MODE.SCENE_BATTLE; frame++)
 		{
-			if (GameObject.Find("BattleManager") != null && Play.Manager.state == DbsBattleManager.MANAGER_STATE.BATTLE && !Enemy.isDown())
-				Enemy.Attacked("kidan:kidans");
+			if (GameObject.Find("BattleManager") != null && Play.Manager.state == DbsBattleManager.MANAGER_STATE.BATTLE && !Play.Enemy.isDown())
+				Play.Enemy.Attacked("kidan:kidans");
 			Game.Step();
 		}
-	}
-
-	// Saves a change to the data, then starts again on stage select with it loaded.
-	static void StartWith(Play play, Action<DbsCommonData> change, float[] location = null)
-	{
-		play.ToTitle(null, location);
-		change(Play.Data);
-		Play.Data.Save();
-		play.ToStage(location);
 	}
 
 	[Fact]
@@ -55,7 +45,7 @@ public class RewardTests
 			play.ToStage();
 			Play.Data.QuestOpen[5] = 1;
 			play.ToBattle("QuestButton(Clone)#1");					// quest 1-6, won when its time runs out
-			Enemy.thinking = false;
+			Play.Enemy.thinking = false;
 			Game.Wait(125);
 			Assert.Equal(DbsSceneMng.SCENE_MODE.SCENE_GETCOLLECTION, Play.Scenes.NowScene);
 			Assert.Equal(100, Play.Data.AddStatusExp);
@@ -78,7 +68,7 @@ public class RewardTests
 	{
 		using (Play play = new Play())
 		{
-			StartWith(play, d =>
+			play.StartWith(d =>
 			{
 				d.DbGetMode = DateTime.Now.Year * 10000 + DateTime.Now.Month * 100 + DateTime.Now.Day;
 				for (int i = 0; i < owned; i++) d.DragonBall[i] = 1;
