@@ -89,7 +89,22 @@ public static class Battle
 		foreach (string name in DbsDataHeader.EffectName)
 			if (name.EndsWith("_ball")) Resources.Add("Prefab/Effect/" + name, Shot(name));
 
-		manager.EventPfsm = EventGraph(Child(managerObject, "EventPfsm"), Child(field, "EntryOffset"));
+		// The tutorial's panel: its next button hands its event to the graph.
+		GameObject panel = Runtime.Prefab("TutorialPanel");
+		DbsTutorialPanelScript tutorial = panel.AddComponent<DbsTutorialPanelScript>();
+		tutorial.nextButton = Box(panel, "Next", UiLayer, new Vector3(0, 0, 1), new Vector3(2, 1, 0.1f)).AddComponent<UIButtonMessage>();
+		tutorial.nextButton.target = panel;
+		tutorial.nextButton.functionName = "NextState";
+		GameObject guard = Child(ui.NomalWindow, "Guard");
+		guard.AddComponent<UIButtonSendEvent>().trigger = UIButtonSendEvent.Trigger.OnPress;
+		manager.EventPfsm = EventGraph(Child(managerObject, "EventPfsm"), Child(field, "EntryOffset"), panel, guard);
+		manager.usesenzuwindow = Hide(Child(ui.Anchor, "SenzuUse"));
+		SendButton(manager.usesenzuwindow, "Yes", new Vector3(-2, 0, 1), manager.EventPfsm, "YES");
+		SendButton(manager.usesenzuwindow, "No", new Vector3(2, 0, 1), manager.EventPfsm, "NO");
+		manager.buysenzuwindow = Hide(Child(ui.Anchor, "SenzuBuy"));
+		SendButton(manager.buysenzuwindow, "Buy", new Vector3(-2, 0, 1), manager.EventPfsm, "BUY");
+		SendButton(manager.buysenzuwindow, "No", new Vector3(2, 0, 1), manager.EventPfsm, "NO");
+		Box(ui.Anchor, "TestEnd", UiLayer, new Vector3(7, 4, 1), new Vector3(1, 1, 0.1f)).AddComponent<DbsTestEnd>();
 		manager.qtepanel = BuildQte(Child(uiCamera, "Anchor/Qte"), manager.gesturesystem, player);
 		manager.InputPfsm = InputGraph(Child(managerObject, "InputPfsm"), managerObject, ui.gameObject, manager.qtepanel.gameObject);
 		manager.specialPlayerPfsm = SpecialGraph(Child(managerObject, "SpecialPlayerPfsm"), true);
@@ -322,14 +337,23 @@ public static class Battle
 	// EventPfsm: the prologue, the waves and the endings call the manager back by name.
 	// EventPfsm: the enemy's entry (its animation played through), the waves and the endings call
 	// the manager back by name.
-	static PlayMakerFSM EventGraph(GameObject go, GameObject entryOffset)
+	// A lost battle offers a senzu: its use window with one left, else the buy window.
+	// A quest with a tutorial shows its panel after the prologue, then waits for the guard button.
+	static PlayMakerFSM EventGraph(GameObject go, GameObject entryOffset, GameObject tutorialPanel, GameObject guard)
 	{
 		PlayMakerFSM fsm = go.AddComponent<PlayMakerFSM>();
-		FsmOwnerDefault manager = Var(fsm, "BattleManager");
-		FsmOwnerDefault enemy = Var(fsm, "EnemyActor");
+		FsmOwnerDefault manager = Var(fsm, "BattleManager"), self = new FsmOwnerDefault();
+		FsmOwnerDefault enemy = Var(fsm, "EnemyActor"), player = Var(fsm, "Player_Object");
+		FsmOwnerDefault use = Var(fsm, "SenzuUseWindow"), buy = Var(fsm, "SenzuBuyWindow");
 		fsm.AddState("Wait")
 			.AddState("Prologue", Effect(manager, PanelEffect.EffectType.READY), Entry(enemy, entryOffset)).On("ENTRY", "Entering")
-			.AddState("Entering", Entered(enemy)).On("ENTERED", "Ready")
+			.AddState("Entering", Entered(enemy)).On("ENTERED", "Tutorial?")
+			.AddState("Tutorial?", Act<IntCompare>(a => { a.integer1 = fsm.FsmVariables.GetFsmInt("TutorialID"); a.integer2 = 255; a.equal = new FsmEvent("NONE"); a.lessThan = a.greaterThan = new FsmEvent("TUTORIAL"); }))
+			.On("NONE", "Ready").On("TUTORIAL", "Tutorial")
+			.AddState("Tutorial", Act<CreateTutorialObject>(a => { a.tutorialObject = new FsmGameObject { Value = tutorialPanel }; a.eventTarget = self; a.sendEvent = new FsmEvent("NEXT"); }))
+			.On("NEXT", "TutorialGuard")
+			.AddState("TutorialGuard", Act<SetButtonEvent>(a => { a.pfmsObject = self; a.tutorialObject = Target(guard); a.eventname = "GUARDED"; }))
+			.On("GUARDED", "Ready")
 			.AddState("Ready", Call(manager, 1, "endPrologue")).On("FINISHED", "Fight")
 			.AddState("Fight", Effect(manager, PanelEffect.EffectType.FIGHT)).On("FINISHED", "Wait")
 			.AddState("EnemyDown", Call(manager, 1, "endDownEnemy"))
@@ -337,13 +361,32 @@ public static class Battle
 			.AddState("NextEntering", Entered(enemy)).On("ENTERED", "NextReady")
 			.AddState("NextReady", Call(manager, 0.2f, "endEntryEnemy"))
 			.AddState("GameClear", Effect(manager, PanelEffect.EffectType.CLEAR), Call(manager, 2, "endGameClear"))
-			.AddState("TimeUp", Effect(manager, PanelEffect.EffectType.TIMEUP), Call(manager, 2, "endGameOver"))
-			.AddState("GameOver", Effect(manager, PanelEffect.EffectType.LOSE), Call(manager, 2, "endGameOver"))
+			.AddState("TimeUp", Effect(manager, PanelEffect.EffectType.TIMEUP)).On("FINISHED", "Continue")
+			.AddState("Continue", Act<CheckSenzu>(a => { a.okEvent = new FsmEvent("HAVE"); a.ngEvent = new FsmEvent("NONE"); })).On("HAVE", "UseWindow").On("NONE", "BuyWindow")
+			.AddState("UseWindow", Show(use, true)).On("YES", "UseSenzu").On("NO", "GameOver")
+			.AddState("UseSenzu", Show(use, false), Call(player, 0.01f, "useSenzu")).On("FINISHED", "Healed?")
+			.AddState("Healed?", Act<CheckStamina>(a => { a.gameObject = player; a.OkEvent = new FsmEvent("UP"); a.NgEvent = new FsmEvent("DOWN"); }))
+			.On("UP", "Resume").On("DOWN", "GameOver")
+			.AddState("Resume", Call(manager, 0.5f, "endUseSenzu"))
+			.AddState("BuyWindow", Show(buy, true)).On("BUY", "Shop").On("NO", "GameOver")
+			.AddState("Shop", Show(buy, false), Call(manager, 0.01f, "callSenzuShop")).On("END_SHOP", "Bought?")
+			.AddState("Bought?", Act<CheckSenzu>(a => { a.okEvent = new FsmEvent("HAVE"); a.ngEvent = new FsmEvent("NONE"); })).On("HAVE", "UseWindow").On("NONE", "GameOver")
+			.AddState("GameOver", Show(use, false), Show(buy, false), Effect(manager, PanelEffect.EffectType.LOSE), Call(manager, 2, "endGameOver"))
 			.Global("PROLOGUE", "Prologue").Global("BATTLE_WAIT", "Wait")
 			.Global("ENEMY_DOWN", "EnemyDown").Global("ENEMY_SP_DOWN", "EnemyDown").Global("ENEMY_ENTRY", "EnemyEntry")
 			.Global("GAME_CLEAR", "GameClear").Global("TIME_OVER_WIN", "GameClear")
-			.Global("TIME_OVER_LOSE", "TimeUp").Global("GAME_OVER", "GameOver").Global("PLAYER_SP_DOWN", "GameOver");
+			.Global("TIME_OVER_LOSE", "TimeUp").Global("GAME_OVER", "Continue").Global("PLAYER_SP_DOWN", "Continue");
 		return fsm;
+	}
+
+	static ActivateGameObject Show(FsmOwnerDefault what, bool shown) { return Act<ActivateGameObject>(a => { a.gameObject = what; a.activate = shown; }); }
+
+	// A window's button that sends its event to the FSM.
+	static void SendButton(GameObject window, string name, Vector3 at, PlayMakerFSM fsm, string eventName)
+	{
+		UIButtonSendEvent send = Box(window, name, UiLayer, at, new Vector3(2, 1, 0.1f)).AddComponent<UIButtonSendEvent>();
+		send.target = fsm;
+		send.functionName = eventName;
 	}
 
 	static PlayMakerFSM Idle(GameObject go) { return go.AddComponent<PlayMakerFSM>().AddState("Wait"); }

@@ -1,6 +1,14 @@
-// Stand-in for the PlayMaker built-in actions the host's graphs use: set, add and compare an integer.
+// Stand-in for the PlayMaker built-in actions the host's graphs use: set, add and compare an
+// integer; show or hide an object.
 namespace HutongGames.PlayMaker.Actions
 {
+	public class ActivateGameObject : FsmStateAction
+	{
+		public FsmOwnerDefault gameObject;
+		public FsmBool activate;
+		public override void OnEnter() { Fsm.GetOwnerDefaultTarget(gameObject).SetActiveRecursively(activate.Value); Finish(); }
+	}
+
 	public class SetIntValue : FsmStateAction
 	{
 		public FsmInt intVariable;

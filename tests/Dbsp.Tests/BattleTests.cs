@@ -25,7 +25,10 @@ public class BattleTests
 			Play.Enemy.thinking = false;
 			Assert.DoesNotContain("Time \"180\"", Game.Show("BattleUi"));
 
-			Game.Wait(185);
+			Game.Wait(180);
+			Assert.Contains("Yes", Game.Show("SenzuUse"));		// the day's senzu is offered
+			Game.Tap("SenzuUse/No");
+			Game.Wait(5);
 			Assert.Equal(DbsSceneMng.SCENE_MODE.SCENE_STAGE, Play.Scenes.NowScene);
 			Assert.Contains("[scene] BATTLE\n[scene] STAGE\n", play.Output.Replace("\r", ""));
 			Assert.Equal(0, Play.Data.battlestate);
