@@ -42,6 +42,7 @@ namespace UnityEngine
 		public static string persistentDataPath { get; set; }
 		public static string dataPath { get { return AppContext.BaseDirectory.TrimEnd('/', '\\'); } }
 		public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
+		public static bool isPlaying { get { return true; } }
 		public static int targetFrameRate { get; set; }
 		public static void LoadLevel(int index) { Runtime.LoadLevelNow(index); }
 		public static void LoadLevel(string name) { Runtime.LoadLevel(name); }
@@ -79,18 +80,28 @@ namespace UnityEngine
 		public static void LogException(Exception exception) { Console.WriteLine("Exception: " + exception); }
 	}
 
-	// The pointer is set by the host between frames; Down/Up are the edges seen by this frame.
+	public enum KeyCode { R, LeftShift, Mouse2 }
+
+	// The pointer and the held keys are set by the host between frames; Down/Up are the edges seen
+	// by this frame. The button "Fire1" is the pointer, "Fire3" the middle button (Mouse2).
 	public static class Input
 	{
 		static bool held, previous, current;
+		static KeyCode[] keys, keysBefore, keysNow;
 		public static Vector3 mousePosition { get; set; }
 		public static LocationService location { get; private set; }
 		public static bool mouseHeld { set { held = value; } }
+		public static KeyCode[] keysHeld { set { keys = value; } }
 		public static bool GetMouseButton(int button) { return button == 0 && current; }
 		public static bool GetMouseButtonDown(int button) { return button == 0 && current && !previous; }
 		public static bool GetMouseButtonUp(int button) { return button == 0 && !current && previous; }
-		internal static void BeginFrame() { previous = current; current = held; }
-		internal static void Reset() { held = previous = current = false; mousePosition = Vector3.zero; location = new LocationService(); }
+		public static bool GetKey(KeyCode key) { return Array.IndexOf(keysNow, key) >= 0; }
+		public static bool GetKeyDown(KeyCode key) { return GetKey(key) && Array.IndexOf(keysBefore, key) < 0; }
+		public static bool GetButton(string buttonName) { return buttonName == "Fire1" ? GetMouseButton(0) : GetKey(KeyCode.Mouse2); }
+		public static bool GetButtonDown(string buttonName) { return buttonName == "Fire1" ? GetMouseButtonDown(0) : GetKeyDown(KeyCode.Mouse2); }
+		public static bool GetButtonUp(string buttonName) { return buttonName == "Fire1" ? GetMouseButtonUp(0) : !GetKey(KeyCode.Mouse2) && Array.IndexOf(keysBefore, KeyCode.Mouse2) >= 0; }
+		internal static void BeginFrame() { previous = current; current = held; keysBefore = keysNow; keysNow = keys; }
+		internal static void Reset() { held = previous = current = false; keys = keysBefore = keysNow = new KeyCode[0]; mousePosition = Vector3.zero; location = new LocationService(); }
 		static Input() { Reset(); }
 	}
 

@@ -45,6 +45,8 @@ namespace UnityEngine
 			PlayerPrefs.Reset();
 			Physics.Reset();
 			Resources.Reset();
+			GUI.Reset();
+			UIItemSlot.Reset();
 			RenderSettings.fog = false;
 		}
 
@@ -71,7 +73,9 @@ namespace UnityEngine
 			CallAll("Update");
 			ResumeCoroutines(false);
 			CallAll("LateUpdate");
+			GUI.BeginPass();
 			CallAll("OnGUI");
+			GUI.EndPass();
 			ResumeCoroutines(true);
 			foreach (KeyValuePair<float, Object> d in destroyQueue.ToArray())
 				if (d.Key <= Time.time) { destroyQueue.Remove(d); DestroyNow(d.Value); }
