@@ -14,6 +14,7 @@ public class Settings
 	public string Server = DefaultServer();
 	public int Seed = 1;
 	public float[] Location;
+	public string Level;
 
 	static string DefaultServer()
 	{
@@ -35,6 +36,7 @@ public static class Game
 		Application.persistentDataPath = Path.GetFullPath(settings.DataFolder);
 		UnityEngine.Random.seed = settings.Seed;
 		if (settings.Location != null) Input.location.SetDevicePosition(settings.Location[0], settings.Location[1]);
+		if (settings.Level != null) { DemoLevels.Start(settings.Level); return; }
 		string server = settings.Server.EndsWith("/") ? settings.Server : settings.Server + "/";
 		Runtime.RegisterLevel(0, "ProgressScene", () => BuildProgressScene(server));
 		Runtime.RegisterLevel(1, "gamescene", Battle.Build);
@@ -270,6 +272,7 @@ public static class Game
 		StringBuilder text = new StringBuilder();
 		if (path == null) foreach (GameObject root in Runtime.Roots.ToArray()) Describe(root, 0, text);
 		else { GameObject go = Find(path); if (go != null) Describe(go, 0, text); }
+		if (path == null) text.Append(GUI.shown);
 		return text.ToString();
 	}
 

@@ -1,6 +1,7 @@
-// Options: --data <folder> --server <url> --seed <n> --location <lat>,<lon>
+// Options: --data <folder> --server <url> --seed <n> --location <lat>,<lon> --level <name>
 // Commands, from the arguments or else standard input: wait <s>, tap <path>, press <path>,
-// release <path>, drag <dx> <dy>, draw <x> <y> <x> <y> ..., show [path], quit.
+// release <path>, drag <dx> <dy>, draw <x> <y> <x> <y> ..., show [path], click <text>,
+// type <text>, hold <key> ..., quit.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -8,7 +9,7 @@ using System.Linq;
 
 public static class Program
 {
-	static readonly string[] Commands = { "wait", "tap", "press", "release", "drag", "draw", "show", "quit" };
+	static readonly string[] Commands = { "wait", "tap", "press", "release", "drag", "draw", "show", "click", "type", "hold", "quit" };
 
 	public static int Main(string[] args)
 	{
@@ -21,6 +22,7 @@ public static class Program
 				case "--data": settings.DataFolder = args[++i]; break;
 				case "--server": settings.Server = args[++i]; break;
 				case "--seed": settings.Seed = int.Parse(args[++i]); break;
+				case "--level": settings.Level = args[++i]; break;
 				case "--location": settings.Location = args[++i].Split(',').Select(v => float.Parse(v, CultureInfo.InvariantCulture)).ToArray(); break;
 				default: words.Add(args[i]); break;
 			}
@@ -58,6 +60,9 @@ public static class Program
 					string path = i + 1 < words.Count && !Commands.Contains(words[i + 1]) ? words[++i] : null;
 					Console.Write(Game.Show(path));
 					break;
+				case "click": DemoLevels.Click(words[++i]); break;
+				case "type": DemoLevels.Type(words[++i]); break;
+				case "hold": i = DemoLevels.Hold(words, i); break;
 				case "quit": return false;
 				default: Console.WriteLine("unknown command: " + words[i]); break;
 			}
