@@ -5,6 +5,7 @@ using HutongGames.PlayMaker;
 using HutongGames.PlayMaker.Actions;
 using UnityEngine;
 using Zalledex.dbsp;
+using static Game;
 
 public static class Battle
 {
@@ -98,10 +99,10 @@ public static class Battle
 		GameObject guard = Child(ui.NomalWindow, "Guard");
 		guard.AddComponent<UIButtonSendEvent>().trigger = UIButtonSendEvent.Trigger.OnPress;
 		manager.EventPfsm = EventGraph(Child(managerObject, "EventPfsm"), Child(field, "EntryOffset"), panel, guard);
-		manager.usesenzuwindow = Hide(Child(ui.Anchor, "SenzuUse"));
+		manager.usesenzuwindow = Hidden(Child(ui.Anchor, "SenzuUse"));
 		SendButton(manager.usesenzuwindow, "Yes", new Vector3(-2, 0, 1), manager.EventPfsm, "YES");
 		SendButton(manager.usesenzuwindow, "No", new Vector3(2, 0, 1), manager.EventPfsm, "NO");
-		manager.buysenzuwindow = Hide(Child(ui.Anchor, "SenzuBuy"));
+		manager.buysenzuwindow = Hidden(Child(ui.Anchor, "SenzuBuy"));
 		SendButton(manager.buysenzuwindow, "Buy", new Vector3(-2, 0, 1), manager.EventPfsm, "BUY");
 		SendButton(manager.buysenzuwindow, "No", new Vector3(2, 0, 1), manager.EventPfsm, "NO");
 		Box(ui.Anchor, "TestEnd", UiLayer, new Vector3(7, 4, 1), new Vector3(1, 1, 0.1f)).AddComponent<DbsTestEnd>();
@@ -273,9 +274,9 @@ public static class Battle
 		ui.sp1gesture = Gesture(Child(ui.SpecialWindow, "Sp1Gesture"));
 		ui.sp2gesture = Gesture(Child(ui.SpecialWindow, "Sp2Gesture"));
 		ui.sptimer = Child(ui.SpecialWindow, "SpTimer").AddComponent<UISlider>();
-		ui.DamageWindow = Hide(Child(anchor, "DamageWindow"));
+		ui.DamageWindow = Hidden(Child(anchor, "DamageWindow"));
 		ui.DamageWindow.AddComponent<Animation>();
-		ui.GuardWindow = Hide(Child(anchor, "GuardWindow"));
+		ui.GuardWindow = Hidden(Child(anchor, "GuardWindow"));
 		ui.GuardWindow.AddComponent<Animation>();
 		ui.emptywindow = Child(anchor, "EnergyEmpty");
 		ui.P1DamageDisplayWindow = Child(anchor, "P1Damage");
@@ -317,10 +318,10 @@ public static class Battle
 		DbsQteManager qte = panel.AddComponent<DbsQteManager>();
 		qte.gesturesystem = gestures;
 		qte.player = player;
-		qte.mainpanel = Hide(Child(panel, "Gesture"));
-		qte.specialpanel = Hide(Child(panel, "Special"));
-		qte.rashpanel = Hide(Child(panel, "Rash"));
-		qte.swipepanel = Hide(Child(panel, "Swipe"));
+		qte.mainpanel = Hidden(Child(panel, "Gesture"));
+		qte.specialpanel = Hidden(Child(panel, "Special"));
+		qte.rashpanel = Hidden(Child(panel, "Rash"));
+		qte.swipepanel = Hidden(Child(panel, "Swipe"));
 		qte.qteicon = Gesture(Child(qte.mainpanel, "Icon"));
 		qte.qteokicon = Gesture(Child(qte.specialpanel, "OkIcon"));
 		qte.qtesp1icon = Gesture(Child(qte.specialpanel, "Sp1Icon"));
@@ -607,6 +608,4 @@ public static class Battle
 	}
 
 	static GameObject Place(GameObject go, Vector3 at) { go.transform.position = at; return go; }
-	static GameObject Child(GameObject parent, string path) { return parent.transform.Find(path).gameObject; }
-	static GameObject Hide(GameObject go) { go.SetActive(false); return go; }
 }
