@@ -173,6 +173,7 @@ public static class Battle
 			.AddState("Avoid", Call(self, 0.01f, "Avoid"), Call(self, 0.8f, "endAvoid")).On("FINISHED", "Stand_Wait")
 			.Global("INIT_ACTOR", "Stand_Wait").Global("SP_WAIT", "SP_Wait");
 		foreach (string hit in Hits) fsm.Global(hit, "Damage");
+		Dodge(fsm.AddState("Stand_Wait"));
 		if (npc) EnemyGraph(fsm, actor, self, manager, combo);
 		else PlayerGraph(fsm, self, manager, combo);
 	}
@@ -210,7 +211,6 @@ public static class Battle
 		fsm.AddState("ComboEnd", Effect(manager, PanelEffect.EffectType.OFFINDICAT), Set(combo, 1), Call(self, 0.3f, "endAttack")).On("FINISHED", "Stand_Wait")
 			.AddState("Miss", Set(combo, 1), Call(self, 0.3f, "resetEffect")).On("FINISHED", "Stand_Wait")
 			.AddState("Kidan", Call(self, 0.1f, "Action_RashKidan", (FsmString)"right"), Call(self, 0.4f, "resetEffect")).On("FINISHED", "Stand_Wait");
-		Dodge(fsm.AddState("Stand_Wait"));
 	}
 
 	// The enemy: what its AI asks for, with the escape marks that give the player a moment to dodge.
@@ -223,7 +223,6 @@ public static class Battle
 			.On("ACT_MOVE_FAR", "MoveFar").On("ACT_MOVE_NEAR", "MoveNear").On("START_SPECIAL_A", "SpecialA").On("START_SPECIAL_B", "SpecialB")
 			.AddState("SpecialA", Call(self, 0.01f, "StartAISpecialNo", (FsmInt)0)).On("FINISHED", "Stand_Wait")
 			.AddState("SpecialB", Call(self, 0.01f, "StartAISpecialNo", (FsmInt)1)).On("FINISHED", "Stand_Wait");
-		Dodge(fsm.AddState("Stand_Wait"));
 		fsm.AddState("EnemyAttack", Effect(manager, PanelEffect.EffectType.ESCAPEINDICAT), Call(self, 0.01f, "setStateAttack"), Set(combo, 1)).On("FINISHED", "Hit")
 			// check_AttackRash answers ACT_COMBOATTACK or FINISHED; the last call is the state's limit.
 			.AddState("Hit", Call(self, 0.5f, "Attack", combo), Call(self, 0.6f, "check_AttackRash"), Call(self, 3, "endAttack"))
@@ -454,8 +453,8 @@ public static class Battle
 		{
 			int type = n;
 			FsmStateAction qte = player
-				? (FsmStateAction)Act<ActionQTE>(a => { a.gameObject = manager; a.targetfms = self; a.qtetype = type % 3 == 1 ? ActionQTE.QTETYPE.RASH : ActionQTE.QTETYPE.SWIPE; Qte(a, out a.successEventName, out a.failureEventName, out a.timelimit, out a.timescale); })
-				: Act<ActionSpecialQTE>(a => { a.gameObject = manager; a.actorObject = target; a.targetfms = self; Qte(a, out a.successEventName, out a.failureEventName, out a.timelimit, out a.timescale); for (int t = 0; t < QteTypes; t++) a.specialEventName[t] = "COUNTER_" + t; });
+				? (FsmStateAction)Act<ActionQTE>(a => { a.gameObject = manager; a.targetfms = self; a.qtetype = type % 3 == 1 ? ActionQTE.QTETYPE.RASH : ActionQTE.QTETYPE.SWIPE; Qte(out a.successEventName, out a.failureEventName, out a.timelimit, out a.timescale); })
+				: Act<ActionSpecialQTE>(a => { a.gameObject = manager; a.actorObject = target; a.targetfms = self; Qte(out a.successEventName, out a.failureEventName, out a.timelimit, out a.timescale); for (int t = 0; t < QteTypes; t++) a.specialEventName[t] = "COUNTER_" + t; });
 			fsm.AddState("Wait").On("SP_" + n + "_p" + (player ? 1 : 2), p + "Charge" + n)
 				.AddState(p + "Charge" + n, Act<ChangeSpecialData>(a => { a.actorObject = actor; a.type = type; }), SpecialEffect(actor, type, CreateSpecialEffectObject.EffectType.Effect1, effect, v),
 					Act<DbsCallVoice>(a => { a.gameObject = user; a.voicetype = DbsActorHeader.VoiceType.SeSpecial1; }), Effect(manager, PanelEffect.EffectType.LINE), Call(user, 0.8f, "SpChage"))
@@ -478,7 +477,7 @@ public static class Battle
 			else
 				fsm.AddState("ECheck" + n, Act<CheckSpecial>(a => { a.gameObject = target; a.type = new FsmBool[QteTypes]; for (int t = 0; t < QteTypes; t++) a.type[t] = true; a.successEventName = new FsmEvent("CAN"); a.failureEventName = new FsmEvent("CANNOT"); }))
 					.On("CAN", "EQte" + n).On("CANNOT", "EGestureQte" + n)
-					.AddState("EGestureQte" + n, Act<ActionQTE>(a => { a.gameObject = manager; a.targetfms = self; a.qtetype = ActionQTE.QTETYPE.GESTURE; Qte(a, out a.successEventName, out a.failureEventName, out a.timelimit, out a.timescale); }))
+					.AddState("EGestureQte" + n, Act<ActionQTE>(a => { a.gameObject = manager; a.targetfms = self; a.qtetype = ActionQTE.QTETYPE.GESTURE; Qte(out a.successEventName, out a.failureEventName, out a.timelimit, out a.timescale); }))
 					.On("QTE_OK", "EGuarded" + n).On("QTE_NG", "EHit" + n)
 					.AddState("EGuarded" + n, Effect(manager, PanelEffect.EffectType.GOOD), Call(target, 0.4f, "SpDamage", (FsmFloat)0.2f)).On("FINISHED", "End");
 			for (int t = 0; t < QteTypes && !player; t++) fsm.AddState("EQte" + n).On("COUNTER_" + t, "Counter" + t);
@@ -500,7 +499,7 @@ public static class Battle
 	}
 
 	// A QTE's events and pace: a second and a half at half speed.
-	static void Qte(FsmStateAction a, out FsmString ok, out FsmString ng, out FsmFloat limit, out FsmFloat scale)
+	static void Qte(out FsmString ok, out FsmString ng, out FsmFloat limit, out FsmFloat scale)
 	{
 		ok = "QTE_OK";
 		ng = "QTE_NG";
