@@ -138,6 +138,7 @@ public class DbsSelectCollectionSelect : MonoBehaviour {
 
     //ここに退避処理を
     d.GetColection[d.SelectCollectionGet] = 2;
+    DbsGetCollection.CountKillCard(d.SelectCollectionGet);
 
     // All seven ball slots reset to zero and the full count goes up by one.
     for (int Num = 0; Num < 7; Num++) {

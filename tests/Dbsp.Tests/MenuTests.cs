@@ -40,21 +40,32 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void ACardDraggedToASlotIsSavedAndShownOnTheStatusScreen()
+	public void ACardWonInPlayIsSetInTheSameRunSavedAndShownOnTheStatusScreen()
 	{
 		using (Play play = new Play())
 		{
-			play.StartWith(d => d.GetColection[2] = 2);	// collection 2 gives card 2
+			play.ToStage();
+			Play.Data.QuestOpen[5] = 1;
+			play.ToBattle("QuestButton(Clone)#1");					// quest 1-6: collection 0, which gives card 0
+			Play.Enemy.thinking = false;
+			Game.Wait(125);
+			Game.Tap("GetCollectionScene");
+			Game.Wait(3);
+			Game.Tap("ResultScene");
+			while (Play.Scenes.MessageWindowFlg) Game.Tap("MessageWindow");
+			Game.Wait(1);
+			Game.Tap("MenuScene/Return");
+			Game.Wait(3);
 			Open("Status");
 			Game.Tap("StatusScene/Kill/Button0");
 			Game.Wait(2);
-			Game.Press("SpecialSetScene/KillSet/Hissatu/Button2");
+			Game.Press("SpecialSetScene/KillSet/Hissatu/Button0");
 			Game.Drag(-150, -250);							// released over slot 0
 			Game.Tap("MenuScene/Return");
 			Game.Wait(2);
-			Assert.Contains("[status_hissatu_on3]", Game.Show("StatusScene/Kill/Button0"));
+			Assert.Contains("[status_hissatu_on1]", Game.Show("StatusScene/Kill/Button0"));
 			play.ToStage();
-			Assert.Equal(63 + 2 * 10, Play.Data.KillCardSetNo[0]);
+			Assert.Equal(63, Play.Data.KillCardSetNo[0]);
 		}
 	}
 

@@ -112,6 +112,7 @@ public class RewardTests
 			Game.Wait(3);
 			Assert.Equal(DbsSceneMng.SCENE_MODE.SCENE_STAGE, Play.Scenes.NowScene);
 			Assert.Equal(new byte[] { 1, 2 }, new[] { Play.Data.GetColection[1], Play.Data.GetColection[6] });
+			Assert.Equal(1, Play.Data.KillCardGetFlg[0]);				// collection 6's card, settable at once
 			Assert.Equal(new byte[7], Play.Data.DragonBall);
 			Assert.Equal(1, Play.Data.DragonBallAllGetCount);
 		}
