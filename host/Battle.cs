@@ -162,7 +162,7 @@ public static class Battle
 			.AddState("Damage", Call(self, 0.5f, "resetEffect")).On("FINISHED", "Stand_Wait")
 			.AddState("Guard", Call(self, 0.01f, "Proc_Guard")).On("FINISHED", "Guarding")
 			.AddState("Guarding").On("ACT_ENDGURAD", "GuardEnd").On("ACT_GUARD_DAMAGE", "GuardHit").On("ACT_DAMAGE_SMASH", "GuardCrash")
-			.AddState("GuardHit", Call(self, 0.2f, "Proc_Guard")).On("FINISHED", "Guarding").On("ACT_ENDGURAD", "GuardEnd")
+			.AddState("GuardHit", Act<Wait>(a => { a.time = 0.2f; })).On("FINISHED", "Guarding").On("ACT_ENDGURAD", "GuardEnd")
 			.AddState("GuardEnd", Call(self, 0.01f, "endProc_Guard")).On("FINISHED", "Stand_Wait")
 			.AddState("GuardCrash", Call(self, 0.6f, "endProc_GuardCrash")).On("FINISHED", "Stand_Wait")
 			.AddState("Accumulate", Call(self, 0.01f, "startAccumulate")).On("FINISHED", "Accumulating")

@@ -1,5 +1,5 @@
 // Stand-in for the PlayMaker built-in actions the host's graphs use: set, add and compare an
-// integer; show or hide an object.
+// integer; show or hide an object; wait.
 namespace HutongGames.PlayMaker.Actions
 {
 	public class ActivateGameObject : FsmStateAction
@@ -36,5 +36,13 @@ namespace HutongGames.PlayMaker.Actions
 			Fsm.Event(a == b ? equal : a < b ? lessThan : greaterThan);
 			Finish();
 		}
+	}
+
+	public class Wait : FsmStateAction
+	{
+		public FsmFloat time;
+		float timer;
+		public override void OnEnter() { timer = 0; }
+		public override void OnUpdate() { timer += UnityEngine.Time.deltaTime; if (timer >= time.Value) Finish(); }
 	}
 }

@@ -70,6 +70,28 @@ public class FightTests
 	}
 
 	[Fact]
+	public void TheEnemysGuardEndsAfterItsTimeWhileItIsBeingHit()
+	{
+		using (Play play = new Play())
+		{
+			play.ToStage();
+			play.Fight();
+			Enemy.SendMessage("Action_Guard", SendMessageOptions.RequireReceiver);
+			Game.Wait(0.1f);
+			Assert.True(Enemy.ckGuard());
+			Enemy.thinking = true;							// the AI counts the guard's time down
+			float hp = Hp(Enemy);
+			for (float t = 0; t < Enemy.actordata.GardTime + 0.5f; t += 0.4f)
+			{
+				Game.Tap("Body");
+				Game.Wait(0.3f);
+			}
+			Assert.True(Hp(Enemy) < hp);
+			Assert.False(Enemy.ckGuard());
+		}
+	}
+
+	[Fact]
 	public void AFlickWhileTheEscapeMarkShowsDodgesTheBlow()
 	{
 		using (Play play = new Play())
