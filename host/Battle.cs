@@ -334,7 +334,6 @@ public static class Battle
 		return qte;
 	}
 
-	// EventPfsm: the prologue, the waves and the endings call the manager back by name.
 	// EventPfsm: the enemy's entry (its animation played through), the waves and the endings call
 	// the manager back by name.
 	// A lost battle offers a senzu: its use window with one left, else the buy window.
@@ -388,8 +387,6 @@ public static class Battle
 		send.target = fsm;
 		send.functionName = eventName;
 	}
-
-	static PlayMakerFSM Idle(GameObject go) { return go.AddComponent<PlayMakerFSM>().AddState("Wait"); }
 
 	// The enemy's entry animation: played, then waited for to its end.
 	static PlayCorrectingAnimation Entry(FsmOwnerDefault enemy, GameObject offset)

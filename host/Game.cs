@@ -99,6 +99,8 @@ public static class Game
 		Child(panel, "TitleScene/StartButton").AddComponent<DbsTitleClick>();
 		Child(panel, "DragonRaderScene").AddComponent<DbsDragonRader>();
 		Child(panel, "GetSenzScene").AddComponent<DbsGetSenz>();
+		foreach (string scene in new[] { "DragonRaderScene", "GetSenzScene" })
+			Child(panel, scene).AddComponent<DbsClickSceneChangeReq>().NextProgressNo = DbsSceneMng.SCENE_MODE.SCENE_STAGE;
 
 		GameObject stageScene = Child(panel, "StageSelectScene");
 		DbsStageSelect stageSelect = stageScene.AddComponent<DbsStageSelect>();

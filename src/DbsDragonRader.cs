@@ -26,14 +26,6 @@ public class DbsDragonRader : MonoBehaviour {
 		DbsCommonData.GetInstance().DragonBallNo = 0;
 	}
 
-	void OnClick() {
-		DbsSceneMng Sm = DbsSceneMng.GetInstance();
-		if(!Sm.ButtonFlg && !Sm.MessageWindowFlg) {
-			Sm.SetNextSceneNo(DbsSceneMng.SCENE_MODE.SCENE_STAGE);
-			Sm.ButtonFlg = true;
-		}
-	}
-
 	public void GetDragonBall(bool flg) {
 		DbsCommonData Dc = DbsCommonData.GetInstance();
 		Dc.DragonBallNo = 0;

@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// The daily senzu screen (GetSenzScene): shows the senzu count after the gift; a tap goes on to
-/// stage select.
+/// stage select (a DbsClickSceneChangeReq on the scene).
 /// </summary>
 public class DbsGetSenz : MonoBehaviour {
 
@@ -14,13 +14,5 @@ public class DbsGetSenz : MonoBehaviour {
 	}
 
 	public void FreeScene() {
-	}
-
-	void OnClick() {
-		DbsSceneMng Sm = DbsSceneMng.GetInstance();
-		if(!Sm.ButtonFlg && !Sm.MessageWindowFlg) {
-			Sm.SetNextSceneNo(DbsSceneMng.SCENE_MODE.SCENE_STAGE);
-			Sm.ButtonFlg = true;
-		}
 	}
 }

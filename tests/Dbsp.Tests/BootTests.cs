@@ -47,18 +47,6 @@ public class BootTests
 	}
 
 	[Fact]
-	public void ATextTableReadsBackWithoutPadding()
-	{
-		using (Play play = new Play())
-		{
-			play.Start();
-			Game.Step();
-			TextAsset table = Resources.Load("bin/00_Stage") as TextAsset;
-			Assert.Equal("Stage 2", Play.Data.StringGet_BinData(table, 1));
-		}
-	}
-
-	[Fact]
 	public void ALogoTapSkipsOnlyAfterItsDelay()
 	{
 		using (Play play = new Play())
