@@ -206,9 +206,9 @@ public class DbsActorAI : MonoBehaviour
 			nowai				= aidata.getNowAi( Mathf.FloorToInt( pal ) );
 
 			thinkingcycle		= nowai.cycle_thinking;
-			// A profile change restarts the wait with the new cycle, but the action below still
-			// runs now.
-			thinktime			= thinkingcycle;
+			// A profile change restarts the wait, which the action below sets to one new cycle;
+			// the action still runs now.
+			thinktime			= 0;
 			
 			prob_idol			= nowai.prob_idol;
 			prob_nomal_attack	= nowai.prob_nomal_attack;

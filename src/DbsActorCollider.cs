@@ -60,6 +60,7 @@ public class DbsActorCollider : MonoBehaviour
 					go					= GameObject.Instantiate( repelhandleft ) as GameObject;
 					go.transform.position = other.gameObject.transform.position;
 				}
+				Destroy( go, 1f );
 
 				script.setTartget( actorcontroller.targetActorCont.mytargetObject.transform, actorcontroller.playername );
 

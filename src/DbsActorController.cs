@@ -2090,10 +2090,11 @@ public class DbsActorController : MonoBehaviour
 	//==================================================
 	//　放浪者の戦闘開始（今はメインキャラと同じ）
 	//==================================================
-	public void startBattle()
+	public IEnumerator startBattle()
 	{
 		while (!ActPfsm.ActiveStateName.Equals("Game_Init"))
 		{
+			yield return 0;
 		}
 	}
 
@@ -2482,6 +2483,8 @@ public class DbsActorController : MonoBehaviour
 
 		//　エフェクトおよびゴミオブジェクトを除去
 		Destroy(sp_righthand);
+		Destroy(sp_lefthand);
+		Destroy(sp_face);
 		Destroy(sp_obj_fire);
 		act_state = ACTORSTATE.STAND;
 		ActPfsm.SendEvent("INIT_ACTOR");
@@ -2513,6 +2516,8 @@ public class DbsActorController : MonoBehaviour
 		setNomalPosition();
 		//　エフェクトおよびゴミオブジェクトを除去
 		Destroy(sp_righthand);
+		Destroy(sp_lefthand);
+		Destroy(sp_face);
 		Destroy(sp_obj_fire);
 		//	　ステートを戻す
 		act_state = ACTORSTATE.STAND;
@@ -2564,6 +2569,14 @@ public class DbsActorController : MonoBehaviour
 		if (sp_righthand != null)
 		{
 			Object.Destroy(sp_righthand);
+		}
+		if (sp_lefthand != null)
+		{
+			Object.Destroy(sp_lefthand);
+		}
+		if (sp_face != null)
+		{
+			Object.Destroy(sp_face);
 		}
 		if (sp_obj_fire != null)
 		{

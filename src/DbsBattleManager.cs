@@ -626,8 +626,8 @@ public class DbsBattleManager : MonoBehaviour {
 
 		#region battle開始
 		// 攻撃開始
-		player.startBattle();
-		enemy.startBattle();
+		yield return StartCoroutine(player.startBattle());
+		yield return StartCoroutine(enemy.startBattle());
 
 
 		yield return 0;
@@ -1058,6 +1058,7 @@ public class DbsBattleManager : MonoBehaviour {
 		
 		this.ui.offPanelEffect();
 		this.kidanDestroy();
+		this.aiflg = false;
 		DbsActorController player = playerActor.GetComponent<DbsActorController>();
 		DbsActorController enemy = enemyActor.GetComponent<DbsActorController>();
 		player.setBattleEndInit();

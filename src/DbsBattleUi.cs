@@ -150,7 +150,7 @@ public class DbsBattleUi : MonoBehaviour {
 		if(MaxTime<=0){
 			MaxTime	= 0;
 		}else{
-			MaxTime -= Time.deltaTime;
+			MaxTime = MaxTime > Time.deltaTime ? MaxTime - Time.deltaTime : 0;
 		}
 		// Floored, so 2.999 shows "2" and 0.4 shows "0".
 		timelabel.text =""+Mathf.FloorToInt(MaxTime);

@@ -30,9 +30,9 @@ public class DdsEffFireBall : MonoBehaviour {
     public void setTartget(Transform tr,string tag = null) {
         position = tr.position;
         homingres = homingtime;
-        // hitcol must be assigned before this call; the tag given here replaces the collider's
+        // hitcol must be assigned before this call; a tag given here replaces the collider's
         // tag.
-        hitcol.tag = tag;
+        if (tag != null) hitcol.tag = tag;
 
         // The first heading aims at a random point near the target, e.g. target x 10 gives an aim
         // x between -5 and 25, so a volley spreads before homing pulls it back.
@@ -51,7 +51,7 @@ public class DdsEffFireBall : MonoBehaviour {
     public void setTartgetPos(Vector3 pos,string tag = null) {
         position = pos;
         homingres = homingtime;
-        hitcol.tag = tag;
+        if (tag != null) hitcol.tag = tag;
 
         wkpos = new Vector3(position.x + Random.Range(-15.0f,15.0f), position.y + Random.Range(-1.0f,2.0f), position.z );
 

@@ -20,6 +20,10 @@ public class ContinueTests
 			play.Fight();
 			int senzu = Data.SenzCount;
 			Lose();
+			Enemy.thinking = true;				// the enemy thinks no more while the senzu is offered
+			float thinktime = Enemy.ai.thinktime;
+			Game.Wait(1);
+			Assert.Equal(thinktime, Enemy.ai.thinktime);
 			Game.Tap("SenzuUse/Yes");
 			Game.Wait(1);
 			Assert.Equal(Player.actordata.Hp, Hp(Player));

@@ -40,18 +40,19 @@ namespace HutongGames.PlayMaker.Actions
 				DbsSpecialData sp = DbsCommonData.GetInstance().getSpecialData(actor.getSpecial(0));
 				if( type.Length > sp.QteType && type[sp.QteType].Value == true) {
 					Fsm.Event(successEventName);
+					return;
 				}
 			}
 			if( actor.isUseSpecial(1) ) {
 				DbsSpecialData sp2 = DbsCommonData.GetInstance().getSpecialData(actor.getSpecial(1));
 				if( type.Length > sp2.QteType && type[sp2.QteType].Value == true) {
 					Fsm.Event(successEventName);
+					return;
 				}
 			}
 			
 			
-			// failureEventName is always sent after the checks as well, so the event sent last is
-			// the failure one.
+			// failureEventName is sent only when neither special matched.
 			Fsm.Event(failureEventName);
 		}
 

@@ -123,6 +123,8 @@ namespace HutongGames.PlayMaker.Actions
 
 				Debug.Log("CreateSpecialEffectObject = " + effno);
 				Debug.Log("spawnType = " + spawnType);
+				// When no special matched, effno is still -1 and nothing is spawned.
+				if (effno == -1) { Finish(); return; }
 				
 				if (spawnType == SPAWNTYPE.RIGHTHAND)
 				{
@@ -173,7 +175,6 @@ namespace HutongGames.PlayMaker.Actions
 					if (!rotation.IsNone) rot = rotation.Value;
 				}
 
-				// This spawns with whatever effno holds, including -1 when no special matched.
 				effprefab = Object.Instantiate(DbsCommonData.GetInstance().getEffectDataFormID(effno), pos, Quaternion.Euler(rot)) as GameObject;
 
 				var ball = effprefab.GetComponentInChildren<DdsEffFireBall>();

@@ -38,8 +38,9 @@ namespace HutongGames.PlayMaker.Actions {
         }
 
         public override void OnEnter() {
-            // A zero or negative delay finishes the action at once, and the message is never sent.
+            // A zero or negative delay sends the message and finishes the action at once.
             if (time.Value <= 0) {
+                DoSendMessage();
                 Finish();
                 return;
             }
