@@ -508,9 +508,9 @@ public class DbsCollectionRoll : MonoBehaviour {
 
 
                 // Decay that scales with frame rate. At 60 fps (deltaTime about 0.0167) it divides
-                // by 1.05 each frame. At 30 fps it divides by about 2.1, which damps faster per
-                // second.
-                flickDistance /= (1.05f * Time.deltaTime / 0.0167f);
+                // by 1.05 each frame, at 30 fps by about 1.1, and a paused frame (deltaTime 0)
+                // keeps the speed.
+                flickDistance /= (1.0f + 0.05f * Time.deltaTime / 0.0167f);
             }
         }
         else if (sceneMng.NowScene == DbsSceneMng.SCENE_MODE.SCENE_GETCOLLECTION)

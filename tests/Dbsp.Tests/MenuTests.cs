@@ -85,6 +85,25 @@ public class MenuTests
 	}
 
 	[Fact]
+	public void APausedFrameLeavesTheSpunModelAsItWas()
+	{
+		using (Play play = new Play())
+		{
+			play.StartWith(d => d.GetColection[2] = 2);
+			Open("Collection");
+			Game.Tap("CollectionButton(Clone)#0");
+			Game.Wait(1);
+			Game.Drag(200, 0);
+			string spun = Game.Show("Collection3D");
+			Time.timeScale = 0;						// paused: frames with no time
+			Game.Wait(0.1f);
+			Time.timeScale = 1;
+			Game.Wait(0.1f);
+			Assert.Equal(spun, Game.Show("Collection3D"));
+		}
+	}
+
+	[Fact]
 	public void TheOptionSavesTheVolumesOnLeaving()
 	{
 		using (Play play = new Play())
