@@ -98,9 +98,9 @@ public class GestureSystem : MonoBehaviour {
 
             }
 
-            // Buckets are 45 degrees wide. Examples: 100 degrees gives round(1.72) = 2, and 350
-            // gives round(7.28) = 7. Results fall in 0 to 8.
-            GetDirection(Mathf.Abs(Mathf.RoundToInt((AngleTemp - 22.5f) / 45f)));
+            // Buckets are 45 degrees wide, centred on the directions (0 up, 2 right, 4 down, 6
+            // left). Examples: 100 degrees gives round(2.22) = 2, and 350 gives round(7.78) % 8 = 0.
+            GetDirection(Mathf.RoundToInt(AngleTemp / 45f) % 8);
 
             m_LastMousePosition = Input.mousePosition;
 

@@ -20,12 +20,12 @@ public class DemoTests
 			DemoLevels.Click("Record");
 			Game.Draw(z);
 			DemoLevels.Click("Stop");
-			Assert.Contains("Recorded Direction Array:\n  242\n", Game.Show(null));
+			Assert.Contains("Recorded Direction Array:\n  252\n", Game.Show(null));
 			DemoLevels.Click("_");
 			DemoLevels.Type("ZED");
 			DemoLevels.Click("Create");
 			Assert.Contains("[+] ZED [X]", Game.Show(null));
-			Assert.EndsWith("ZED 242\n", File.ReadAllText(Path.Combine(play.Folder, "DemoGestures.txt")));
+			Assert.EndsWith("ZED 252\n", File.ReadAllText(Path.Combine(play.Folder, "DemoGestures.txt")));
 
 			Start(play, "GameDemo");
 			Game.Draw(z);

@@ -9,8 +9,9 @@ using static Play;
 public class SpecialTests
 {
 	// Strokes as the templates know them: right then down is gesture 0, and with a step up still is
-	// (one edit); two diagonals match none.
+	// (one edit), and so is a hand's unsteady right then down; two diagonals match none.
 	static readonly float[] RightDown = { 300, 400, 350, 400, 400, 400, 400, 350, 400, 300 };
+	static readonly float[] Unsteady = { 300, 400, 350, 402, 400, 399, 401, 350, 399, 300 };
 	static readonly float[] Diagonals = { 300, 300, 346, 320, 392, 339, 412, 293, 431, 247 };
 
 	[Fact]
@@ -21,7 +22,7 @@ public class SpecialTests
 			play.ToStage();
 			play.Fight();
 			GestureSystem gestures = Play.Manager.gesturesystem;
-			foreach (float[] stroke in new[] { RightDown, Diagonals, RightDown.Concat(new float[] { 400, 350 }).ToArray() })
+			foreach (float[] stroke in new[] { RightDown, Diagonals, RightDown.Concat(new float[] { 400, 350 }).ToArray(), Unsteady })
 			{
 				Game.Draw(stroke.Take(2).ToArray());		// the pointer to the stroke's start
 				gestures.StartMouseRecord();
