@@ -92,11 +92,12 @@ public class InGameEDITGestureSystem : MonoBehaviour {
 
         string s = GUILayout.TextField(m_GS.MaxCostToMatchGesture.ToString());
 
-        // An empty field is read as 0 so clearing the box can be parsed. The threshold is written
-        // back on every GUI pass.
+        // An empty field is read as 0 so clearing the box can be parsed, and text that is no number
+        // keeps the threshold. The threshold is written back on every GUI pass.
         if (s == string.Empty) s = "0";
 
-        m_GS.MaxCostToMatchGesture = float.Parse(s);
+        float Cost;
+        if (float.TryParse(s, out Cost)) m_GS.MaxCostToMatchGesture = Cost;
 
         GUILayout.Label("Gestures:");
 

@@ -34,6 +34,20 @@ public class DemoTests
 	}
 
 	[Fact]
+	public void TextThatIsNoNumberInTheMaxCostFieldKeepsTheCostAndTheEditor()
+	{
+		using (Play play = new Play())
+		{
+			Start(play, "TrainingDemo");
+			DemoLevels.Click("5");
+			DemoLevels.Type("a");
+			Assert.Contains("[Record", Game.Show(null));
+			Game.Step();
+			Assert.Contains("Max Cost to match gesture:\n  [5_]", Game.Show(null));
+		}
+	}
+
+	[Fact]
 	public void EquipItemsEquipsTheKnownIdsAndLogsTheUnknownOne()
 	{
 		using (Play play = new Play())
