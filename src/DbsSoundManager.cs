@@ -76,11 +76,11 @@ public class DbsSoundManager : MonoBehaviour {
 			
 			//	SE消す
 			if(mainSeVolume <=  0.0f){
-				// Only objects named "One shot audio" are stopped here. Effects made by
-				// PlayAudioClip are named "clip_..." and keep playing.
+				// Objects named "One shot audio" and the effects made by PlayAudioClip, named
+				// "clip_...", are stopped here.
 				AudioSource[] audsound = FindObjectsOfType(typeof(AudioSource)) as AudioSource[];
 				foreach (AudioSource audioS in audsound) {
-					if(audioS.gameObject.name == "One shot audio"){
+					if(audioS.gameObject.name == "One shot audio" || audioS.gameObject.name.StartsWith("clip_")){
 						//	SE削除
 						audioS.Stop();
 					}
@@ -319,9 +319,8 @@ public class DbsSoundManager : MonoBehaviour {
 				
 				if(!loopflg){
 					// Looping effects are never destroyed automatically; they need StopSE or
-					// StopSEAll. Destruction uses clip.length and ignores pitch, so a pitch below
-					// 1 cuts the effect short.
-					Destroy (seObj,clip.length);
+					// StopSEAll. Destruction waits for the clip played at its pitch.
+					Destroy (seObj,clip.length / pitch);
 				}
 	}
 	

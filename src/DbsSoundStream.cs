@@ -182,9 +182,9 @@ public class DbsSoundStream : MonoBehaviour
     }
 	
 	void UpdateFadeIn() {
-		// The fade advances by fixedDeltaTime on each frame, not by real frame time, so fade
-		// length in seconds depends on the frame rate.
-		currentFadeInTime += Time.fixedDeltaTime;
+		// The fade advances by the frame's time, so it lasts the requested seconds at any frame
+		// rate.
+		currentFadeInTime += Time.deltaTime;
 
 		if (currentFadeInTime >= fadeInEndTime) {
 			audioSource.volume = fadeInVolEnd * mainVolume;
@@ -200,7 +200,7 @@ public class DbsSoundStream : MonoBehaviour
 		// 再生中かのチェックと、再生中だったらボリュームを調整する
 		// フレーム数が２以上あると再生中でも not playing になったりする。
         if (audioSource.isPlaying) {
-			currentFadeOutTime += Time.fixedDeltaTime;
+			currentFadeOutTime += Time.deltaTime;
 			
 			if (currentFadeOutTime >= fadeOutEndTime) {
 				StopOrPause();
