@@ -86,7 +86,7 @@ public class DbsShopSelect : MonoBehaviour
         // branch never run here.
         for (int i = 2; i < 5; i++)
         {
-            // An item is skipped when its stage is already open (StageOpen value 3), so
+            // An item is skipped unless its stage is still for sale (StageOpen value 3), so
             // already-bought stages get no button and ShopMax can end at zero.
             if ((i == 0 && dbsCommonData.SenzCount >= 999) ||
                 (i == 1 && dbsCommonData.SenzCount >= 995) ||
