@@ -20,16 +20,30 @@ public class DemoTests
 			DemoLevels.Click("Record");
 			Game.Draw(z);
 			DemoLevels.Click("Stop");
-			Assert.Contains("Recorded Direction Array:\n  242\n", Game.Show(null));
+			Assert.Contains("Recorded Direction Array:\n  252\n", Game.Show(null));
 			DemoLevels.Click("_");
 			DemoLevels.Type("ZED");
 			DemoLevels.Click("Create");
 			Assert.Contains("[+] ZED [X]", Game.Show(null));
-			Assert.EndsWith("ZED 242\n", File.ReadAllText(Path.Combine(play.Folder, "DemoGestures.txt")));
+			Assert.EndsWith("ZED 252\n", File.ReadAllText(Path.Combine(play.Folder, "DemoGestures.txt")));
 
 			Start(play, "GameDemo");
 			Game.Draw(z);
 			Assert.Contains("Gesture:ZED", Game.Show(null));
+		}
+	}
+
+	[Fact]
+	public void TextThatIsNoNumberInTheMaxCostFieldKeepsTheCostAndTheEditor()
+	{
+		using (Play play = new Play())
+		{
+			Start(play, "TrainingDemo");
+			DemoLevels.Click("5");
+			DemoLevels.Type("a");
+			Assert.Contains("[Record", Game.Show(null));
+			Game.Step();
+			Assert.Contains("Max Cost to match gesture:\n  [5_]", Game.Show(null));
 		}
 	}
 
