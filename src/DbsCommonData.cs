@@ -410,6 +410,7 @@ public class DbsCommonData : MonoBehaviour {
 			fs.Seek (0, SeekOrigin.Begin);
 			
 			string FileCheckCHKSUM;
+			try{
 			FileCheckCHKSUM = r.ReadString();
 			// The leading string has to equal SaveDataCHKSAM. A file written with a different
 			// header string is not parsed at all and is overwritten in the else branch.
@@ -530,6 +531,12 @@ public class DbsCommonData : MonoBehaviour {
 				// The asset bundle cache is cleared whenever a new save file is written, both here
 				// and when no file exists.
 				fm.ClearAssetsBandleCash();
+			}
+			}catch(EndOfStreamException){
+				// A file cut short (the app killed while Save was writing it) ends before its
+				// stored total, so every saved field goes back to its defaults, as on a mismatch.
+				r.Dispose();
+				SeveDataInit();
 			}
 
 		}else

@@ -345,6 +345,7 @@ public class DbsFileLoadMng :MonoBehaviour
 			st = new FileStream(path, FileMode.Open, FileAccess.Read);
 			BinaryReader br = new BinaryReader(st);
 			st.Seek (0, SeekOrigin.Begin);
+			try{
 			string chksam = br.ReadString();
 			// A missing file or a header mismatch cleans the whole bundle cache and writes fresh
 			// state from the current arrays.
@@ -357,6 +358,13 @@ public class DbsFileLoadMng :MonoBehaviour
 				}
 				st.Dispose();
 			}else{
+				st.Dispose();
+				Caching.CleanCache();
+				Save();
+			}
+			}catch(EndOfStreamException){
+				// A file cut short (the app killed while Save was writing it) counts as a
+				// header mismatch.
 				st.Dispose();
 				Caching.CleanCache();
 				Save();

@@ -47,6 +47,26 @@ public class BootTests
 	}
 
 	[Fact]
+	public void ASaveOrAssetStateCutShortStartsWithDefaultsAndReachesTheTitle()
+	{
+		using (Play play = new Play())
+		{
+			play.ToTitle();
+			Play.Data.QuestOpen[20] = 2;
+			Play.Data.Save();
+			foreach (string file in new[] { play.SaveFile, Path.Combine(play.Folder, "dbspAsset.dat") })
+				foreach (int length in new[] { 100, 0 })
+				{
+					using (FileStream cut = File.OpenWrite(file)) cut.SetLength(length);
+					play.ToTitle();
+					Assert.Equal(DbsSceneMng.SCENE_MODE.SCENE_TITLE, Play.Scenes.NowScene);
+					Assert.Equal(0, Play.Data.QuestOpen[20]);
+				}
+			Assert.DoesNotContain("Exception", play.Output);
+		}
+	}
+
+	[Fact]
 	public void ALogoTapSkipsOnlyAfterItsDelay()
 	{
 		using (Play play = new Play())
