@@ -463,7 +463,7 @@ public class DbsFileLoadMng :MonoBehaviour
 
 			if(wwwLoadAssetsModel[count] != null){
 				PrefabModel[count] = null;
-				wwwLoadAssetsModel[count].assetBundle.Unload(true);
+				if(wwwLoadAssetsModel[count].assetBundle)wwwLoadAssetsModel[count].assetBundle.Unload(true);
 				wwwLoadAssetsModel[count].Dispose();
 				wwwLoadAssetsModel[count] = null;
 				Resources.UnloadUnusedAssets();
@@ -476,6 +476,8 @@ public class DbsFileLoadMng :MonoBehaviour
 			DbsMessageWindow Mw = Sm.MessageWindow.GetComponent<DbsMessageWindow> ();
 			if(wwwLoadAssetsModel[count].error != null){
 				NowLoadingAssetsFlg[count] = -1;
+				// The slot holds no map, so the map lookups fall back to Resources.
+				LoadingAssetsNo[count] = -1;
 				Mw.EndScene ( 1 );
 				Mw.InitScene ( 3, 37 );
 				if (count == 6) {
@@ -516,6 +518,7 @@ public class DbsFileLoadMng :MonoBehaviour
 			yield return wwwLoadAssetsModel[count];
 			if(wwwLoadAssetsModel[count].error != null){
 				NowLoadingAssetsFlg[count] = -1;
+				LoadTexNowFlg = false;
 				DbsSceneMng Sm = DbsSceneMng.GetInstance ();
 				DbsMessageWindow Mw = Sm.MessageWindow.GetComponent<DbsMessageWindow> ();
 				Mw.EndScene ( 1 );
@@ -550,11 +553,11 @@ public class DbsFileLoadMng :MonoBehaviour
 	}
 
 	/// <summary>
-	/// Searches only slots 0-4 for an already-loaded model. Otherwise it starts a synchronous
+	/// Searches slots 0-5 for an already-loaded model. Otherwise it starts a synchronous
 	/// Resources load into slot 0.
 	/// </summary>
 	public GameObject getModelData(int no) {
-		for (int i =0;i<5;i++) {
+		for (int i =0;i<6;i++) {
 			if(LoadingAssetsNo[i] == no) {
 				if ( PrefabModel[i] ) {
 					return Instantiate(PrefabModel[i]) as GameObject;
@@ -617,7 +620,7 @@ public class DbsFileLoadMng :MonoBehaviour
 		} else {
 			StartCoroutine (LoadTexData (1, 8, TEXDataTop + Cd.ProgressQuestData [Cd.GetQuestListNo (Cd.StageNo, Cd.QuestNo)].QuestEnemy / 3));
 		}
-		while (NowLoadingAssetsFlg[8] != 0 )
+		while (NowLoadingAssetsFlg[8] == 1 )
 			yield return 0;
 	}
 
@@ -629,26 +632,26 @@ public class DbsFileLoadMng :MonoBehaviour
 		DbsCommonData Cd = DbsCommonData.GetInstance ();
 		
 		StartCoroutine (LoadCharData (1, 0, Cd.QuestData.PlayerModelNo));
-		while (NowLoadingAssetsFlg[0] != 0 )
+		while (NowLoadingAssetsFlg[0] == 1 )
 			yield return 0;
 		// An enemy model is skipped when it matches the player or an earlier enemy, so each model
 		// is loaded once per battle.
 		if (Cd.QuestData.enemy [0].EnemyNo != 255 && DbsDataHeader.ENEMY_MODEL_NO [Cd.QuestData.enemy [0].EnemyNo] != Cd.QuestData.PlayerModelNo) {
 			StartCoroutine (LoadCharData (1, 1, DbsDataHeader.ENEMY_MODEL_NO [Cd.QuestData.enemy [0].EnemyNo]));
-			while (NowLoadingAssetsFlg[1] != 0 )
+			while (NowLoadingAssetsFlg[1] == 1 )
 				yield return 0;
 		}
 		if (Cd.QuestData.enemy [1].EnemyNo != 255 && DbsDataHeader.ENEMY_MODEL_NO [Cd.QuestData.enemy [1].EnemyNo] != Cd.QuestData.PlayerModelNo 
 		    && DbsDataHeader.ENEMY_MODEL_NO [Cd.QuestData.enemy [1].EnemyNo] != DbsDataHeader.ENEMY_MODEL_NO [Cd.QuestData.enemy [0].EnemyNo]) {
 			StartCoroutine (LoadCharData (1, 2, DbsDataHeader.ENEMY_MODEL_NO [Cd.QuestData.enemy [1].EnemyNo]));
-			while (NowLoadingAssetsFlg[2] != 0 )
+			while (NowLoadingAssetsFlg[2] == 1 )
 				yield return 0;
 		}
 		if (Cd.QuestData.enemy [2].EnemyNo != 255 && DbsDataHeader.ENEMY_MODEL_NO [Cd.QuestData.enemy [2].EnemyNo] != Cd.QuestData.PlayerModelNo 
 		    && DbsDataHeader.ENEMY_MODEL_NO [Cd.QuestData.enemy [2].EnemyNo] != DbsDataHeader.ENEMY_MODEL_NO [Cd.QuestData.enemy [0].EnemyNo]
 		    && DbsDataHeader.ENEMY_MODEL_NO [Cd.QuestData.enemy [2].EnemyNo] != DbsDataHeader.ENEMY_MODEL_NO [Cd.QuestData.enemy [1].EnemyNo]) {
 			StartCoroutine (LoadCharData (1, 3, DbsDataHeader.ENEMY_MODEL_NO [Cd.QuestData.enemy [2].EnemyNo]));
-			while (NowLoadingAssetsFlg[3] != 0 )
+			while (NowLoadingAssetsFlg[3] == 1 )
 				yield return 0;
 		}
 		if (Cd.QuestData.enemy [3].EnemyNo != 255 && DbsDataHeader.ENEMY_MODEL_NO [Cd.QuestData.enemy [3].EnemyNo] != Cd.QuestData.PlayerModelNo 
@@ -656,7 +659,7 @@ public class DbsFileLoadMng :MonoBehaviour
 		    && DbsDataHeader.ENEMY_MODEL_NO [Cd.QuestData.enemy [3].EnemyNo] != DbsDataHeader.ENEMY_MODEL_NO [Cd.QuestData.enemy [1].EnemyNo]
 		    && DbsDataHeader.ENEMY_MODEL_NO [Cd.QuestData.enemy [3].EnemyNo] != DbsDataHeader.ENEMY_MODEL_NO [Cd.QuestData.enemy [2].EnemyNo]) {
 			StartCoroutine (LoadCharData (1, 4, DbsDataHeader.ENEMY_MODEL_NO [Cd.QuestData.enemy [3].EnemyNo]));
-			while (NowLoadingAssetsFlg[4] != 0 )
+			while (NowLoadingAssetsFlg[4] == 1 )
 				yield return 0;
 		}
 		if (Cd.QuestData.enemy [4].EnemyNo != 255 && DbsDataHeader.ENEMY_MODEL_NO [Cd.QuestData.enemy [4].EnemyNo] != Cd.QuestData.PlayerModelNo 
@@ -665,15 +668,15 @@ public class DbsFileLoadMng :MonoBehaviour
 		    && DbsDataHeader.ENEMY_MODEL_NO [Cd.QuestData.enemy [4].EnemyNo] != DbsDataHeader.ENEMY_MODEL_NO [Cd.QuestData.enemy [2].EnemyNo]
 		    && DbsDataHeader.ENEMY_MODEL_NO [Cd.QuestData.enemy [4].EnemyNo] != DbsDataHeader.ENEMY_MODEL_NO [Cd.QuestData.enemy [3].EnemyNo]) {
 			StartCoroutine (LoadCharData (1, 5, DbsDataHeader.ENEMY_MODEL_NO [Cd.QuestData.enemy [4].EnemyNo]));
-			while (NowLoadingAssetsFlg[5] != 0 )
+			while (NowLoadingAssetsFlg[5] == 1 )
 				yield return 0;
 		}
 
 		StartCoroutine (LoadMapData (1, 6, Cd.getQuestData().BattleIcon));
-		while (NowLoadingAssetsFlg[6] != 0 )
+		while (NowLoadingAssetsFlg[6] == 1 )
 			yield return 0;
 		StartCoroutine (LoadMapData (1, 7, Cd.getQuestData().BattleIcon));
-		while (NowLoadingAssetsFlg[7] != 0 )
+		while (NowLoadingAssetsFlg[7] == 1 )
 			yield return 0;
 
 	}
@@ -683,7 +686,7 @@ public class DbsFileLoadMng :MonoBehaviour
 	/// </summary>
 	public bool ButtleModelLoadEndChk() {
 		for(int count = 0;count < MODEL_LOADMAX;count++) {
-			if ( NowLoadingAssetsFlg[count] != 0 ) {
+			if ( NowLoadingAssetsFlg[count] == 1 ) {
 				return false;
 			}
 		}
@@ -698,7 +701,7 @@ public class DbsFileLoadMng :MonoBehaviour
 		for(int count = 0;count < MODEL_LOADMAX;count++) {
 			PrefabModel[count] = null;
 			if(wwwLoadAssetsModel[count] != null){
-				wwwLoadAssetsModel[count].assetBundle.Unload(true);
+				if(wwwLoadAssetsModel[count].assetBundle)wwwLoadAssetsModel[count].assetBundle.Unload(true);
 				wwwLoadAssetsModel[count].Dispose();
 			}
 			wwwLoadAssetsModel[count] = null;
@@ -726,7 +729,7 @@ public class DbsFileLoadMng :MonoBehaviour
 				AssetsLoadReq[i] = true;
 			}
 			AssetsLoadReq[32] = true;
-			for(int i = 33;i < 53;i++) {
+			for(int i = 33;i < 54;i++) {
 				AssetsLoadReq[i] = true;
 			}
 			

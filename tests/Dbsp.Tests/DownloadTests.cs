@@ -29,8 +29,7 @@ public class DownloadTests
 	{
 		using (Play play = new Play())
 		{
-			string server = Path.Combine(play.Folder, "server");
-			CopyFolder(Path.Combine(new Uri(new Settings().Server).LocalPath, "Android"), Path.Combine(server, "Android"));
+			string server = CopyServer(play);
 			File.Delete(Path.Combine(server, "Android", "dodoria.unity3d"));
 			play.ToTitle(new Uri(server).AbsoluteUri);
 			Game.Tap("TitleScene/StartButton");
@@ -69,9 +68,40 @@ public class DownloadTests
 		}
 	}
 
-	static void CopyFolder(string from, string to)
+	[Fact]
+	public void BundlesMissingAtBattleLoadingShowTheirMessagesAndTheBattleRunsAndEnds()
 	{
+		using (Play play = new Play())
+		{
+			string server = CopyServer(play);
+			play.ToStage(null, new Uri(server).AbsoluteUri);
+			foreach (string bundle in new[] { "Loading_ch_Saibamen", "goku_0", "kouya_ground" })
+				File.Delete(Path.Combine(server, "Android", bundle + ".unity3d"));
+			Directory.Delete(Path.Combine(play.Folder, "Cache"), true);
+			play.ToBattle();
+			Assert.Equal(DbsSceneMng.SCENE_MODE.SCENE_BATTLE, Play.Scenes.NowScene);
+			Assert.Contains("PlayerHp slider=", Game.Show("BattleUi"));
+			Assert.Equal(36, Play.Window.MessageNo);
+			Game.Tap("MessageWindow");
+			Assert.Equal(37, Play.Window.MessageNo);
+			while (Play.Scenes.MessageWindowFlg) Game.Tap("MessageWindow");
+
+			Play.Enemy.thinking = false;
+			Game.Wait(180);
+			Game.Tap("SenzuUse/No");
+			Game.Wait(5);
+			Assert.Equal(DbsSceneMng.SCENE_MODE.SCENE_STAGE, Play.Scenes.NowScene);
+			Assert.DoesNotContain("Exception", play.Output);
+		}
+	}
+
+	// A copy of the asset server, whose files a test may take away.
+	static string CopyServer(Play play)
+	{
+		string from = Path.Combine(new Uri(new Settings().Server).LocalPath, "Android");
+		string to = Path.Combine(play.Folder, "server", "Android");
 		Directory.CreateDirectory(to);
 		foreach (string file in Directory.GetFiles(from)) File.Copy(file, Path.Combine(to, Path.GetFileName(file)));
+		return Path.GetDirectoryName(to);
 	}
 }

@@ -30,9 +30,9 @@ public class Play : IDisposable
 	public void ToTitle(string server = null, float[] location = null) { Start(server, location); Game.Wait(12); }
 
 	// Title -> download -> (daily senzu) -> stage select, with the first help closed.
-	public void ToStage(float[] location = null)
+	public void ToStage(float[] location = null, string server = null)
 	{
-		ToTitle(null, location);
+		ToTitle(server, location);
 		Game.Tap("TitleScene/StartButton");
 		Game.Wait(5);
 		if (Scenes.NowScene == DbsSceneMng.SCENE_MODE.SCENE_GETSENZ) { Game.Tap("GetSenzScene"); Game.Wait(2); }
