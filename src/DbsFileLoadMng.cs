@@ -188,9 +188,9 @@ public class DbsFileLoadMng :MonoBehaviour
 		bool chk=false;
 		for(int i=0;i < AssetMax;i++) {
 			if ( AssetsLoadReq[i] ) {
-				// A requested asset is forced to reload when its URL/version is already cached or
+				// A requested asset is forced to reload when its URL/version is not cached or
 				// when the server version differs from the stored one.
-				if ( Caching.IsVersionCached ( Dsmap.GetURL(i), Dsmap.GetVersion(i) ) ) {
+				if ( !Caching.IsVersionCached ( Dsmap.GetURL(i), Dsmap.GetVersion(i) ) ) {
 					AssetsLoadEnd[i]=false;
 				}
 				if ( Dsmap.GetVersion(i) != AssetsVersion[i] ) {
@@ -210,9 +210,9 @@ public class DbsFileLoadMng :MonoBehaviour
 			int j = 0;
 			for(int i=0;i < AssetMax;i++) {
 				if ( AssetsLoadReq[i] && !AssetsLoadEnd[i] ) {
-					// The progress value is the download index divided by the count minus one.
-					// With 4 files it shows 0, 1/3, 2/3 and 1.
-					Mw.SetLoadingParsent((float)j / (float)(LoadFileCount-1));
+					// The progress value is the download index divided by the count minus one
+					// (at least 1). With 4 files it shows 0, 1/3, 2/3 and 1; with 1 file, 0.
+					Mw.SetLoadingParsent((float)j / (float)Math.Max(LoadFileCount-1, 1));
 					j++;
 
 					Dsmap.loadMetaData(i);
@@ -242,8 +242,8 @@ public class DbsFileLoadMng :MonoBehaviour
 					System.GC.Collect();
 					yield return 0;
 					WWW www = WWW.LoadFromCacheOrDownload(url,Version);
-					// The budget is reduced by the frame delta once per half-second wait. It is
-					// not a count of seconds of wall time.
+					// The budget is reduced by half a second once per half-second wait, so a
+					// stalled download gives up after 180 seconds.
 					float Remainingtime=180f;
 					while(!www.isDone){
 						if(Remainingtime <= 0){
@@ -254,7 +254,7 @@ public class DbsFileLoadMng :MonoBehaviour
 							yield break;
 						}
 						yield return new WaitForSeconds(0.5f);
-						Remainingtime -= Time.deltaTime;
+						Remainingtime -= 0.5f;
 					}
 					if(www.error == null && null != www.assetBundle){
 						AssetsPathTbl[i] = url;
