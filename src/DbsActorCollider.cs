@@ -40,7 +40,7 @@ public class DbsActorCollider : MonoBehaviour
 				// Marks the shot's collider as a miss for this player so it cannot hit again on
 				// the way back.
 				battlemanager.setMissCollider( script.hitcol, actorcontroller.playername );
-				script.setTartget( actorcontroller.targetActorCont.mytargetObject.transform, actorcontroller.playername );
+				script.setTarget( actorcontroller.targetActorCont.mytargetObject.transform, actorcontroller.playername );
 
 				DbsSoundManager.GetInstance().PlaySE( 40,1f,false,1f );
 				
@@ -62,7 +62,7 @@ public class DbsActorCollider : MonoBehaviour
 				}
 				Destroy( go, 1f );
 
-				script.setTartget( actorcontroller.targetActorCont.mytargetObject.transform, actorcontroller.playername );
+				script.setTarget( actorcontroller.targetActorCont.mytargetObject.transform, actorcontroller.playername );
 
 				DbsSoundManager.GetInstance().PlaySE( 40,1f,false,1f );
 

@@ -1972,12 +1972,12 @@ public class DbsActorController : MonoBehaviour
 				if (homingshotflg || npcflg)
 				{
 					//　敵追尾
-					effdata.setTartget(targetActorCont.mytargetObject.transform, playername);
+					effdata.setTarget(targetActorCont.mytargetObject.transform, playername);
 				}
 				else
 				{
 					//　敵位置を狙って飛ばす
-					effdata.setTartgetPos(shotPos, playername);
+					effdata.setTargetPos(shotPos, playername);
 				}
 				// The shot's collider is registered with the battle manager under this actor's
 				// name.
@@ -2044,7 +2044,7 @@ public class DbsActorController : MonoBehaviour
 			kidan_obj.transform.parent = battlemanager.kidanlist.transform;
 			
 			DdsEffFireBall effdata = kidan_obj.GetComponent<DdsEffFireBall>();
-			effdata.setTartget(targetActorCont.mytargetObject.transform, playername);
+			effdata.setTarget(targetActorCont.mytargetObject.transform, playername);
 			battlemanager.setMissCollider(effdata.hitcol, playername);
 
 			//　気力消費

@@ -27,7 +27,7 @@ public class DdsEffFireBall : MonoBehaviour {
 	void Start() {
 	}
 
-    public void setTartget(Transform tr,string tag = null) {
+    public void setTarget(Transform tr,string tag = null) {
         position = tr.position;
         homingres = homingtime;
         // hitcol must be assigned before this call; a tag given here replaces the collider's
@@ -48,7 +48,7 @@ public class DdsEffFireBall : MonoBehaviour {
         Destroy(this.gameObject,destroyTime);
     }
 
-    public void setTartgetPos(Vector3 pos,string tag = null) {
+    public void setTargetPos(Vector3 pos,string tag = null) {
         position = pos;
         homingres = homingtime;
         if (tag != null) hitcol.tag = tag;
