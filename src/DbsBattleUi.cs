@@ -422,14 +422,14 @@ public class DbsBattleUi : MonoBehaviour {
 			// distance check and isUseSpecial both pass.
 			sp1gesture.setData(index,sskillData.GesTure, sskillData.checkDistance(playeractor.getDistance()) & playeractor.isUseSpecial(0));
 		}else{
-			sp1gesture.setAvtive(false);
+			sp1gesture.setActive(false);
 		}
 		index	= playeractor.getSpecial(1);
 		if(index!=255){
 			DbsSpecialData wskillData = DbsCommonData.GetInstance().getSpecialData(index);
 			sp2gesture.setData(index,wskillData.GesTure, wskillData.checkDistance(playeractor.getDistance())  & playeractor.isUseSpecial(1));
 		}else{
-			sp2gesture.setAvtive(false);
+			sp2gesture.setActive(false);
 		}
 	}
 
@@ -531,14 +531,14 @@ public class DbsBattleUi : MonoBehaviour {
 			DbsSpecialData sskillData 	= DbsCommonData.GetInstance().getSpecialData(index);
 			sp1gesture.setData(index,sskillData.GesTure, sskillData.checkDistance(playeractor.getDistance()));
 		}else{
-			sp1gesture.setAvtive(false);
+			sp1gesture.setActive(false);
 		}
 		index	= playeractor.getSpecial(1);
 		if(index!=255){
 			DbsSpecialData wskillData 	= DbsCommonData.GetInstance().getSpecialData(index);
 			sp2gesture.setData(index,wskillData.GesTure, wskillData.checkDistance(playeractor.getDistance()));
 		}else{
-			sp2gesture.setAvtive(false);
+			sp2gesture.setActive(false);
 		}
 	}
 

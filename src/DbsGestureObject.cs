@@ -29,9 +29,9 @@ public class DbsGestureObject : MonoBehaviour {
 		}
 		Arrow.MakePixelPerfect();
 		Emblem.MakePixelPerfect();
-		setAvtive(true);
+		setActive(true);
 	}
-	public	void	setAvtive(bool flg){
+	public	void	setActive(bool flg){
 		gameObject.SetActiveRecursively(flg);
 	}
 	private	string	getGestureIcon(int no){
