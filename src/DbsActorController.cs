@@ -2115,7 +2115,7 @@ public class DbsActorController : MonoBehaviour
 		// Energy gain and the damage popup use the damage before invincibility zeroes it.
 		if(0 < damage)
 		{
-			battlemanager.ui.SetDsiplayDamage(damage, playername);
+			battlemanager.ui.SetDisplayDamage(damage, playername);
 			addKi(damage_energy * kidame_max);
 		}
 		//　戦闘演出用で体力が減らなくなる処置

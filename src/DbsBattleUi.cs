@@ -200,7 +200,7 @@ public class DbsBattleUi : MonoBehaviour {
 	}
 
 	//  Damage Sprite.
-	public void SetDsiplayDamage(float damage , string name)
+	public void SetDisplayDamage(float damage , string name)
 	{
 		// For a name other than "p1" or "p2" the copy gets no parent, so the position and scale
 		// below become world values.
