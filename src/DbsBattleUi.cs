@@ -247,13 +247,13 @@ public class DbsBattleUi : MonoBehaviour {
 		GameObject	o;
 		// Part names other than "left" and "right" create nothing.
 		if(parts.Equals("left")){
-			o = (GameObject)Instantiate(RefelectLeftmst) as GameObject;
+			o = Instantiate(RefelectLeftmst) as GameObject;
 			o.transform.parent =RepelObject.transform;
 			o.transform.localPosition = new Vector3(0, 0, 0);
 			o.transform.localScale = new Vector3(1,1,1);
 		}
 		else if(parts.Equals("right")){
-			o = (GameObject)Instantiate(RefelectRightmst) as GameObject;
+			o = Instantiate(RefelectRightmst) as GameObject;
 			o.transform.parent =RepelObject.transform;
 			o.transform.localPosition = new Vector3(0, 0, 0);
 			o.transform.localScale = new Vector3(1,1,1);

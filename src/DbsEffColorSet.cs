@@ -40,7 +40,7 @@ public class DbsEffColorSet : MonoBehaviour {
 		// Only the first ColorNObjMax slots are visited, so the count must not exceed the array
 		// length; null slots are skipped.
 		for(int i=0;i<this.Color1ObjMax;i++) {
-			if(Color1Obj[i]!=(GameObject)null) {
+			if(Color1Obj[i]!=null) {
         		// Accessing renderer.material gives this object its own material instance, so the
         		// tint does not spread to other users of the shared material.
         		Color prev = Color1Obj[i].renderer.material.GetColor("_TintColor");
@@ -50,7 +50,7 @@ public class DbsEffColorSet : MonoBehaviour {
 		}
 
 		for(int i=0;i<this.Color2ObjMax;i++) {
-			if(Color2Obj[i]!=(GameObject)null) {
+			if(Color2Obj[i]!=null) {
         		Color prev = Color2Obj[i].renderer.material.GetColor("_TintColor");
         		Color next = new Color(Color2_r, Color2_g, Color2_b, prev.a);
         		Color2Obj[i].renderer.material.SetColor ("_TintColor", next);
@@ -58,7 +58,7 @@ public class DbsEffColorSet : MonoBehaviour {
 		}
 
 		for(int i=0;i<this.Color3ObjMax;i++) {
-			if(Color3Obj[i]!=(GameObject)null) {
+			if(Color3Obj[i]!=null) {
         		Color prev = Color3Obj[i].renderer.material.GetColor("_TintColor");
         		Color next = new Color(Color3_r, Color3_g, Color3_b, prev.a);
         		Color3Obj[i].renderer.material.SetColor ("_TintColor", next);
@@ -66,7 +66,7 @@ public class DbsEffColorSet : MonoBehaviour {
 		}
 
 		for(int i=0;i<this.Color4ObjMax;i++) {
-			if(Color4Obj[i]!=(GameObject)null) {
+			if(Color4Obj[i]!=null) {
         		Color prev = Color4Obj[i].renderer.material.GetColor("_TintColor");
         		Color next = new Color(Color4_r, Color4_g, Color4_b, prev.a);
         		Color4Obj[i].renderer.material.SetColor ("_TintColor", next);
