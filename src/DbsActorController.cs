@@ -187,7 +187,7 @@ public class DbsActorController : MonoBehaviour
 			{
 				// Gain per second is plus_energy times kidame_max. For example, 0.01 × 100 gives 1
 				// energy per second while accumulating.
-				float pal = (float)(plus_energy * kidame_max) * Time.deltaTime;
+				float pal = plus_energy * kidame_max * Time.deltaTime;
 				addKi( pal, true );
 			}
 			//　無敵時間計算
@@ -213,7 +213,7 @@ public class DbsActorController : MonoBehaviour
 					// Passive regeneration for the player only, paused during events, special
 					// moves and special selection. For example, 0.0001 × 100 gives 0.01 per
 					// second.
-					float pal = (float)(regeneration_energy * kidame_max) * Time.deltaTime;
+					float pal = regeneration_energy * kidame_max * Time.deltaTime;
 					addKi( pal, true );
 				}
 			}
@@ -290,7 +290,7 @@ public class DbsActorController : MonoBehaviour
 				}
 			}
 			//　AI思考ルーチン開始
-			ai.UpdateThinking((float)tairyoku_now / (float)tairyoku_max * 100);
+			ai.UpdateThinking(tairyoku_now / tairyoku_max * 100);
 		}
 	}
 	
@@ -2064,7 +2064,7 @@ public class DbsActorController : MonoBehaviour
 	{
 		if (kislider != null)
 		{
-			kislider.sliderValue = (float)kidame_now / (float)kidame_max;
+			kislider.sliderValue = kidame_now / kidame_max;
 		}
 	}
 
@@ -2075,7 +2075,7 @@ public class DbsActorController : MonoBehaviour
 	{
 		if (tairyokuslider != null)
 		{
-			tairyokuslider.sliderValue = (float)tairyoku_now / (float)tairyoku_max;
+			tairyokuslider.sliderValue = tairyoku_now / tairyoku_max;
 		}
 	}
 
