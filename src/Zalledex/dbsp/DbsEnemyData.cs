@@ -285,7 +285,7 @@ namespace Zalledex.dbsp
 			// Each stat is its base value for the level plus the points spent on it times a
 			// per-point bonus; HP uses its own bonus constant. For example, a base of 1000 with 3
 			// points and a bonus of 50 gives 1150.
-			this.Hp 	= (Int32)( cd.LevelupData[cd.StatusExpLevel].Hp 	+ (cd.StatusLevel[0] * DbsDataHeader.LEVELUP_STATUSUP_POINT_HP) );
+			this.Hp 	= cd.LevelupData[cd.StatusExpLevel].Hp 	+ (cd.StatusLevel[0] * DbsDataHeader.LEVELUP_STATUSUP_POINT_HP);
 			// StatusLevel entries are used in a fixed order: 0 is HP, 1 is SP, 2 is attack and 3
 			// is defence.
 			this.Sp 	= (Int16)( cd.LevelupData[cd.StatusExpLevel].Sp 	+ (cd.StatusLevel[1] * DbsDataHeader.LEVELUP_STATUSUP_POINT) );
