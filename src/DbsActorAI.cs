@@ -99,7 +99,7 @@ public class DbsActorAI : MonoBehaviour
 	/// </summary>
 	public bool checkCombo( int count, int rnd )
 	{
-		if( (int)distancemode == 0 ) {
+		if( distancemode == DbsActorHeader.DistanceMode.NEAR ) {
 			if (count < nowai.max_comb)
 				return (rnd < nowai.prob_comb[count]);
 		}else{
@@ -231,7 +231,7 @@ public class DbsActorAI : MonoBehaviour
 		}
 
 
-		if( (int)distancemode == 0 )
+		if( distancemode == DbsActorHeader.DistanceMode.NEAR )
 			return Thinking_Near();
 
 		return Thinking_Far();
