@@ -24,7 +24,7 @@ public class DdsEffKamehamehaFlash : MonoBehaviour {
 
         // The count 8 matches the name list; names 0 to 5 are flash parts, 6 and 7 are the dark
         // start.
-        for(int i=0;i<8;i++) {
+        for(int i=0;i<flashlist.Length;i++) {
             if(transform.FindChild(flashlist[i])==null)
                 continue;
 
