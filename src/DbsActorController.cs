@@ -187,7 +187,7 @@ public class DbsActorController : MonoBehaviour
 			{
 				// Gain per second is plus_energy times kidame_max. For example, 0.01 × 100 gives 1
 				// energy per second while accumulating.
-				float pal = (float)(plus_energy * kidame_max) * Time.deltaTime;
+				float pal = plus_energy * kidame_max * Time.deltaTime;
 				addKi( pal, true );
 			}
 			//　無敵時間計算
@@ -213,7 +213,7 @@ public class DbsActorController : MonoBehaviour
 					// Passive regeneration for the player only, paused during events, special
 					// moves and special selection. For example, 0.0001 × 100 gives 0.01 per
 					// second.
-					float pal = (float)(regeneration_energy * kidame_max) * Time.deltaTime;
+					float pal = regeneration_energy * kidame_max * Time.deltaTime;
 					addKi( pal, true );
 				}
 			}
@@ -290,7 +290,7 @@ public class DbsActorController : MonoBehaviour
 				}
 			}
 			//　AI思考ルーチン開始
-			ai.UpdateThinking((float)tairyoku_now / (float)tairyoku_max * 100);
+			ai.UpdateThinking(tairyoku_now / tairyoku_max * 100);
 		}
 	}
 	
@@ -1972,12 +1972,12 @@ public class DbsActorController : MonoBehaviour
 				if (homingshotflg || npcflg)
 				{
 					//　敵追尾
-					effdata.setTartget(targetActorCont.mytargetObject.transform, playername);
+					effdata.setTarget(targetActorCont.mytargetObject.transform, playername);
 				}
 				else
 				{
 					//　敵位置を狙って飛ばす
-					effdata.setTartgetPos(shotPos, playername);
+					effdata.setTargetPos(shotPos, playername);
 				}
 				// The shot's collider is registered with the battle manager under this actor's
 				// name.
@@ -2044,7 +2044,7 @@ public class DbsActorController : MonoBehaviour
 			kidan_obj.transform.parent = battlemanager.kidanlist.transform;
 			
 			DdsEffFireBall effdata = kidan_obj.GetComponent<DdsEffFireBall>();
-			effdata.setTartget(targetActorCont.mytargetObject.transform, playername);
+			effdata.setTarget(targetActorCont.mytargetObject.transform, playername);
 			battlemanager.setMissCollider(effdata.hitcol, playername);
 
 			//　気力消費
@@ -2064,7 +2064,7 @@ public class DbsActorController : MonoBehaviour
 	{
 		if (kislider != null)
 		{
-			kislider.sliderValue = (float)kidame_now / (float)kidame_max;
+			kislider.sliderValue = kidame_now / kidame_max;
 		}
 	}
 
@@ -2075,7 +2075,7 @@ public class DbsActorController : MonoBehaviour
 	{
 		if (tairyokuslider != null)
 		{
-			tairyokuslider.sliderValue = (float)tairyoku_now / (float)tairyoku_max;
+			tairyokuslider.sliderValue = tairyoku_now / tairyoku_max;
 		}
 	}
 
@@ -2115,7 +2115,7 @@ public class DbsActorController : MonoBehaviour
 		// Energy gain and the damage popup use the damage before invincibility zeroes it.
 		if(0 < damage)
 		{
-			battlemanager.ui.SetDsiplayDamage(damage, playername);
+			battlemanager.ui.SetDisplayDamage(damage, playername);
 			addKi(damage_energy * kidame_max);
 		}
 		//　戦闘演出用で体力が減らなくなる処置

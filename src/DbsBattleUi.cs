@@ -200,7 +200,7 @@ public class DbsBattleUi : MonoBehaviour {
 	}
 
 	//  Damage Sprite.
-	public void SetDsiplayDamage(float damage , string name)
+	public void SetDisplayDamage(float damage , string name)
 	{
 		// For a name other than "p1" or "p2" the copy gets no parent, so the position and scale
 		// below become world values.
@@ -247,13 +247,13 @@ public class DbsBattleUi : MonoBehaviour {
 		GameObject	o;
 		// Part names other than "left" and "right" create nothing.
 		if(parts.Equals("left")){
-			o = (GameObject)Instantiate(RefelectLeftmst) as GameObject;
+			o = Instantiate(RefelectLeftmst) as GameObject;
 			o.transform.parent =RepelObject.transform;
 			o.transform.localPosition = new Vector3(0, 0, 0);
 			o.transform.localScale = new Vector3(1,1,1);
 		}
 		else if(parts.Equals("right")){
-			o = (GameObject)Instantiate(RefelectRightmst) as GameObject;
+			o = Instantiate(RefelectRightmst) as GameObject;
 			o.transform.parent =RepelObject.transform;
 			o.transform.localPosition = new Vector3(0, 0, 0);
 			o.transform.localScale = new Vector3(1,1,1);
@@ -422,14 +422,14 @@ public class DbsBattleUi : MonoBehaviour {
 			// distance check and isUseSpecial both pass.
 			sp1gesture.setData(index,sskillData.GesTure, sskillData.checkDistance(playeractor.getDistance()) & playeractor.isUseSpecial(0));
 		}else{
-			sp1gesture.setAvtive(false);
+			sp1gesture.setActive(false);
 		}
 		index	= playeractor.getSpecial(1);
 		if(index!=255){
 			DbsSpecialData wskillData = DbsCommonData.GetInstance().getSpecialData(index);
 			sp2gesture.setData(index,wskillData.GesTure, wskillData.checkDistance(playeractor.getDistance())  & playeractor.isUseSpecial(1));
 		}else{
-			sp2gesture.setAvtive(false);
+			sp2gesture.setActive(false);
 		}
 	}
 
@@ -531,14 +531,14 @@ public class DbsBattleUi : MonoBehaviour {
 			DbsSpecialData sskillData 	= DbsCommonData.GetInstance().getSpecialData(index);
 			sp1gesture.setData(index,sskillData.GesTure, sskillData.checkDistance(playeractor.getDistance()));
 		}else{
-			sp1gesture.setAvtive(false);
+			sp1gesture.setActive(false);
 		}
 		index	= playeractor.getSpecial(1);
 		if(index!=255){
 			DbsSpecialData wskillData 	= DbsCommonData.GetInstance().getSpecialData(index);
 			sp2gesture.setData(index,wskillData.GesTure, wskillData.checkDistance(playeractor.getDistance()));
 		}else{
-			sp2gesture.setAvtive(false);
+			sp2gesture.setActive(false);
 		}
 	}
 
