@@ -16,51 +16,51 @@ public class DbsSound
 	/*************************************************
 	* BGM再生
 	*************************************************/
-	public static void PlayBGM( int id, bool isPasueType=false )
+	public static void PlayBGM( int id, bool isPauseType=false )
 	{
 		// Uses the short 0.15 s crossfade.
-		PlayBGM( id, FADE_TIME, isPasueType ) ;
+		PlayBGM( id, FADE_TIME, isPauseType ) ;
 	}
 	
 	
 	/*************************************************
 	* BGM再生
 	*************************************************/
-	public static void PlayBGM( int id, float fadeTime, bool isPasueType=false )
+	public static void PlayBGM( int id, float fadeTime, bool isPauseType=false )
 	{
 		DbsSoundManager instance = DbsSoundManager.GetInstance() ;
 		if( instance == null ) {
 			return ;
 		}
-		// isPasueType selects PAUSE instead of DEFAULT as the stop mode.
-		DbsSoundStream.STOP_MODE mode = ( isPasueType ? DbsSoundStream.STOP_MODE.PAUSE : DbsSoundStream.STOP_MODE.DEFAULT );
+		// isPauseType selects PAUSE instead of DEFAULT as the stop mode.
+		DbsSoundStream.STOP_MODE mode = ( isPauseType ? DbsSoundStream.STOP_MODE.PAUSE : DbsSoundStream.STOP_MODE.DEFAULT );
 		instance.PlayBGM( id , mode , fadeTime , VOLUME );
 	}
 	
 	/*************************************************
 	* BGM停止
 	*************************************************/
-	public static void StopBGM( bool isPasueType=false , float fadeTime = FADE_TIME )
+	public static void StopBGM( bool isPauseType=false , float fadeTime = FADE_TIME )
 	{
 		DbsSoundManager instance = DbsSoundManager.GetInstance() ;
 		if( instance == null ) {
 			return ;
 		}
-		DbsSoundStream.STOP_MODE mode  = ( isPasueType ? DbsSoundStream.STOP_MODE.PAUSE : DbsSoundStream.STOP_MODE.DEFAULT );
+		DbsSoundStream.STOP_MODE mode  = ( isPauseType ? DbsSoundStream.STOP_MODE.PAUSE : DbsSoundStream.STOP_MODE.DEFAULT );
 		instance.StopBGM( mode , fadeTime );
 	}
 
 	/*************************************************
 	* BGMﾌｪｰﾄﾞｱｳﾄ
 	*************************************************/
-	public static void FadeOutBGM( bool isPasueType=false , float fadeTime = FADE_OUT_TIME )
+	public static void FadeOutBGM( bool isPauseType=false , float fadeTime = FADE_OUT_TIME )
 	{
 		// Same as StopBGM, but with a 1 s default fade.
 		DbsSoundManager instance = DbsSoundManager.GetInstance() ;
 		if( instance == null ) {
 			return ;
 		}
-		DbsSoundStream.STOP_MODE mode  = ( isPasueType ? DbsSoundStream.STOP_MODE.PAUSE : DbsSoundStream.STOP_MODE.DEFAULT );
+		DbsSoundStream.STOP_MODE mode  = ( isPauseType ? DbsSoundStream.STOP_MODE.PAUSE : DbsSoundStream.STOP_MODE.DEFAULT );
 		instance.StopBGM( mode , fadeTime );
 	}
 	
