@@ -25,16 +25,16 @@ public class DbsCollectionClick : MonoBehaviour {
 	//Scroll処理
 	public void Scroll(float offset) {
 		// Row y is its home slot plus the scroll offset.
-		float tmpx = 160 - (PanelNo * 60) + offset;
+		float tmpy = 160 - (PanelNo * 60) + offset;
 		//画面外判定
-		if(tmpx > 214){
+		if(tmpy > 214){
 		 // Rows above 214 or below -142 are sent to y 600, off the clip area, rather than being
 		 // disabled.
-		 tmpx = 600;				//画面外のパネルを隠す(x=600)
-		}else if(tmpx < -142){
-		 tmpx = 600;				//画面外のパネルを隠す(x=600)
+		 tmpy = 600;				//画面外のパネルを隠す(x=600)
+		}else if(tmpy < -142){
+		 tmpy = 600;				//画面外のパネルを隠す(x=600)
 		}
-		transform.localPosition = new Vector3(-330,tmpx, -2);
+		transform.localPosition = new Vector3(-330,tmpy, -2);
 	}
 
 	// 図鑑リストのテクスチャを状況に応じて反映

@@ -472,11 +472,11 @@ public class DbsCollectionRoll : MonoBehaviour {
             if (inputflag == true)
             {
                 //今の座標が、(元の座標ー前の座標)だけずれるように
-                float MousePosY = (Input.mousePosition.x - commonData.ScreenX_Start) / commonData.Screen_Scale - 512;
+                float MousePosX = (Input.mousePosition.x - commonData.ScreenX_Start) / commonData.Screen_Scale - 512;
 
                 // Drag is tracked only while the pointer is inside the band from -200 to 300 on
                 // the 1024-wide virtual screen, so swipes over the list do not spin the model.
-                if(MousePosY > -200 && MousePosY < 300)
+                if(MousePosX > -200 && MousePosX < 300)
                 {
                     outputPosition = Input.mousePosition;
                     flickDistance = (inputPosition.x - outputPosition.x) * FLICK_COEFIICIENT;
