@@ -169,8 +169,8 @@ public class DbsCollectionSelect : MonoBehaviour {
 				OnCollectionClick.Init( Clip_Panel , i , CollectionNo[i]);
 			}
 			// ボタンを生成したところで 初期のスクロールバーの位置で最初のボタンを置く
-			GameObject ClipPanel = transform.FindChild("Scroll Bar").gameObject;
-			DbsCollectionScroll OnCollectionScroll = ClipPanel.GetComponent<DbsCollectionScroll>();
+			GameObject ScrollBarObj = transform.FindChild("Scroll Bar").gameObject;
+			DbsCollectionScroll OnCollectionScroll = ScrollBarObj.GetComponent<DbsCollectionScroll>();
 			UIScrollBar ScrollBar = OnCollectionScroll.GetComponent<UIScrollBar>();
 			ScrollCollectionButton(ScrollBar.scrollValue);
 			// Runs after the initial placement so every new button shows its texture.
