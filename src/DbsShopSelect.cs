@@ -19,7 +19,7 @@ public class DbsShopSelect : MonoBehaviour
     public int ShopBuyNo;
     public float RestoreWaitTime;
     public float RestoreWaitTimeMax;
-    private static string[] StageStage = { "shop_icon06", "shop_icon03", "shop_icon04" };
+    private static string[] StageIcon = { "shop_icon06", "shop_icon03", "shop_icon04" };
 
     public void InitScene()
     {
@@ -130,9 +130,9 @@ public class DbsShopSelect : MonoBehaviour
                 label_name.text = dbsCommonData.UIHelp[45 + i];
                 GameObject exstage2 = ShopList[ShopMax].transform.FindChild("Sprite (DB_test__0000s_0014)").gameObject;
                 UISprite quest_stage = exstage2.GetComponent<UISprite>();
-                // Items 2 to 4 map onto StageStage entries 0 to 2, so the array must keep three
+                // Items 2 to 4 map onto StageIcon entries 0 to 2, so the array must keep three
                 // entries in item order.
-                quest_stage.spriteName = StageStage[i - 2];
+                quest_stage.spriteName = StageIcon[i - 2];
             }
             GameObject yen = ShopList[ShopMax].transform.FindChild("Yen").gameObject;
             UILabel yenlabel = yen.GetComponent<UILabel>();

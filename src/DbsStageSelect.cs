@@ -242,13 +242,13 @@ public class DbsStageSelect : MonoBehaviour {
 	
 			GameObject Child2 = transform.FindChild( "ScrollLeft").gameObject ;
 			GameObject Child3 = Child2.transform.FindChild( "Sprite").gameObject ;
-			UISprite Straat = Child3.GetComponent<UISprite>() ;
-			Straat.spriteName = SpriteName ;
+			UISprite ArrowSprite = Child3.GetComponent<UISprite>() ;
+			ArrowSprite.spriteName = SpriteName ;
 	
 			GameObject Child4 = transform.FindChild( "ScrollRight").gameObject ;
 			GameObject Child5 = Child4.transform.FindChild( "Sprite").gameObject ;
-			Straat = Child5.GetComponent<UISprite>() ;
-			Straat.spriteName = SpriteName ;
+			ArrowSprite = Child5.GetComponent<UISprite>() ;
+			ArrowSprite.spriteName = SpriteName ;
 		}
 		
 		// QuestSelectChk 2 means a stage was chosen. It waits 0.3 s before opening that stage's

@@ -23,11 +23,11 @@ public class DbsStatus : MonoBehaviour {
 			UISlicedSprite Sprite = Child1.GetComponent<UISlicedSprite>() ;
 			
 			GameObject Child2 = ChildObj2.transform.FindChild( "Label").gameObject ;
-			UILabel My = Child2.GetComponent<UILabel>() ;
+			UILabel LevelLabel = Child2.GetComponent<UILabel>() ;
 
 			// 攻撃
 			GameObject Child3 = ChildObj2.transform.FindChild( "Label2").gameObject ;
-			UILabel Ah = Child3.GetComponent<UILabel>() ;
+			UILabel PowerLabel = Child3.GetComponent<UILabel>() ;
 		
 			// 255 marks an empty slot, which gets icon 6 and no labels.
 			if( Dc.KillCardSetNo[ i] == 255) {
@@ -41,8 +41,8 @@ public class DbsStatus : MonoBehaviour {
 				Sprite.spriteName = DbsDataHeader.StatusIcon[ ( Dc.KillCardSetNo[ i] - DbsDataHeader.SPECRAL_PLAYER_TOP) /10] ;
 				
 				Child2.active = true ;
-				My.text = ""+Dc.KillCardGetFlg[ ( Dc.KillCardSetNo[ i] - DbsDataHeader.SPECRAL_PLAYER_TOP) /10] ;
-				Ah.text = ""+Dc.SpecialData[ Dc.KillCardSetNo[ i]].UsePower ;
+				LevelLabel.text = ""+Dc.KillCardGetFlg[ ( Dc.KillCardSetNo[ i] - DbsDataHeader.SPECRAL_PLAYER_TOP) /10] ;
+				PowerLabel.text = ""+Dc.SpecialData[ Dc.KillCardSetNo[ i]].UsePower ;
 			}
 		}
 		
