@@ -108,7 +108,7 @@ public class DbsCollectionClick : MonoBehaviour {
 		        animation.Play("Collection_Buuton_anm1");
 
                 // SEを再生
-                DbsSoundManager.GetInstance().PlaySystemSE(0, 1.0f, false, 1.0f);
+                DbsSoundManager.GetInstance().PlaySystemSE((int)DbsSoundInfo.ESystemSE.SE_SYS_SELECT, 1.0f, false, 1.0f);
 			}
 
 		}

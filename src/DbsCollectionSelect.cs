@@ -91,7 +91,7 @@ public class DbsCollectionSelect : MonoBehaviour {
         Collection3D.FreeChar();
         sceneMng.Collection3D.SetActiveRecursively(false);
         Clip_Panel.SetActiveRecursively(false);
-        DbsSoundManager.GetInstance().PlayBGM(1, DbsSoundStream.STOP_MODE.DEFAULT, 0f, 0.5f);
+        DbsSoundManager.GetInstance().PlayBGM((int)DbsSoundInfo.EBGMSound.BGM_TIRTLE, DbsSoundStream.STOP_MODE.DEFAULT, 0f, 0.5f);
         sceneMng.Collection3D.SetActiveRecursively(false);
 
     }

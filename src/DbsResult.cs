@@ -66,7 +66,7 @@ public class DbsResult : MonoBehaviour {
     // Saves only after the reset above, so the saved data holds the cleared values.
     d.Save();
     //画面を離れるのでBGMを最初に戻す
-    DbsSoundManager.GetInstance().PlayBGM(1, DbsSoundStream.STOP_MODE.DEFAULT, 0f, 0.5f);
+    DbsSoundManager.GetInstance().PlayBGM((int)DbsSoundInfo.EBGMSound.BGM_TIRTLE, DbsSoundStream.STOP_MODE.DEFAULT, 0f, 0.5f);
   }
 
   void Update() {

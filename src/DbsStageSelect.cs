@@ -184,7 +184,7 @@ public class DbsStageSelect : MonoBehaviour {
 			Dc.ScrollOffset = 0 ;
 			Dc.ScrollOffsetPoint = 0 ;
 			
-			for( int i = 0; i < 10; i++) {
+			for( int i = 0; i < DbsDataHeader.STAGE_MAX; i++) {
 				StagePoint[ i] = 3 ;
 			}
 			
@@ -288,7 +288,7 @@ public class DbsStageSelect : MonoBehaviour {
 					}
 				}
 				
-				DbsSoundManager.GetInstance().PlaySystemSE( 13) ;
+				DbsSoundManager.GetInstance().PlaySystemSE( (int)DbsSoundInfo.ESystemSE.SE_SYS_PULLDOWN) ;
 			}
 			
 			Dc.inputflag = 0 ;
@@ -437,7 +437,7 @@ public class DbsStageSelect : MonoBehaviour {
 		DbsCommonData Dc = DbsCommonData.GetInstance() ;
 
 		int ListNo = 0 ;
-		for( int i = 0; i < 10; i++) {
+		for( int i = 0; i < DbsDataHeader.STAGE_MAX; i++) {
 			if( (Dc.StageOpen[ i] != 0) && (Dc.QuestOpen[ Dc.GetQuestListNo( i , 0)] != 0)) {
 				if( i == StageNo) {
 					StageSetPoint = ListNo ;

@@ -30,7 +30,7 @@ public class DbsXenlon : MonoBehaviour {
 	public void FreeScene()
 	{
 		// Music is switched when the cutscene is left.
-		DbsSoundManager.GetInstance().PlayBGM( 1 , DbsSoundStream.STOP_MODE.DEFAULT , 0.0f , 0.5f) ;
+		DbsSoundManager.GetInstance().PlayBGM( (int)DbsSoundInfo.EBGMSound.BGM_TIRTLE , DbsSoundStream.STOP_MODE.DEFAULT , 0.0f , 0.5f) ;
 	}
 
 	// Update is called once per frame
