@@ -100,11 +100,9 @@ public class DbsSoundManager : MonoBehaviour {
 
 	private DbsSoundStream	CreateBgmStream( string name ) {
 		// The stream is parented under the manager so it survives scene loads along with it.
-		DbsSoundStream strm = new GameObject( name ) {
+		return new GameObject( name ) {
 			transform = { parent = transform }
 		}.AddComponent<DbsSoundStream>();
-		
-		return strm;
 	}
 
 	//	BGM制御系

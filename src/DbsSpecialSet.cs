@@ -163,6 +163,5 @@ public class DbsSpecialSet : MonoBehaviour
         DbsCommonData dbsCommonData = DbsCommonData.GetInstance();
         // Slot choices are kept only by this save on leaving the screen.
         dbsCommonData.Save();
-        DbsSceneMng dbsSceneMng = DbsSceneMng.GetInstance();
 	}
 }
