@@ -39,8 +39,6 @@ public class Distance {
         char t_j; // jth character of t
         int cost; // cost
 
-        // Step 1
-
         n = s.Length;
         m = t.Length;
         // If one input is empty, the distance is the length of the other.
@@ -56,25 +54,17 @@ public class Distance {
         // grows as (n+1)(m+1).
         d = new int[n + 1, m + 1];
 
-        // Step 2
-
         for (i = 0; i <= n; d[i, 0] = i++) {
         }
 
         for (j = 0; j <= m; d[0, j] = j++) {
         }
 
-        // Step 3
-
         for (i = 1; i <= n; i++) {
             s_i = s[i - 1];
 
-            // Step 4
-
             for (j = 1; j <= m; j++) {
                 t_j = t[j - 1];
-
-                // Step 5
 
                 if (s_i == t_j) {
                     cost = 0;
@@ -83,13 +73,9 @@ public class Distance {
                     cost = 1;
                 }
 
-                // Step 6
-
                 d[i, j] = Minimum(d[i - 1, j] + 1, d[i, j - 1] + 1, d[i - 1, j - 1] + cost);
             }
         }
-
-        // Step 7
 
         return d[n, m];
     }
@@ -108,8 +94,6 @@ public class Distance {
         int t_j; // jth character of t
         int cost; // cost
 
-        // Step 1
-
         n = s.Length;
         m = t.Length;
         if (n == 0) {
@@ -120,25 +104,17 @@ public class Distance {
         }
         d = new int[n + 1, m + 1];
 
-        // Step 2
-
         for (i = 0; i <= n; d[i, 0] = i++) {
         }
 
         for (j = 0; j <= m; d[0, j] = j++) {
         }
 
-        // Step 3
-
         for (i = 1; i <= n; i++) {
             s_i = s[i - 1];
 
-            // Step 4
-
             for (j = 1; j <= m; j++) {
                 t_j = t[j - 1];
-
-                // Step 5
 
                 if (s_i == t_j) {
                     cost = 0;
@@ -147,13 +123,9 @@ public class Distance {
                     cost = 1;
                 }
 
-                // Step 6
-
                 d[i, j] = Minimum(d[i - 1, j] + 1, d[i, j - 1] + 1, d[i - 1, j - 1] + cost);
             }
         }
-
-        // Step 7
 
         return d[n, m];
     }
