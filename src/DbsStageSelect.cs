@@ -184,7 +184,7 @@ public class DbsStageSelect : MonoBehaviour {
 			Dc.ScrollOffset = 0 ;
 			Dc.ScrollOffsetPoint = 0 ;
 			
-			for( int i = 0; i < 10; i++) {
+			for( int i = 0; i < DbsDataHeader.STAGE_MAX; i++) {
 				StagePoint[ i] = 3 ;
 			}
 			
@@ -242,13 +242,13 @@ public class DbsStageSelect : MonoBehaviour {
 	
 			GameObject Child2 = transform.FindChild( "ScrollLeft").gameObject ;
 			GameObject Child3 = Child2.transform.FindChild( "Sprite").gameObject ;
-			UISprite Straat = Child3.GetComponent<UISprite>() ;
-			Straat.spriteName = SpriteName ;
+			UISprite ArrowSprite = Child3.GetComponent<UISprite>() ;
+			ArrowSprite.spriteName = SpriteName ;
 	
 			GameObject Child4 = transform.FindChild( "ScrollRight").gameObject ;
 			GameObject Child5 = Child4.transform.FindChild( "Sprite").gameObject ;
-			Straat = Child5.GetComponent<UISprite>() ;
-			Straat.spriteName = SpriteName ;
+			ArrowSprite = Child5.GetComponent<UISprite>() ;
+			ArrowSprite.spriteName = SpriteName ;
 		}
 		
 		// QuestSelectChk 2 means a stage was chosen. It waits 0.3 s before opening that stage's
@@ -288,7 +288,7 @@ public class DbsStageSelect : MonoBehaviour {
 					}
 				}
 				
-				DbsSoundManager.GetInstance().PlaySystemSE( 13) ;
+				DbsSoundManager.GetInstance().PlaySystemSE( (int)DbsSoundInfo.ESystemSE.SE_SYS_PULLDOWN) ;
 			}
 			
 			Dc.inputflag = 0 ;
@@ -437,7 +437,7 @@ public class DbsStageSelect : MonoBehaviour {
 		DbsCommonData Dc = DbsCommonData.GetInstance() ;
 
 		int ListNo = 0 ;
-		for( int i = 0; i < 10; i++) {
+		for( int i = 0; i < DbsDataHeader.STAGE_MAX; i++) {
 			if( (Dc.StageOpen[ i] != 0) && (Dc.QuestOpen[ Dc.GetQuestListNo( i , 0)] != 0)) {
 				if( i == StageNo) {
 					StageSetPoint = ListNo ;
