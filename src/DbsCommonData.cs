@@ -557,7 +557,7 @@ public class DbsCommonData : MonoBehaviour {
 		
 		for(int i=0; i<DbsDataHeader.QUEST_MAX; i++){
 			ProgressQuestData[i] = new DbsQuestData();
-			ProgressQuestData[i].DataLaodSetByte(data, i * DbsDataHeader.QUEST_DATA_MAX );
+			ProgressQuestData[i].DataLoadSetByte(data, i * DbsDataHeader.QUEST_DATA_MAX );
 
 			// A quest that is still closed but has ShowCondition 0xff is opened on every load.
 			// This runs after Load, so saved progress is kept and unconditional quests are added.
@@ -577,7 +577,7 @@ public class DbsCommonData : MonoBehaviour {
 		
 		for(int i=0; i<DbsDataHeader.LEVELUP_MAX; i++){
 			LevelupData[i] = new DbsLevelupData();
-			LevelupData[i].DataLaodSetByte(data2, i * DbsDataHeader.LEVELUP_DATA_MAX);
+			LevelupData[i].DataLoadSetByte(data2, i * DbsDataHeader.LEVELUP_DATA_MAX);
 		}
 		Resources.UnloadAsset(data2);
 
@@ -587,7 +587,7 @@ public class DbsCommonData : MonoBehaviour {
 		
 		for(int i=0; i<DbsDataHeader.COLLECTION_MAX; i++){
 			CollectionData[i] = new DbsCollectionData();
-			CollectionData[i].DataLaodSetByte(data3, i * DbsDataHeader.COLLECTION_DATA_MAX);
+			CollectionData[i].DataLoadSetByte(data3, i * DbsDataHeader.COLLECTION_DATA_MAX);
 		}
 		Resources.UnloadAsset(data3);
 		
@@ -598,7 +598,7 @@ public class DbsCommonData : MonoBehaviour {
 		for(int i = 0 ; i < DbsDataHeader.SPECIAL_MAX; i++)
 		{
 			SpecialData[i] = new DbsSpecialData();
-			SpecialData[i].DataLaodSetByte(data4, i * DbsDataHeader.SPECIAL_DATA_MAX);
+			SpecialData[i].DataLoadSetByte(data4, i * DbsDataHeader.SPECIAL_DATA_MAX);
 		}
 		
 		Resources.UnloadAsset(data4);
@@ -723,7 +723,7 @@ public class DbsCommonData : MonoBehaviour {
 
 		TextAsset data = (Resources.Load("bin/quest_data") as TextAsset);	
 		
-		QuestData.DataLaodSetByte(data, QuestDataNo * DbsDataHeader.QUEST_DATA_MAX );
+		QuestData.DataLoadSetByte(data, QuestDataNo * DbsDataHeader.QUEST_DATA_MAX );
 		
 		Resources.UnloadAsset(data);
 
@@ -742,7 +742,7 @@ public class DbsCommonData : MonoBehaviour {
 		for(int i = 0; i < EnemyMaxCount ; i++ )
 		{
 			EnemyData[i] = new DbsEnemyData();
-			EnemyData[i].DataLaodSetByte(data2, QuestData.enemy[i].EnemyNo * DbsDataHeader.ENEMY_DATA_MAX );
+			EnemyData[i].DataLoadSetByte(data2, QuestData.enemy[i].EnemyNo * DbsDataHeader.ENEMY_DATA_MAX );
 		}
 		
 		PlayerData = new DbsEnemyData();
@@ -750,9 +750,9 @@ public class DbsCommonData : MonoBehaviour {
 		if(QuestData.PlayerModelNo == DbsDataHeader.ENEMYMODEL_GOKU){
 			// The player's row in the enemy table is picked by PlayerModelNo: row 60 for
 			// ENEMYMODEL_GOKU, otherwise row 57.
-			PlayerData.DataLaodSetByte(data2, 60 * DbsDataHeader.ENEMY_DATA_MAX );
+			PlayerData.DataLoadSetByte(data2, 60 * DbsDataHeader.ENEMY_DATA_MAX );
 		}else{
-			PlayerData.DataLaodSetByte(data2, 57 * DbsDataHeader.ENEMY_DATA_MAX );
+			PlayerData.DataLoadSetByte(data2, 57 * DbsDataHeader.ENEMY_DATA_MAX );
 		}
 		
 		Resources.UnloadAsset(data2);
@@ -762,10 +762,10 @@ public class DbsCommonData : MonoBehaviour {
 
 		for(int i = 0; i < EnemyMaxCount ; i++ )
 		{
-			EnemyData[i].DataLaodSetByte2(data3, EnemyData[i].FileNo * DbsDataHeader.ENEMY_PERSONAL_DATA_MAX );
+			EnemyData[i].DataLoadSetByte2(data3, EnemyData[i].FileNo * DbsDataHeader.ENEMY_PERSONAL_DATA_MAX );
 		}
 		
-		PlayerData.DataLaodSetByte2(data3, QuestData.PlayerModelNo * DbsDataHeader.ENEMY_PERSONAL_DATA_MAX );
+		PlayerData.DataLoadSetByte2(data3, QuestData.PlayerModelNo * DbsDataHeader.ENEMY_PERSONAL_DATA_MAX );
 		
 		Resources.UnloadAsset(data3);
 		
@@ -799,7 +799,7 @@ public class DbsCommonData : MonoBehaviour {
 		for(int i = 0; i < DbsDataHeader.GESTURE_MAX ; i++ )
 		{
 			GestureData[i] = new DbsGestureData();
-			GestureData[i].DataLaodSetByte(data6, i * DbsDataHeader.GESTURE_DATA_MAX );
+			GestureData[i].DataLoadSetByte(data6, i * DbsDataHeader.GESTURE_DATA_MAX );
 		}
 	
 		Resources.UnloadAsset(data6);

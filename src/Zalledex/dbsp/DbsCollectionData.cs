@@ -20,7 +20,7 @@ namespace Zalledex.dbsp
 		/// Reads a 9-byte record at Offset: a 4-byte float then five single bytes, e.g. Offset 0
 		/// reads bytes 0..8. The float uses the platform's byte order.
 		/// </summary>
-		public void DataLaodSetByte(TextAsset BinaryFile, int Offset) {
+		public void DataLoadSetByte(TextAsset BinaryFile, int Offset) {
 			this.Zoom = BitConverter.ToSingle(BinaryFile.bytes, Offset);Offset+=4;
 			this.GetSpecial = BinaryFile.bytes[Offset++];
 			this.GetQuest = BinaryFile.bytes[Offset++];

@@ -128,7 +128,7 @@ namespace Zalledex.dbsp
 		/// Unity targets. A record that runs past the end of the bytes throws instead of returning
 		/// partial data.
 		/// </summary>
-		public void DataLaodSetByte( TextAsset BinaryFile, int Offset)
+		public void DataLoadSetByte( TextAsset BinaryFile, int Offset)
 		{
 	    	this.Hp = BitConverter.ToInt32(BinaryFile.bytes, Offset);				Offset += 4;
 	    	this.Def = BitConverter.ToInt32(BinaryFile.bytes, Offset);				Offset += 4;
@@ -193,7 +193,7 @@ namespace Zalledex.dbsp
 	    /// Reads the second 136-byte record starting at Offset, in this exact order. As in the
 	    /// first reader, Offset is by value and the caller steps to the next record.
 	    /// </summary>
-	    public void DataLaodSetByte2( TextAsset BinaryFile, int Offset)
+	    public void DataLoadSetByte2( TextAsset BinaryFile, int Offset)
 	    { 
 	    	// Tracking sizes are stored as raw 4-byte floats rather than tenths, unlike the byte
 	    	// timings in the first record.

@@ -14,7 +14,7 @@ namespace Zalledex.dbsp {
 		/// <summary>
 		/// Reads one 20-byte record at Offset: five 32-bit gesture numbers.
 		/// </summary>
-		public void DataLaodSetByte(TextAsset BinaryFile, int Offset){
+		public void DataLoadSetByte(TextAsset BinaryFile, int Offset){
 			for(int i=0;i<5;i++){
 				Gesture[i] = System.BitConverter.ToInt32(BinaryFile.bytes, Offset);
 				Offset += 4;

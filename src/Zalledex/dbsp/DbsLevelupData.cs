@@ -32,7 +32,7 @@ namespace Zalledex.dbsp {
 		/// Reads one 40-byte record at Offset: two 32-bit values, then sixteen 16-bit values, in
 		/// the order of the fields above.
 		/// </summary>
-		public void DataLaodSetByte(TextAsset BinaryFile, int Offset){
+		public void DataLoadSetByte(TextAsset BinaryFile, int Offset){
 			Exp = System.BitConverter.ToInt32(BinaryFile.bytes, Offset);
 			Offset += 4;
 

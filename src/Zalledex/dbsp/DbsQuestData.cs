@@ -36,7 +36,7 @@ namespace Zalledex.dbsp {
 		/// later field shifts. One record spans 32 bytes. Multi-byte values use the platform's byte
 		/// order.
 		/// </summary>
-		public void DataLaodSetByte(TextAsset BinaryFile, int Offset){
+		public void DataLoadSetByte(TextAsset BinaryFile, int Offset){
 			Stage = BinaryFile.bytes[Offset];
 			Offset ++;
 			

@@ -24,7 +24,7 @@ namespace Zalledex.dbsp {
 		/// <summary>
 		/// Reads one 28-byte record at Offset: six 32-bit values, then four single bytes.
 		/// </summary>
-		public void DataLaodSetByte(TextAsset BinaryFile, int Offset){
+		public void DataLoadSetByte(TextAsset BinaryFile, int Offset){
 			Attack = System.BitConverter.ToInt32(BinaryFile.bytes, Offset);
 			Offset += 4;
 
