@@ -410,16 +410,16 @@ public class DbsActorController : MonoBehaviour
 		updataEnemyPfsmData();
 
 		//　各種効果データのセット
-		kidan_effect = tmpdata.getEffectDataFormID(actordata.KidanStartEffect);
-		kidan = tmpdata.getEffectDataFormID(actordata.KidanType);
-		chargekidan_effect = tmpdata.getEffectDataFormID(actordata.ChargeKidanStartEffect);
-		charge_kidan = tmpdata.getEffectDataFormID(actordata.ChargeKidanType);
-		kidame_effect = tmpdata.getEffectDataFormID(actordata.StoreColor);
+		kidan_effect = tmpdata.getEffectDataFromID(actordata.KidanStartEffect);
+		kidan = tmpdata.getEffectDataFromID(actordata.KidanType);
+		chargekidan_effect = tmpdata.getEffectDataFromID(actordata.ChargeKidanStartEffect);
+		charge_kidan = tmpdata.getEffectDataFromID(actordata.ChargeKidanType);
+		kidame_effect = tmpdata.getEffectDataFromID(actordata.StoreColor);
 		// The MAX accumulate effect is assumed to use the ID right after the normal accumulate
 		// effect.
-		kidamemax_effect = tmpdata.getEffectDataFormID(actordata.StoreColor+1);
+		kidamemax_effect = tmpdata.getEffectDataFromID(actordata.StoreColor+1);
 		//　オーラ生成
-		auraeffecttop = Instantiate(tmpdata.getEffectDataFormID(actordata.OoraColor)) as GameObject;
+		auraeffecttop = Instantiate(tmpdata.getEffectDataFromID(actordata.OoraColor)) as GameObject;
 		auraeffecttop.transform.parent = actorObject.transform.Find(buff);
 		auraeffecttop.transform.localPosition = Vector3.zero;
 		auraeffecttop.transform.localScale = Vector3.one;
@@ -474,10 +474,10 @@ public class DbsActorController : MonoBehaviour
 			special1 = tmpdata.getSpecialData(getSpecial(1));
 		}
 		//　各種効果データのセット
-		kidan_effect = tmpdata.getEffectDataFormID(actordata.KidanStartEffect);
-		kidan = tmpdata.getEffectDataFormID(actordata.KidanType);
-		chargekidan_effect = tmpdata.getEffectDataFormID(actordata.ChargeKidanStartEffect);
-		charge_kidan = tmpdata.getEffectDataFormID(actordata.ChargeKidanType);
+		kidan_effect = tmpdata.getEffectDataFromID(actordata.KidanStartEffect);
+		kidan = tmpdata.getEffectDataFromID(actordata.KidanType);
+		chargekidan_effect = tmpdata.getEffectDataFromID(actordata.ChargeKidanStartEffect);
+		charge_kidan = tmpdata.getEffectDataFromID(actordata.ChargeKidanType);
 		//　戦闘管理モジュールに各データを登録
 		battlemanager.setPlayerFace(actordata.FileNo);
 		//　Pfsmのデータ登録
@@ -2311,10 +2311,10 @@ public class DbsActorController : MonoBehaviour
 		//　必殺技情報取得
 		DbsSpecialData specialdata = DbsCommonData.GetInstance().getSpecialData(no);
 		//　チャージエフェクト取得
-		sp1 = DbsCommonData.GetInstance().getEffectDataFormID(specialdata.SpecialEffect1);
-		sp2 = DbsCommonData.GetInstance().getEffectDataFormID(specialdata.SpecialEffect2);
-		sp3 = DbsCommonData.GetInstance().getEffectDataFormID(specialdata.SpecialEffect3);
-		sp4 = DbsCommonData.GetInstance().getEffectDataFormID(specialdata.SpecialEffect4);
+		sp1 = DbsCommonData.GetInstance().getEffectDataFromID(specialdata.SpecialEffect1);
+		sp2 = DbsCommonData.GetInstance().getEffectDataFromID(specialdata.SpecialEffect2);
+		sp3 = DbsCommonData.GetInstance().getEffectDataFromID(specialdata.SpecialEffect3);
+		sp4 = DbsCommonData.GetInstance().getEffectDataFromID(specialdata.SpecialEffect4);
 		usespecialdata = specialdata;
 		//　状態遷移
 		act_state = ACTORSTATE.SP;
@@ -2334,10 +2334,10 @@ public class DbsActorController : MonoBehaviour
 			if (specialdata.QteType == type)
 			{
 				//　チャージエフェクト取得
-				sp1 = DbsCommonData.GetInstance().getEffectDataFormID(specialdata.SpecialEffect1);
-				sp2 = DbsCommonData.GetInstance().getEffectDataFormID(specialdata.SpecialEffect2);
-				sp3 = DbsCommonData.GetInstance().getEffectDataFormID(specialdata.SpecialEffect3);
-				sp4 = DbsCommonData.GetInstance().getEffectDataFormID(specialdata.SpecialEffect4);
+				sp1 = DbsCommonData.GetInstance().getEffectDataFromID(specialdata.SpecialEffect1);
+				sp2 = DbsCommonData.GetInstance().getEffectDataFromID(specialdata.SpecialEffect2);
+				sp3 = DbsCommonData.GetInstance().getEffectDataFromID(specialdata.SpecialEffect3);
+				sp4 = DbsCommonData.GetInstance().getEffectDataFromID(specialdata.SpecialEffect4);
 				usespecialdata = specialdata;
 			}
 		}
@@ -2348,10 +2348,10 @@ public class DbsActorController : MonoBehaviour
 			if (specialdata.QteType == type)
 			{
 				//　チャージエフェクト取得
-				sp1 = DbsCommonData.GetInstance().getEffectDataFormID(specialdata.SpecialEffect1);
-				sp2 = DbsCommonData.GetInstance().getEffectDataFormID(specialdata.SpecialEffect2);
-				sp3 = DbsCommonData.GetInstance().getEffectDataFormID(specialdata.SpecialEffect3);
-				sp4 = DbsCommonData.GetInstance().getEffectDataFormID(specialdata.SpecialEffect4);
+				sp1 = DbsCommonData.GetInstance().getEffectDataFromID(specialdata.SpecialEffect1);
+				sp2 = DbsCommonData.GetInstance().getEffectDataFromID(specialdata.SpecialEffect2);
+				sp3 = DbsCommonData.GetInstance().getEffectDataFromID(specialdata.SpecialEffect3);
+				sp4 = DbsCommonData.GetInstance().getEffectDataFromID(specialdata.SpecialEffect4);
 				usespecialdata = specialdata;
 			}
 		}
@@ -2365,10 +2365,10 @@ public class DbsActorController : MonoBehaviour
 		//　セットtypeから攻撃情報書き換え
 		DbsSpecialData specialdata = DbsCommonData.GetInstance().getSpecialData(no);
 		//　チャージエフェクト取得
-		sp1 = DbsCommonData.GetInstance().getEffectDataFormID(specialdata.SpecialEffect1);
-		sp2 = DbsCommonData.GetInstance().getEffectDataFormID(specialdata.SpecialEffect2);
-		sp3 = DbsCommonData.GetInstance().getEffectDataFormID(specialdata.SpecialEffect3);
-		sp4 = DbsCommonData.GetInstance().getEffectDataFormID(specialdata.SpecialEffect4);
+		sp1 = DbsCommonData.GetInstance().getEffectDataFromID(specialdata.SpecialEffect1);
+		sp2 = DbsCommonData.GetInstance().getEffectDataFromID(specialdata.SpecialEffect2);
+		sp3 = DbsCommonData.GetInstance().getEffectDataFromID(specialdata.SpecialEffect3);
+		sp4 = DbsCommonData.GetInstance().getEffectDataFromID(specialdata.SpecialEffect4);
 		usespecialdata = specialdata;
 	}
 

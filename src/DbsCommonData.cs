@@ -888,9 +888,9 @@ public class DbsCommonData : MonoBehaviour {
 		return fm.getEffectData(name);
 	}
 
-	public GameObject getEffectDataFormID (int id) {
+	public GameObject getEffectDataFromID (int id) {
 		DbsFileLoadMng fm = DbsFileLoadMng.GetInstance();
-		return fm.getEffectDataFormID(id);
+		return fm.getEffectDataFromID(id);
 	}
 
 	public void SetCollectionGetList () {

@@ -294,7 +294,7 @@ public class DbsFileLoadMng :MonoBehaviour
 		
 	}
 
-	public GameObject getEffectDataFormID(int id) {
+	public GameObject getEffectDataFromID(int id) {
 		if (id < DbsDataHeader.EffectName.Length) {
 			string name = DbsDataHeader.EffectName[id];
 			return getEffectData (name);

@@ -140,7 +140,7 @@ namespace HutongGames.PlayMaker.Actions
 				// previous value.
 				if (effno != -1)
 				{
-					effprefab = Object.Instantiate(DbsCommonData.GetInstance().getEffectDataFormID(effno), pos, Quaternion.Euler(rot)) as GameObject;
+					effprefab = Object.Instantiate(DbsCommonData.GetInstance().getEffectDataFromID(effno), pos, Quaternion.Euler(rot)) as GameObject;
 					storeObject.Value = effprefab;
 
 					// A fireball anywhere in the new effect is stopped right after spawning.

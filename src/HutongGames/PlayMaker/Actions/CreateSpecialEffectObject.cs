@@ -175,7 +175,7 @@ namespace HutongGames.PlayMaker.Actions
 					if (!rotation.IsNone) rot = rotation.Value;
 				}
 
-				effprefab = Object.Instantiate(DbsCommonData.GetInstance().getEffectDataFormID(effno), pos, Quaternion.Euler(rot)) as GameObject;
+				effprefab = Object.Instantiate(DbsCommonData.GetInstance().getEffectDataFromID(effno), pos, Quaternion.Euler(rot)) as GameObject;
 
 				var ball = effprefab.GetComponentInChildren<DdsEffFireBall>();
 				if(ball != null)
