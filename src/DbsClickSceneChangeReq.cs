@@ -23,9 +23,9 @@ public class DbsClickSceneChangeReq : MonoBehaviour {
 		  ) {
 			GameObject BackMenuController = SceneMng.Collection2DAnchor.transform.FindChild("MenuScene").gameObject;
 			
-			GameObject MenureturnPanel		=(GameObject)BackMenuController.transform.FindChild("Return").gameObject;
-			GameObject MenureturnBG			= (GameObject)MenureturnPanel.transform.FindChild("Background").gameObject;
-			UISlicedSprite BackUISlicedSprite		= (UISlicedSprite)MenureturnBG.GetComponent<UISlicedSprite>();
+			GameObject MenureturnPanel		=BackMenuController.transform.FindChild("Return").gameObject;
+			GameObject MenureturnBG			= MenureturnPanel.transform.FindChild("Background").gameObject;
+			UISlicedSprite BackUISlicedSprite		= MenureturnBG.GetComponent<UISlicedSprite>();
 			
 			// QuestSelectChk 1 means the quest screen is open; this branch closes it and returns,
 			// so no scene change is requested on the same click.

@@ -215,7 +215,7 @@ public class DbsSceneMng : MonoBehaviour {
 	//--------------------------------
 	public void SetNextSceneNo(SCENE_MODE NextSceneNo)
 	{
-		NextScene = (SCENE_MODE)NextSceneNo;
+		NextScene = NextSceneNo;
 		DbsCommonData	m_Data		= DbsCommonData.GetInstance();
 		// The XENLON scene is only entered with all seven DragonBall entries nonzero. Otherwise
 		// the call goes back to the result screen after a battle reward, or to the status screen.
@@ -1119,7 +1119,7 @@ public class DbsSceneMng : MonoBehaviour {
 		}
 		if(MaxLevelPoint < m_Data.StatusExpLevel*DbsDataHeader.LEVELUP_STATUSUP_MAX)
 		{
-			ReqLevel = (int)(m_Data.StatusExpLevel*DbsDataHeader.LEVELUP_STATUSUP_MAX - MaxLevelPoint);
+			ReqLevel = m_Data.StatusExpLevel*DbsDataHeader.LEVELUP_STATUSUP_MAX - MaxLevelPoint;
 		}
 
 
