@@ -19,7 +19,7 @@ namespace Zalledex.dbsp {
 		public byte Bgm2;
 		public byte QuestContents;
 		public byte QuestEnemy;
-		public DbsQuestEnemyData[] enemy = new DbsQuestEnemyData[5];
+		public DbsQuestEnemyData[] enemy = new DbsQuestEnemyData[DbsDataHeader.QUEST_ENEMY_MAX];
 		public string QuestName;
 		public byte QuestLoadMode;
 		public byte QuestLoadBg;
@@ -77,7 +77,7 @@ namespace Zalledex.dbsp {
 			QuestEnemy = BinaryFile.bytes[Offset];
 			Offset ++;
 
-			for(int i=0;i<5;i++){
+			for(int i=0;i<DbsDataHeader.QUEST_ENEMY_MAX;i++){
 				enemy[i] = new DbsQuestEnemyData();
 				enemy[i].EnemyNo = BinaryFile.bytes[Offset];
 				Offset ++;
@@ -109,7 +109,7 @@ namespace Zalledex.dbsp {
 			// counts, overriding the stored value.
 			if(QuestContents == (byte)DbsCommon.QuestContentsKind.SCAL_KILL){
 				QuestCount = 0;
-				for(int i=0;i<5;i++){
+				for(int i=0;i<DbsDataHeader.QUEST_ENEMY_MAX;i++){
 					QuestCount += enemy[i].Count;
 				}
 			}
