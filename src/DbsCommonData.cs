@@ -57,7 +57,7 @@ public class DbsCommonData : MonoBehaviour {
 	public DbsEnemyData PlayerData;
 	public int EnemyMaxCount;
 	
-	public int[] StageQuestCount = new int[10];
+	public int[] StageQuestCount = new int[DbsDataHeader.STAGE_MAX];
 
 	///初期データ
 	public byte[] StageOpen = new byte[] {1,1,1,3,3,3,0,0,0,0};
@@ -295,7 +295,7 @@ public class DbsCommonData : MonoBehaviour {
 		
 		w.Write(SeVolMax);
 
-		for(int i=0;i<10;i++){
+		for(int i=0;i<DbsDataHeader.STAGE_MAX;i++){
 			DataCheckSum += StageOpen[i] + i%2 + 2;
 			byte bufStage = StageOpen[i];
 			// A nonzero stage value is stored with its index added, so StageOpen[4]=3 is written
@@ -422,7 +422,7 @@ public class DbsCommonData : MonoBehaviour {
 				BgmVolMax= r.ReadDouble();
 				SeVolMax= r.ReadDouble();
 				
-				for(int i=0;i<10;i++){
+				for(int i=0;i<DbsDataHeader.STAGE_MAX;i++){
 					StageOpen[i] = r.ReadByte();
 					byte bufStage = StageOpen[i];
 					// This undoes the per-index offset that Save adds. A stored zero is left as
