@@ -37,7 +37,7 @@ public class DbsClickSceneChangeReq : MonoBehaviour {
 				squest.SetActiveRecursively(false);
 				// Cleared after FreeScene so the next back press takes the scene-change path.
 				CommonData.QuestSelectChk = 0;
-				SceneMng.HelpMessageSet(3); 
+				SceneMng.HelpMessageSet((int)DbsSceneMng.SCENE_MODE.SCENE_STAGE); 
 				BackUISlicedSprite.spriteName = "hanyou_button06_off";
 				MenureturnPanel.transform.localPosition = new Vector3(-418f, -228f, 0);
 				GameObject orightSpr = SceneMng.ProgressPanel.transform.FindChild("StageSelectScene").gameObject;

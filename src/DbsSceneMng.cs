@@ -429,7 +429,7 @@ public class DbsSceneMng : MonoBehaviour {
 			if(m_FileLoad.LoadTexNowFlg == false)
 			{
 				{
-					GameObject obj = ProgressPanel.transform.FindChild(SceneChkList[13]).gameObject;
+					GameObject obj = ProgressPanel.transform.FindChild(SceneChkList[(int)SCENE_MODE.SCENE_MENU]).gameObject;
 					obj.SetActiveRecursively(false);
 				}
 				WindowLoad.SetActiveRecursively(true);
@@ -739,7 +739,7 @@ public class DbsSceneMng : MonoBehaviour {
 			m_Data.battlestate = 0;
 			m_Data.LoadSetBattleData();
 			m_Data.SetSoundData(1);
-			GameObject SceneObj = ProgressPanel.transform.FindChild(SceneChkList[9]).gameObject;
+			GameObject SceneObj = ProgressPanel.transform.FindChild(SceneChkList[(int)SCENE_MODE.SCENE_DRAGONRADER]).gameObject;
 			DbsDragonRader SceneObj2 = SceneObj.GetComponent<DbsDragonRader>();
 			SceneObj2.GetDragonBall(false);
 			if(m_Data.StageNo == 0)
@@ -894,7 +894,7 @@ public class DbsSceneMng : MonoBehaviour {
 				}
 			}
 			{
-				GameObject obj = ProgressPanel.transform.FindChild(SceneChkList[13]).gameObject;
+				GameObject obj = ProgressPanel.transform.FindChild(SceneChkList[(int)SCENE_MODE.SCENE_MENU]).gameObject;
 				obj.SetActiveRecursively(true);
 
 				
@@ -905,7 +905,7 @@ public class DbsSceneMng : MonoBehaviour {
 				}
 				else
 				{
-				GameObject obj2 = ProgressPanel.transform.FindChild(SceneChkList[13]).gameObject;
+				GameObject obj2 = ProgressPanel.transform.FindChild(SceneChkList[(int)SCENE_MODE.SCENE_MENU]).gameObject;
 				GameObject obj3 = obj2.transform.FindChild("DragonRader").gameObject;
 
 					// The radar on the menu bar is shown only if DbGetMode, a yyyymmdd integer, is
@@ -1026,7 +1026,7 @@ public class DbsSceneMng : MonoBehaviour {
 	{
 		DbsCommonData				m_Data		= DbsCommonData.GetInstance();
         DbsMessageWindow MessWin = MessageWindow.GetComponent<DbsMessageWindow>();
-		GameObject StatusScene = ProgressPanel.transform.FindChild(SceneChkList[6]).gameObject;
+		GameObject StatusScene = ProgressPanel.transform.FindChild(SceneChkList[(int)SCENE_MODE.SCENE_STATUSVIEW]).gameObject;
 		StatusScene.SetActiveRecursively(true);
 		StatusViesetDb(mode);
 
@@ -1247,7 +1247,7 @@ public class DbsSceneMng : MonoBehaviour {
 	//---------------------------------------------------------------------------
 	public void StatusViesetDb(int mode)
 	{
-		GameObject StatusScene = ProgressPanel.transform.FindChild(SceneChkList[6]).gameObject;
+		GameObject StatusScene = ProgressPanel.transform.FindChild(SceneChkList[(int)SCENE_MODE.SCENE_STATUSVIEW]).gameObject;
 
 		GameObject DbScene = StatusScene.transform.FindChild("DbGet").gameObject;
 		if(mode == 0)
@@ -1284,7 +1284,7 @@ public class DbsSceneMng : MonoBehaviour {
 	public void ClearStatusValue()
 	{
 		DbsCommonData				m_Data		= DbsCommonData.GetInstance();
-		GameObject StatusScene = ProgressPanel.transform.FindChild(SceneChkList[6]).gameObject;
+		GameObject StatusScene = ProgressPanel.transform.FindChild(SceneChkList[(int)SCENE_MODE.SCENE_STATUSVIEW]).gameObject;
 
 		GameObject bb = StatusScene.transform.FindChild("Status").gameObject;
 
