@@ -729,7 +729,7 @@ public class DbsFileLoadMng :MonoBehaviour
 				AssetsLoadReq[i] = true;
 			}
 			AssetsLoadReq[32] = true;
-			for(int i = 33;i < 54;i++) {
+			for(int i = TEXDataTop;i < AssetMax;i++) {
 				AssetsLoadReq[i] = true;
 			}
 			
