@@ -598,9 +598,7 @@ public class DbsFileLoadMng :MonoBehaviour
 	}
 
 	public GameObject getEffectData(string name) {
-		GameObject ob = null;
-		ob = (GameObject)Resources.Load("Prefab/Effect/"+name, typeof(GameObject));
-		return ob;
+		return (GameObject)Resources.Load("Prefab/Effect/"+name, typeof(GameObject));
 	}
 	
 	/// <summary>
