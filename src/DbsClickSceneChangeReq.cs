@@ -23,9 +23,9 @@ public class DbsClickSceneChangeReq : MonoBehaviour {
 		  ) {
 			GameObject BackMenuController = SceneMng.Collection2DAnchor.transform.FindChild("MenuScene").gameObject;
 			
-			GameObject MenureturnPanel		=(GameObject)BackMenuController.transform.FindChild("Return").gameObject;
-			GameObject MenureturnBG			= (GameObject)MenureturnPanel.transform.FindChild("Background").gameObject;
-			UISlicedSprite BackUISlicedSprite		= (UISlicedSprite)MenureturnBG.GetComponent<UISlicedSprite>();
+			GameObject MenureturnPanel		=BackMenuController.transform.FindChild("Return").gameObject;
+			GameObject MenureturnBG			= MenureturnPanel.transform.FindChild("Background").gameObject;
+			UISlicedSprite BackUISlicedSprite		= MenureturnBG.GetComponent<UISlicedSprite>();
 			
 			// QuestSelectChk 1 means the quest screen is open; this branch closes it and returns,
 			// so no scene change is requested on the same click.
@@ -37,7 +37,7 @@ public class DbsClickSceneChangeReq : MonoBehaviour {
 				squest.SetActiveRecursively(false);
 				// Cleared after FreeScene so the next back press takes the scene-change path.
 				CommonData.QuestSelectChk = 0;
-				SceneMng.HelpMessageSet(3); 
+				SceneMng.HelpMessageSet((int)DbsSceneMng.SCENE_MODE.SCENE_STAGE); 
 				BackUISlicedSprite.spriteName = "hanyou_button06_off";
 				MenureturnPanel.transform.localPosition = new Vector3(-418f, -228f, 0);
 				GameObject orightSpr = SceneMng.ProgressPanel.transform.FindChild("StageSelectScene").gameObject;

@@ -294,7 +294,7 @@ public class DbsFileLoadMng :MonoBehaviour
 		
 	}
 
-	public GameObject getEffectDataFormID(int id) {
+	public GameObject getEffectDataFromID(int id) {
 		if (id < DbsDataHeader.EffectName.Length) {
 			string name = DbsDataHeader.EffectName[id];
 			return getEffectData (name);
@@ -598,9 +598,7 @@ public class DbsFileLoadMng :MonoBehaviour
 	}
 
 	public GameObject getEffectData(string name) {
-		GameObject ob = null;
-		ob = (GameObject)Resources.Load("Prefab/Effect/"+name, typeof(GameObject));
-		return ob;
+		return (GameObject)Resources.Load("Prefab/Effect/"+name, typeof(GameObject));
 	}
 	
 	/// <summary>
@@ -729,7 +727,7 @@ public class DbsFileLoadMng :MonoBehaviour
 				AssetsLoadReq[i] = true;
 			}
 			AssetsLoadReq[32] = true;
-			for(int i = 33;i < 54;i++) {
+			for(int i = TEXDataTop;i < AssetMax;i++) {
 				AssetsLoadReq[i] = true;
 			}
 			
