@@ -40,11 +40,11 @@ public class DbsClickSceneChangeReq : MonoBehaviour {
 				SceneMng.HelpMessageSet((int)DbsSceneMng.SCENE_MODE.SCENE_STAGE); 
 				BackUISlicedSprite.spriteName = "hanyou_button06_off";
 				MenureturnPanel.transform.localPosition = new Vector3(-418f, -228f, 0);
-				GameObject orightSpr = SceneMng.ProgressPanel.transform.FindChild("StageSelectScene").gameObject;
-				AnimationState anm1 = orightSpr.animation["StageSelectScene_anm1"];
+				GameObject StageSelectScene = SceneMng.ProgressPanel.transform.FindChild("StageSelectScene").gameObject;
+				AnimationState anm1 = StageSelectScene.animation["StageSelectScene_anm1"];
 				// Rewind to the start so the animation replays fully even if it ran before.
 				anm1.time = 0;
-				orightSpr.animation.Play("StageSelectScene_anm1");
+				StageSelectScene.animation.Play("StageSelectScene_anm1");
 				DbsSoundManager.GetInstance().PlaySystemSE(0, 1.0f, false, 1.0f);
 				return;
 			} else {

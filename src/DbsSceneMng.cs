@@ -323,7 +323,7 @@ public class DbsSceneMng : MonoBehaviour {
 	{
 		DbsCommonData				m_Data		= DbsCommonData.GetInstance();
 		DbsFileLoadMng				m_FileLoad	= DbsFileLoadMng.GetInstance();
-		DbsStoreMng					m_Sore	= DbsStoreMng.GetInstance();
+		DbsStoreMng					m_Store	= DbsStoreMng.GetInstance();
 
 		// Counts down to zero and stops there, so a positive DbTime acts as a simple display
 		// timer.
@@ -347,7 +347,7 @@ public class DbsSceneMng : MonoBehaviour {
 		case 1000:
 			if(m_FileLoad.ButtleModelLoadEndChk())
 			{
-				m_Sore.StoreInit();
+				m_Store.StoreInit();
 				ChangeScene = 1100;
 			}
 			break;
@@ -789,10 +789,10 @@ public class DbsSceneMng : MonoBehaviour {
 		case 45:
 			// The store is only initialised when entering the shop and it is neither initialised
 			// nor busy. State 46 waits until it finishes.
-			if(NextScene == SCENE_MODE.SCENE_SHOP && m_Sore.StoreInitFlg == false && m_Sore.FreeFlg )
+			if(NextScene == SCENE_MODE.SCENE_SHOP && m_Store.StoreInitFlg == false && m_Store.FreeFlg )
 			{
 				ChangeScene = 46;
-				m_Sore.StoreInit();
+				m_Store.StoreInit();
 			}
 			else
 			{
@@ -800,7 +800,7 @@ public class DbsSceneMng : MonoBehaviour {
 			}
 			break;
 		case 46:
-			if(m_Sore.StoreInitFlg )
+			if(m_Store.StoreInitFlg )
 			{
 				ChangeScene = 50;
 			}
